@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class TouchBlocker : MonoBehaviour
+{
+	void Update()
+	{
+		// get rid of it
+		Destroy(gameObject);
+	}
+}

@@ -1,0 +1,7 @@
+public enum AttackType {
+	Mix,
+	Melee,
+	Range,
+	Heal,
+	Summoner
+}

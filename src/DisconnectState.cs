@@ -1,0 +1,4 @@
+public enum DisconnectState
+{
+	None,Player,Opponent
+}

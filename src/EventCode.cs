@@ -1,0 +1,3 @@
+public enum EventCode : byte{
+	CustomEvent = 100
+}

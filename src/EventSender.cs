@@ -1,0 +1,4 @@
+public enum EventSender
+{
+	Host,Client
+}

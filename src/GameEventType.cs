@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public enum GameEventType{
+	GameStart, HeroSummon, UnitSummon,UnitDead,PlayerPressItem
+}

@@ -1,0 +1,4 @@
+public enum GamePlayMode
+{
+	PVE,PVP,FakePVP
+}

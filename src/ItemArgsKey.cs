@@ -1,0 +1,4 @@
+public enum ItemArgsKey{
+	EventSender = 0,
+	Hero = 1
+}

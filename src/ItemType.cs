@@ -1,0 +1,3 @@
+public enum ItemType{
+	Basic, Currency, InGame, BeforeGame, AllItemType
+}

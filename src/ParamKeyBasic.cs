@@ -1,0 +1,4 @@
+public enum ParamKeyBasic{
+	EventCode = -20,
+	Sender = -19
+}

@@ -1,0 +1,4 @@
+public enum ParamKeyGameEnd{
+	PlayerWinLose = 0,
+	PVPAwardPoint = 1
+}

@@ -1,0 +1,7 @@
+using ExitGames.Client.Photon;
+
+public enum ParamKeySPAttack
+{
+	SPIndex = 0,
+	Position
+}

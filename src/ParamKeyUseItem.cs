@@ -1,0 +1,6 @@
+using ExitGames.Client.Photon;
+
+public enum ParamKeyUseItem{
+	ValidToUse = 0,
+	ItemKey = 1
+}

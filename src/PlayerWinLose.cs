@@ -1,0 +1,3 @@
+public enum PlayerWinLose{
+	Normal = 0, Win, Draw, Lose
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public enum PopupResponse{
+	Confirm,
+	Cancel,
+	Close,
+	FinishShow,
+	FinishHide,
+	Timesup
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public enum PurchaseType{
+	Hero,Base,AutoHero,Unit,SpecialSkill,Item,Support
+}

@@ -1,0 +1,111 @@
+using UnityEngine;
+
+public class UpgradeCreatureButton : UpgradeButton 
+{
+    [SerializeField]
+    private UISprite healthIcon;
+    [SerializeField]
+    private UILabel healthText;
+    [SerializeField]
+    private UISprite atkIcon;
+    [SerializeField]
+    private UILabel atkText;
+
+    public override void SetupButton(UIPanel buttonOwner, PurchaseType type, Configuration config, Definition def, int currentLevel)
+    {
+        base.SetupButton(buttonOwner, type, config, def, currentLevel);
+    }
+
+    public override void RefreshButton()
+    {
+        base.RefreshButton();
+        if (isLocked)
+        {
+            healthIcon.enabled = false;
+            healthText.enabled = false;
+            atkIcon.enabled = false;
+            atkText.enabled = false;
+        }
+        else
+        {
+            if (currentLevel != -1)
+            {
+                ObjectLevelDefinition temp = config.GetSpecificLevel(def.Key, currentLevel);
+                if (temp.GetAttributeValue("maxLife") == null)
+                {
+                    healthIcon.enabled = false;
+                    healthText.enabled = false;
+                    Vector3 temp2 = atkIcon.transform.localPosition;
+                    temp2.x = healthIcon.transform.localPosition.x;
+                    atkIcon.transform.localPosition = temp2;
+                    temp2 = atkText.transform.localPosition;
+                    temp2.x = healthText.transform.localPosition.x;
+                    atkText.transform.localPosition = temp2;
+                }
+                else
+                {
+                    healthText.text = temp.GetAttributeValue("maxLife");
+                }
+                if (def.AttributeMap["upgradeAttribute"] != null && ((ObjectLevelDefinition)temp).GetAttributeValue((string)def.AttributeMap["upgradeAttribute"]) != null)
+                {
+                    atkText.text = ((ObjectLevelDefinition)temp).GetAttributeValue((string)def.AttributeMap["upgradeAttribute"]);
+                }
+                else if (temp.GetAttributeValue("attackDamage") != null)
+                {
+                    atkText.text = temp.GetAttributeValue("attackDamage");
+                }
+                else if (temp.GetAttributeValue("rangeAtkDamage") != null)
+                {
+                    atkText.text = temp.GetAttributeValue("rangeAtkDamage");
+                }
+                else if (temp.GetAttributeValue("rangeHeal") != null)
+                {
+                    atkIcon.spriteName = "icon_heal";
+                    atkIcon.MakePixelPerfect();
+                    atkText.text = temp.GetAttributeValue("rangeHeal");
+                }
+                else
+                {
+                    atkIcon.enabled = false;
+                    atkText.enabled = false;
+                }
+            }
+            else
+            {
+                if (def.AttributeMap["maxLife"] != null)
+                {
+                    healthText.text = def.GetAttributeValue("maxLife");
+                }
+                else
+                {
+                    healthIcon.enabled = false;
+                    healthText.enabled = false;
+                    Vector3 temp = atkIcon.transform.localPosition;
+                    temp.x = healthIcon.transform.localPosition.x;
+                    atkIcon.transform.localPosition = temp;
+                    temp = atkText.transform.localPosition;
+                    temp.x = healthText.transform.localPosition.x;
+                    atkText.transform.localPosition = temp;
+                }
+
+                if (def.AttributeMap["attackDamage"] != null)
+                {
+                    atkText.text = def.GetAttributeValue("attackDamage");
+                }
+                else if (def.AttributeMap["rangeAtkDamage"] != null)
+                {
+                    atkText.text = def.GetAttributeValue("rangeAtkDamage");
+                }
+                else if (def.AttributeMap["damage"] != null)
+                {
+                    atkText.text = def.GetAttributeValue("damage");
+                }
+                else
+                {
+                    atkIcon.enabled = false;
+                    atkText.enabled = false;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,84 @@
+using UnityEngine;
+
+public class SpecialAttack : Action {
+	
+	[SerializeField]
+	private GameObject[] bulletPrefabs;
+	
+	[SerializeField]
+	private Vector2[] startPositions;
+	
+	public void DoMeleeDamage() {
+		ResetCooldown();
+		
+		if(targets.Count > 0) {
+			float damage = power / targets.Count;
+			Vector3? effectPos = null;
+			foreach(Unit unit in targets) {
+				if(hitEffects.Length > currentCombo) {
+					BoxCollider col = unit.BodyCollider;
+					Vector2 correction = new Vector2(col.size.x / 4, col.size.y / 4);
+					Vector2 randomPos = new Vector2(Random.Range(-correction.x, correction.x), Random.Range(-correction.y, correction.y));
+					Transform parent = unit.transform.parent;
+					Vector2 localPos = col.transform.localPosition;
+					Vector2 colPos = col.center;
+					colPos = new Vector2(localPos.x + colPos.x, localPos.y + colPos.y);
+					colPos = parent.TransformPoint(colPos);
+					Vector3 hitEffectPos = new Vector3(colPos.x + randomPos.x, colPos.y + randomPos.y, -8f);					
+					effectPos = (effectPos == null) ? hitEffectPos : Vector3.Lerp(effectPos.Value, hitEffectPos, 0.5f);
+				}
+				unit.DealDamage(damage, criticalRate, knockbackDistance);
+			}
+			if(hitEffects.Length > currentCombo) {
+				Instantiate(hitEffects[currentCombo], effectPos.Value, Quaternion.identity);
+			}
+		}
+		
+		AccumulateCombo();
+	}
+	
+	public void FireShot() {
+		ResetCooldown();
+		
+		if(bulletPrefabs.Length > currentCombo) {
+			Vector3 startPos;
+			if(startPositions.Length > currentCombo) {
+				if(!OwnerCharacter.InverseDirection) {
+					startPos = new Vector3(transform.position.x + startPositions[currentCombo].x, transform.position.y + startPositions[currentCombo].y, transform.position.z);
+				}
+				else {
+					startPos = new Vector3(transform.position.x - startPositions[currentCombo].x, transform.position.y + startPositions[currentCombo].y, transform.position.z);
+				}
+			}
+			else {
+				startPos = transform.position;
+			}
+			
+			GameObject bulletObj = (GameObject)Instantiate(bulletPrefabs[currentCombo], startPos, Quaternion.identity);
+			Ammo ammo = bulletObj.GetComponent<Ammo>();	
+			ammo.AttackPower = power;
+			ammo.CriticalRate = criticalRate;
+			ammo.KnockbackDistance = knockbackDistance;
+			if(OwnerCharacter.UnitOwner == Unit.Owner.Enemy) {
+				ammo.FlyingDirection = Character.Direction.Right;
+				ammo.gameObject.layer = 9;
+			}
+			else {
+				ammo.FlyingDirection = Character.Direction.Left;
+				ammo.gameObject.layer = 11;		
+			}			
+			if(OwnerCharacter.InverseDirection) {			
+				ammo.transform.localScale = Vector3.Scale(ammo.transform.localScale, new Vector3(-1, 1, 1));
+			}
+			if(hitEffects.Length > numberOfCombo) {
+				ammo.hitEffects = this.hitEffects;
+			}
+			else if(hitEffects.Length > currentCombo) {
+				ammo.hitEffects = new GameObject[] {
+					hitEffects[currentCombo]
+				};
+			}
+		}
+		AccumulateCombo();
+	}
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public enum SelectionTab{
+	Skill,Ally,Item,PVPItem
+}

@@ -1,0 +1,4 @@
+public enum StartGameState
+{
+	Normal,WaitingSetup,WaitingStartGame
+}

@@ -1,0 +1,4 @@
+public enum UnitOwner
+{
+	Player,Unit,Enemy
+}
