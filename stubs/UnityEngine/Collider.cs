@@ -1,0 +1,34 @@
+// Stand-in for UnityEngine.Collider: can be enabled, may be a trigger, belongs to the nearest rigidbody up the hierarchy.
+namespace UnityEngine
+{
+	public class Collider : Component
+	{
+		[SerializeField]
+		bool colliderEnabled = true;
+		public bool isTrigger;
+
+		public bool enabled
+		{
+			get { return colliderEnabled; }
+			set { colliderEnabled = value; }
+		}
+
+		public Rigidbody attachedRigidbody
+		{
+			get
+			{
+				for (Transform t = transform; (object)t != null; t = t.parent) {
+					Rigidbody body = t.gameObject.GetComponent<Rigidbody>();
+					if (body != null) return body;
+				}
+				return null;
+			}
+		}
+
+		internal virtual Rect WorldBounds()
+		{
+			Vector3 p = transform.position;
+			return new Rect(p.x, p.y, 0, 0);
+		}
+	}
+}

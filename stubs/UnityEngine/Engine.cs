@@ -1,0 +1,350 @@
+// The host side of the engine stand-in (not a Unity class): the scene's objects, the lifecycle messages in Unity's order,
+// and the frame loop that the host (the example, the tests) drives with a fixed time step:
+// Start for new behaviours, FixedUpdate, physics, Update (animations included), coroutines, LateUpdate, then destruction.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public static class Engine
+	{
+		static readonly List<GameObject> sceneObjects = new List<GameObject>();
+		static readonly List<Behaviour> pendingStart = new List<Behaviour>();
+		static readonly List<Coroutine> coroutines = new List<Coroutine>();
+		static readonly List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
+
+		// The folder Resources.Load reads (the game's src/Assets/Resources).
+		public static string AssetsFolder;
+		// The folder PlayerPrefs keeps its file in.
+		public static string PrefsFolder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-playerprefs");
+		// The fixed time step of one frame, in seconds.
+		public static float FrameTime = 0.02f;
+		// Exceptions thrown by the game's scripts: logged and kept, as Unity logs them and goes on.
+		public static readonly List<Exception> Errors = new List<Exception>();
+		// Called with the level's name after Application.LoadLevel, so that the host can build that scene's objects.
+		public static event Action<string> LevelLoaded;
+
+		// An empty scene at time zero; the assets are read again, the PlayerPrefs file is read again.
+		public static void Reset()
+		{
+			foreach (GameObject go in sceneObjects.ToArray()) go.destroyed = true;
+			sceneObjects.Clear();
+			pendingStart.Clear();
+			coroutines.Clear();
+			pendingDestroy.Clear();
+			Errors.Clear();
+			Input.queued.Clear();
+			Input.down.Clear();
+			Resources.Reset();
+			Physics.Reset();
+			PlayerPrefs.Reload();
+			Application.Reset();
+			LevelLoaded = null;
+			Time.time = 0;
+			Time.deltaTime = 0;
+			Time.frameCount = 0;
+		}
+
+		// A key pressed now is down during the next frame.
+		public static void PressKey(KeyCode key)
+		{
+			Input.queued.Add(key);
+		}
+
+		// Builds prefab text (see PrefabLoader) into the scene, as a scene file would hold it, and returns its root.
+		public static GameObject Build(string prefabText)
+		{
+			GameObject template = PrefabLoader.Parse(prefabText, "scene");
+			GameObject built = (GameObject)Object.Instantiate(template);
+			built.name = template.name;
+			return built;
+		}
+
+		public static void Run(int frames)
+		{
+			for (int i = 0; i < frames; i++) Step();
+		}
+
+		public static void Step()
+		{
+			Time.fixedDeltaTime = FrameTime;
+			Time.deltaTime = FrameTime;
+			Time.time += FrameTime;
+			Time.frameCount++;
+			Input.down.Clear();
+			Input.down.AddRange(Input.queued);
+			Input.queued.Clear();
+			RunStarts();
+			SendToAll("FixedUpdate");
+			Physics.Simulate(new List<GameObject>(sceneObjects), FrameTime);
+			RunStarts();
+			SendToAll("Update");
+			ResumeCoroutines();
+			SendToAll("LateUpdate");
+			ProcessDestroys();
+			Input.down.Clear();
+		}
+
+		internal static IEnumerable<GameObject> AllSceneObjects()
+		{
+			foreach (GameObject go in sceneObjects.ToArray()) {
+				if (!go.destroyed) yield return go;
+			}
+		}
+
+		internal static void AddRoot(GameObject go)
+		{
+			sceneObjects.Add(go);
+		}
+
+		internal static void Report(Exception e)
+		{
+			Errors.Add(e);
+			Debug.LogError(e);
+		}
+
+		static void Send(Component c, string message)
+		{
+			Messages.Invoke(c, message, null, false);
+		}
+
+		static void SendToAll(string message)
+		{
+			foreach (GameObject go in sceneObjects.ToArray()) {
+				if (go.destroyed || !go.activeInHierarchy) continue;
+				foreach (Component c in go.components.ToArray()) {
+					Behaviour b = c as Behaviour;
+					if (b != null && !b.destroyed && b.enabledSelf && b.started && (object)b.gameObject == (object)go && go.activeInHierarchy) Send(b, message);
+				}
+			}
+		}
+
+		static void RunStarts()
+		{
+			while (true) {
+				Behaviour ready = null;
+				foreach (Behaviour b in pendingStart) {
+					if (b.destroyed || b.isActiveAndEnabled) {
+						ready = b;
+						break;
+					}
+				}
+				if (ready == null) return;
+				pendingStart.Remove(ready);
+				if (ready.destroyed) continue;
+				ready.started = true;
+				Send(ready, "Start");
+			}
+		}
+
+		static void Wake(Component c)
+		{
+			if (!c.awoken) {
+				c.awoken = true;
+				Send(c, "Awake");
+			}
+			Behaviour b = c as Behaviour;
+			if (b == null || c.destroyed) return;
+			if (b.enabledSelf) Send(b, "OnEnable");
+			if (!b.started && !pendingStart.Contains(b)) pendingStart.Add(b);
+		}
+
+		internal static void Awaken(GameObject root)
+		{
+			foreach (GameObject go in root.transform.Hierarchy()) {
+				if (!go.activeInHierarchy) continue;
+				foreach (Component c in go.components.ToArray()) {
+					if (!c.destroyed && !(c is Transform)) Wake(c);
+				}
+			}
+		}
+
+		internal static void ComponentAdded(Component c)
+		{
+			if (c.gameObject.activeInHierarchy) Wake(c);
+		}
+
+		internal static void EnabledChanged(Behaviour b)
+		{
+			if (b.destroyed || (object)b.gameObject == null || b.gameObject.isAsset || !b.awoken || !b.gameObject.activeInHierarchy) return;
+			if (b.enabledSelf) {
+				Send(b, "OnEnable");
+				if (!b.started && !pendingStart.Contains(b)) pendingStart.Add(b);
+			} else {
+				Send(b, "OnDisable");
+			}
+		}
+
+		internal static List<KeyValuePair<GameObject, bool>> ActivationSnapshot(GameObject root)
+		{
+			List<KeyValuePair<GameObject, bool>> list = new List<KeyValuePair<GameObject, bool>>();
+			if (root.isAsset) return list;
+			foreach (GameObject go in root.transform.Hierarchy()) list.Add(new KeyValuePair<GameObject, bool>(go, go.activeInHierarchy));
+			return list;
+		}
+
+		internal static void ActivationChanged(List<KeyValuePair<GameObject, bool>> before)
+		{
+			foreach (KeyValuePair<GameObject, bool> pair in before) {
+				GameObject go = pair.Key;
+				bool now = go.activeInHierarchy;
+				if (now == pair.Value || go.destroyed) continue;
+				foreach (Component c in go.components.ToArray()) {
+					if (c is Transform || c.destroyed) continue;
+					if (now) {
+						Wake(c);
+					} else {
+						Behaviour b = c as Behaviour;
+						if (b != null && b.enabledSelf && b.awoken) Send(b, "OnDisable");
+						if (c is MonoBehaviour) StopCoroutines((MonoBehaviour)c, null);
+					}
+				}
+			}
+		}
+
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		{
+			Coroutine co = new Coroutine();
+			co.owner = owner;
+			co.methodName = methodName;
+			if (routine == null) {
+				co.done = true;
+				return co;
+			}
+			co.routines.Push(routine);
+			coroutines.Add(co);
+			Advance(co);
+			return co;
+		}
+
+		internal static void StopCoroutines(MonoBehaviour owner, string methodName)
+		{
+			foreach (Coroutine co in coroutines.ToArray()) {
+				if ((object)co.owner == (object)owner && (methodName == null || co.methodName == methodName)) {
+					co.done = true;
+					coroutines.Remove(co);
+				}
+			}
+		}
+
+		static bool Waiting(Coroutine co)
+		{
+			object w = co.waitingFor;
+			if (w is WaitForSeconds) return Time.time < ((WaitForSeconds)w).resumeAt;
+			if (w is Coroutine) return !((Coroutine)w).done;
+			return false;
+		}
+
+		static void ResumeCoroutines()
+		{
+			foreach (Coroutine co in coroutines.ToArray()) {
+				if (co.done) continue;
+				if (!co.owner || !co.owner.gameObject.activeInHierarchy) {
+					co.done = true;
+					coroutines.Remove(co);
+					continue;
+				}
+				if (!Waiting(co)) Advance(co);
+			}
+		}
+
+		static void Advance(Coroutine co)
+		{
+			co.waitingFor = null;
+			while (co.routines.Count > 0 && !co.done) {
+				IEnumerator top = co.routines.Peek();
+				bool more;
+				try {
+					more = top.MoveNext();
+				} catch (Exception e) {
+					Report(e);
+					more = false;
+					co.routines.Clear();
+				}
+				if (!more) {
+					if (co.routines.Count > 0) co.routines.Pop();
+					continue;
+				}
+				object current = top.Current;
+				if (current is IEnumerator) {
+					co.routines.Push((IEnumerator)current);
+					continue;
+				}
+				if (current is WaitForSeconds) {
+					WaitForSeconds wait = (WaitForSeconds)current;
+					wait.resumeAt = Time.time + wait.seconds;
+				}
+				co.waitingFor = current;
+				return;
+			}
+			co.done = true;
+			coroutines.Remove(co);
+		}
+
+		internal static void ScheduleDestroy(Object obj)
+		{
+			ScheduleDestroy(obj, 0);
+		}
+
+		internal static void ScheduleDestroy(Object obj, float delay)
+		{
+			pendingDestroy.Add(new KeyValuePair<Object, float>(obj, Time.time + delay));
+		}
+
+		static void ProcessDestroys()
+		{
+			foreach (KeyValuePair<Object, float> pair in pendingDestroy.ToArray()) {
+				if (pair.Value > Time.time) continue;
+				pendingDestroy.Remove(pair);
+				if (pair.Key) DestroyNow(pair.Key);
+			}
+		}
+
+		internal static void DestroyNow(Object obj)
+		{
+			GameObject go = obj as GameObject;
+			if ((object)go != null) {
+				if (go.isAsset) return;
+				List<GameObject> all = new List<GameObject>(go.transform.Hierarchy());
+				foreach (GameObject g in all) {
+					bool active = g.activeInHierarchy;
+					foreach (Component c in g.components.ToArray()) Retire(c, active);
+				}
+				Transform parent = go.transform.parent;
+				if ((object)parent != null) parent.Children.Remove(go.transform);
+				foreach (GameObject g in all) {
+					g.destroyed = true;
+					sceneObjects.Remove(g);
+				}
+				return;
+			}
+			Component comp = obj as Component;
+			if ((object)comp != null && !(comp is Transform)) {
+				if (comp.gameObject.isAsset) return;
+				Retire(comp, comp.gameObject.activeInHierarchy);
+				comp.gameObject.RemoveComponent(comp);
+				return;
+			}
+			if ((object)comp == null) obj.destroyed = true;
+		}
+
+		static void Retire(Component c, bool active)
+		{
+			if (c.destroyed) return;
+			Behaviour b = c as Behaviour;
+			if (b != null && active && b.enabledSelf && b.awoken) Send(b, "OnDisable");
+			if (c.awoken) Send(c, "OnDestroy");
+			if (c is MonoBehaviour) StopCoroutines((MonoBehaviour)c, null);
+			c.destroyed = true;
+		}
+
+		internal static void LoadLevel(string level)
+		{
+			foreach (GameObject go in AllSceneObjects()) {
+				if ((object)go.transform.parent == null && !go.keepOnLoad) ScheduleDestroy(go);
+			}
+			if (LevelLoaded != null) LevelLoaded(level);
+		}
+	}
+}

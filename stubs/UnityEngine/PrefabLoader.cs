@@ -1,0 +1,214 @@
+// Part of the engine stand-in: reads the plain text prefab format into a GameObject tree that is an asset (not in the scene).
+//
+//   # a comment
+//   Root layer=5 tag=MainCamera pos=0,10,0 scale=1,1,1 active=false
+//   	+UIPanel
+//   	+MessagePopup titleLabel=@Title okButton=@Buttons/OK clip=$Sound/click names=a;b;c
+//   	Title pos=0,120
+//   		+UILabel text="Hello world" color=1,0,0
+//
+// An object line names a child of the object above it with less indentation; a "+Type" line adds that component (a type of
+// the engine, the plug-ins or the game) and sets its serialized fields. Values are read by the field's type: numbers, bools,
+// strings (quoted when they hold spaces), enum names, vectors and colours as "x,y[,z[,w]]", arrays and lists as "a;b;c",
+// "@path" a part of this prefab (a GameObject, its Transform or a component of the field's type; "@" is the root),
+// "$path" an asset loaded with Resources.Load (a prefab, or a component of the field's type on it), clips as "name:length".
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Reflection;
+using System.Text;
+
+namespace UnityEngine
+{
+	internal static class PrefabLoader
+	{
+		const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+		sealed class Pending
+		{
+			public Component target;
+			public FieldInfo field;
+			public string value;
+		}
+
+		internal static GameObject Parse(string text, string name)
+		{
+			List<KeyValuePair<int, GameObject>> stack = new List<KeyValuePair<int, GameObject>>();
+			List<Pending> pending = new List<Pending>();
+			GameObject root = null;
+			int lineNumber = 0;
+			foreach (string rawLine in text.Replace("\r", "").Split('\n')) {
+				lineNumber++;
+				string line = rawLine.TrimEnd();
+				string trimmed = line.TrimStart();
+				if (trimmed.Length == 0 || trimmed.StartsWith("#")) continue;
+				int indent = line.Length - trimmed.Length;
+				while (stack.Count > 0 && stack[stack.Count - 1].Key >= indent) stack.RemoveAt(stack.Count - 1);
+				List<string> tokens = Tokenize(trimmed);
+				try {
+					if (tokens[0].StartsWith("+")) {
+						if (stack.Count == 0) throw new FormatException("a component needs an object above it");
+						AddComponent(stack[stack.Count - 1].Value, tokens, pending);
+						continue;
+					}
+					GameObject go = new GameObject(tokens[0], true);
+					if (stack.Count > 0) go.transform.SetParent(stack[stack.Count - 1].Value.transform, false);
+					else if ((object)root == null) root = go;
+					else throw new FormatException("a prefab has one root");
+					for (int i = 1; i < tokens.Count; i++) SetObjectValue(go, tokens[i]);
+					stack.Add(new KeyValuePair<int, GameObject>(indent, go));
+				} catch (Exception e) {
+					throw new FormatException("prefab " + name + " line " + lineNumber + ": " + e.Message, e);
+				}
+			}
+			if ((object)root == null) throw new FormatException("prefab " + name + " is empty");
+			foreach (Pending p in pending) p.field.SetValue(p.target, ParseValue(p.value, p.field.FieldType, root));
+			return root;
+		}
+
+		static void SetObjectValue(GameObject go, string token)
+		{
+			string key, value;
+			Split(token, out key, out value);
+			switch (key) {
+				case "active": go.activeSelf = bool.Parse(value); break;
+				case "layer": go.layer = int.Parse(value); break;
+				case "tag": go.tag = value; break;
+				case "pos": go.transform.localPosition = (Vector3)ParseValue(value, typeof(Vector3), null); break;
+				case "scale": go.transform.localScale = (Vector3)ParseValue(value, typeof(Vector3), null); break;
+				case "rot": go.transform.localRotation = Quaternion.Euler((Vector3)ParseValue(value, typeof(Vector3), null)); break;
+				default: throw new FormatException("unknown object setting " + key);
+			}
+		}
+
+		static void AddComponent(GameObject go, List<string> tokens, List<Pending> pending)
+		{
+			string typeName = tokens[0].Substring(1);
+			Type type = FindType(typeName);
+			if (type == null) throw new FormatException("unknown component type " + typeName);
+			Component c = type == typeof(Transform) ? go.transform : go.AddComponent(type);
+			for (int i = 1; i < tokens.Count; i++) {
+				string key, value;
+				Split(tokens[i], out key, out value);
+				if (key == "enabled" && c is Behaviour) {
+					((Behaviour)c).enabledSelf = bool.Parse(value);
+					continue;
+				}
+				FieldInfo field = FindField(type, key);
+				if (field == null) throw new FormatException(typeName + " has no serialized field " + key);
+				Pending p = new Pending();
+				p.target = c;
+				p.field = field;
+				p.value = value;
+				pending.Add(p);
+			}
+		}
+
+		internal static FieldInfo FindField(Type type, string name)
+		{
+			for (Type t = type; t != null; t = t.BaseType) {
+				FieldInfo f = t.GetField(name, Flags | BindingFlags.DeclaredOnly);
+				if (f != null) return Cloner.IsSerialized(f) ? f : null;
+			}
+			return null;
+		}
+
+		internal static Type FindType(string name)
+		{
+			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies()) {
+				Type t = a.GetType(name) ?? a.GetType("UnityEngine." + name);
+				if (t != null && typeof(Component).IsAssignableFrom(t)) return t;
+			}
+			return null;
+		}
+
+		static void Split(string token, out string key, out string value)
+		{
+			int eq = token.IndexOf('=');
+			if (eq < 0) throw new FormatException("expected key=value, not " + token);
+			key = token.Substring(0, eq);
+			value = token.Substring(eq + 1);
+		}
+
+		static List<string> Tokenize(string line)
+		{
+			List<string> tokens = new List<string>();
+			StringBuilder current = new StringBuilder();
+			bool quoted = false, any = false;
+			for (int i = 0; i < line.Length; i++) {
+				char ch = line[i];
+				if (ch == '"') {
+					quoted = !quoted;
+					any = true;
+				} else if (ch == '\\' && quoted && i + 1 < line.Length) {
+					char next = line[++i];
+					current.Append(next == 'n' ? '\n' : next);
+				} else if (char.IsWhiteSpace(ch) && !quoted) {
+					if (any || current.Length > 0) tokens.Add(current.ToString());
+					current.Length = 0;
+					any = false;
+				} else {
+					current.Append(ch);
+				}
+			}
+			if (any || current.Length > 0) tokens.Add(current.ToString());
+			return tokens;
+		}
+
+		internal static object ParseValue(string value, Type type, GameObject root)
+		{
+			if (type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))) {
+				Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+				string[] parts = value.Length == 0 ? new string[0] : value.Split(';');
+				IList list = type.IsArray ? (IList)Array.CreateInstance(element, parts.Length) : (IList)Activator.CreateInstance(type);
+				for (int i = 0; i < parts.Length; i++) {
+					object item = ParseValue(parts[i], element, root);
+					if (type.IsArray) list[i] = item;
+					else list.Add(item);
+				}
+				return list;
+			}
+			if (value == "null" && !type.IsValueType) return null;
+			if (type == typeof(string)) return value;
+			if (type.IsEnum) return Enum.Parse(type, value, true);
+			if (type.IsPrimitive) return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+			if (type == typeof(Vector2) || type == typeof(Vector3) || type == typeof(Color) || type == typeof(Rect) || type == typeof(Quaternion)) {
+				float[] f = Floats(value);
+				if (type == typeof(Vector2)) return new Vector2(f[0], f[1]);
+				if (type == typeof(Vector3)) return new Vector3(f[0], f[1], f.Length > 2 ? f[2] : 0);
+				if (type == typeof(Quaternion)) return Quaternion.Euler(f[0], f[1], f[2]);
+				if (type == typeof(Rect)) return new Rect(f[0], f[1], f[2], f[3]);
+				return new Color(f[0], f[1], f[2], f.Length > 3 ? f[3] : 1);
+			}
+			if (type == typeof(AnimationClip)) return AnimationClip.Parse(value);
+			if (typeof(Object).IsAssignableFrom(type)) {
+				GameObject go;
+				if (value.StartsWith("@")) {
+					go = value.Length == 1 ? root : ((object)root.transform.Find(value.Substring(1)) == null ? null : root.transform.Find(value.Substring(1)).gameObject);
+					if ((object)go == null) throw new FormatException("no part " + value + " in the prefab");
+				} else if (value.StartsWith("$")) {
+					Object asset = Resources.Load(value.Substring(1), typeof(Component).IsAssignableFrom(type) ? typeof(GameObject) : type);
+					if ((object)asset == null) throw new FormatException("no asset " + value);
+					go = asset as GameObject;
+					if ((object)go == null) return asset;
+				} else {
+					throw new FormatException("a reference starts with @ or $: " + value);
+				}
+				if (type.IsAssignableFrom(typeof(GameObject))) return go;
+				Component c = go.GetComponent(type);
+				if ((object)c == null) throw new FormatException(value + " has no " + type.Name);
+				return c;
+			}
+			throw new FormatException("cannot read a " + type.Name + " from prefab data");
+		}
+
+		static float[] Floats(string value)
+		{
+			string[] parts = value.Split(',');
+			float[] f = new float[parts.Length];
+			for (int i = 0; i < parts.Length; i++) f[i] = float.Parse(parts[i], CultureInfo.InvariantCulture);
+			return f;
+		}
+	}
+}

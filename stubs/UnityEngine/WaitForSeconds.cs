@@ -1,0 +1,14 @@
+// Stand-in for UnityEngine.WaitForSeconds: a coroutine resumes once this much game time has passed.
+namespace UnityEngine
+{
+	public sealed class WaitForSeconds : YieldInstruction
+	{
+		internal readonly float seconds;
+		internal float resumeAt = -1;
+
+		public WaitForSeconds(float seconds)
+		{
+			this.seconds = seconds;
+		}
+	}
+}
