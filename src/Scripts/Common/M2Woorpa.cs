@@ -28,7 +28,7 @@ public class M2Wrapper : MonoBehaviour {
 			attributeMap.Add("Message", Manager.UserProfileManager.CachedMsg);
 			attributeMap.Add("PopupIcon", "icon_caution");
 			attributeMap.Add("OKButtonLabel", localization.Get("txt_OK"));			
-			Definition def = new Definition(((int)PopupType.Simple).ToString());
+			Definition def = new Definition(((int)PopupType.Massage).ToString());
 			def.AttributeMap = attributeMap;
 			Manager.PopupManager.ShowPopup(null, def);			
 		}
@@ -237,7 +237,7 @@ public class M2Wrapper : MonoBehaviour {
 		attributeMap.Add("Message", string.Format(localization.Get("txt_IAPSuccessMsg"), quantity));
 		attributeMap.Add("OKButtonLabel", localization.Get("txt_OK"));
 		attributeMap.Add("PopupIcon", "icon_caution");
-		Definition popupDef = new Definition(((int)PopupType.Simple).ToString());
+		Definition popupDef = new Definition(((int)PopupType.Massage).ToString());
 		popupDef.AttributeMap = attributeMap;
 		if(Manager.CurrentStore == Enum.GetName(typeof(Manager.Store), Manager.Store.Amazon))
 		{
@@ -274,7 +274,7 @@ public class M2Wrapper : MonoBehaviour {
 		attributeMap.Add("Message", msg);
 		attributeMap.Add("PopupIcon", "caution_title");
 		attributeMap.Add("OKButtonLabel", localization.Get("txt_OK"));
-		Definition def = new Definition(((int)PopupType.Simple).ToString());
+		Definition def = new Definition(((int)PopupType.Massage).ToString());
 		def.AttributeMap = attributeMap;
 		Manager.PopupManager.ShowPopup(null, def);
 	}

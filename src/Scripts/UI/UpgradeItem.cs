@@ -21,7 +21,7 @@ public class UpgradeItem : UITabController
         UpgradeButton btn;
         Dictionary<string, int> allIngameItem = new Dictionary<string, int>(profile.InGameItemQty);
         List<Definition> allGameModeItemList;
-        if (profile.GameMode == GameMode.PVE)
+        if (profile.GameMode == GamePlayMode.PVE)
         {
             allGameModeItemList = Extensions.ArrayToList<Definition>(Manager.ItemConfig.GetSharedInGameItemList());
             allGameModeItemList.AddRange(Extensions.ArrayToList<Definition>(Manager.ItemConfig.GetPVEInGameItemList()));

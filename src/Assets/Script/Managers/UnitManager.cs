@@ -428,7 +428,7 @@ public class UnitManager : MonoBehaviour {
                         scaleValue.x *= -1;
                         character.transform.localScale = scaleValue;
 
-                        if (character.UnitType == UnitType.Portal)
+                        if (character.UnitType == UnitType.Base)
                         {
 
                             Collider[] cols = character.GetComponentsInChildren<Collider>();
@@ -604,7 +604,7 @@ public class UnitManager : MonoBehaviour {
                 resourcePath = RESOURCE_ARMY_DIR + style + "/" + summonKey;
 
                 break;
-            case UnitType.Portal:
+            case UnitType.Base:
                 levelSetting = Manager.LevelConfig.GetLevelSetting(LevelManager.CurrentLevel);
                 resourcePath = RESOURCE_ARMY_DIR + (string)levelSetting.GetAttributeValue("portalResourceName");
                 break;
@@ -702,7 +702,7 @@ public class UnitManager : MonoBehaviour {
         }
 
         //check lose
-        if (playerWinLose == PlayerWinLose.None)
+        if (playerWinLose == PlayerWinLose.Normal)
         {
             if (character.UnitOwner == UnitOwner.Player)
             {
@@ -774,7 +774,7 @@ public class UnitManager : MonoBehaviour {
         List<string> enemyList = new List<string>(unitCounter.EnemySpawnList.Keys);
         foreach (string enemyName in enemyList)
         {
-            if (unitCounter.EnemySpawnList[enemyName].UnitType != UnitType.Portal)
+            if (unitCounter.EnemySpawnList[enemyName].UnitType != UnitType.Base)
             {
                 unitCounter.EnemySpawnList[enemyName].DealDamage(10000f);
             }
@@ -793,7 +793,7 @@ public class UnitManager : MonoBehaviour {
 
             foreach (KeyValuePair<string, Character> kp in keyPairUnit)
             {
-                if (kp.Value != summonedHero && kp.Value.UnitType != UnitType.Portal)
+                if (kp.Value != summonedHero && kp.Value.UnitType != UnitType.Base)
                 {
                     if (playerWinLose == PlayerWinLose.Win || playerWinLose == PlayerWinLose.Draw)
                         kp.Value.Fsm.SendEvent("VICTORY");
@@ -813,7 +813,7 @@ public class UnitManager : MonoBehaviour {
 
             foreach (KeyValuePair<string, Character> kp in keyPairUnit)
             {
-                if (kp.Value.UnitType != UnitType.Portal)
+                if (kp.Value.UnitType != UnitType.Base)
                 {
                     if (winLose == PlayerWinLose.Win || winLose == PlayerWinLose.Draw)
                         kp.Value.Fsm.SendEvent("VICTORY");

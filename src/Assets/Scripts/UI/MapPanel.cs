@@ -426,7 +426,7 @@ public class MapPanel : MonoBehaviour
         attMap.Add("Title", loc.Get("txt_Unlock"));
         attMap.Add("OKButtonPosition", "318,5");
 
-        Definition msgDef = new Definition("9");
+        Definition msgDef = new Definition("1");
         msgDef.AttributeMap = attMap;
 
         Manager.PopupManager.ShowPopup(ConfirmUnlockDungeon, msgDef);

@@ -42,7 +42,7 @@ public class InfoPanel : MonoBehaviour {
 		levelDef = Manager.LevelConfig.GetLevel(Manager.DungeonConfig.GetStageLevel(currentProfile.CurrentDungeon, currentProfile.CurrentStage));
 
 		Localization lo = Localization.instance;
-		if(Manager.UserProfileManager.GetSelectedProfile().GameMode == GameMode.Adventure) {
+		if(Manager.UserProfileManager.GetSelectedProfile().GameMode == GamePlayMode.PVE) {
 			setupDisplayEnemy();
 		}
 		

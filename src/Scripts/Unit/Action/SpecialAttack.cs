@@ -59,7 +59,7 @@ public class SpecialAttack : Action {
 			ammo.AttackPower = power;
 			ammo.CriticalRate = criticalRate;
 			ammo.KnockbackDistance = knockbackDistance;
-			if(OwnerCharacter.UnitOwner == Unit.Owner.Enemy) {
+			if(OwnerCharacter.UnitOwner == UnitOwner.Enemy) {
 				ammo.FlyingDirection = Character.Direction.Right;
 				ammo.gameObject.layer = 9;
 			}

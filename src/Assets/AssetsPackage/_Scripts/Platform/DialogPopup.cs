@@ -188,7 +188,7 @@ public class DialogPopup : PopupController
 		{
 			if (this.responseHandler != null)
 			{
-				this.responseHandler(PopupController.PopupResponse.Confirm);
+				this.responseHandler(PopupResponse.Confirm);
 			}
 			this.LoadNextDialog();
 		}
@@ -196,7 +196,7 @@ public class DialogPopup : PopupController
 		{
 			if (this.responseHandler != null)
 			{
-				this.responseHandler(PopupController.PopupResponse.Close);
+				this.responseHandler(PopupResponse.Close);
 			}
 			Manager.PopupManager.HidePopup(this.showTicket);
 		}

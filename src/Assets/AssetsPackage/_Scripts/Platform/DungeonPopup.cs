@@ -162,7 +162,7 @@ public class DungeonPopup : PopupController
 			this.UnlockDungeon();
 			if (this.responseHandler != null)
 			{
-				this.responseHandler(PopupController.PopupResponse.Confirm);
+				this.responseHandler(PopupResponse.Confirm);
 			}
 			Manager.PopupManager.HidePopup(this.showTicket);
 		}

@@ -236,7 +236,7 @@ public class LobbyPopup : PopupController
 		base.FinishHide();
 		if (this.isCompleteCountDown && this.responseHandler != null)
 		{
-			this.responseHandler(PopupController.PopupResponse.Timesup);
+			this.responseHandler(PopupResponse.Timesup);
 		}
 		UnityEngine.Object.Destroy(base.gameObject);
 	}

@@ -263,7 +263,7 @@ public class PausePopup : PopupController
 
     public void OnGUI2()
     {
-        if (Manager.UserProfileManager.GetSelectedProfile().GameMode == GameMode.ArcadeMode)
+        if (Manager.UserProfileManager.GetSelectedProfile().GameMode == GamePlayMode.PVE)
         {
             GUI.color = new Color(0,0,0,0);
             if(GUI.Button(new Rect(Screen.width - 100, Screen.height / 2-50, 100, 100), "Win"))

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PVPAlert : MonoBehaviour
+{
+	public bool showArrow;
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class TweenScaleWithBounce : UITweener
+{
+	public bool reverseTween;
+
+	protected override void OnUpdate(float factor, bool isFinished)
+	{
+		throw new System.NotImplementedException();
+	}
+}

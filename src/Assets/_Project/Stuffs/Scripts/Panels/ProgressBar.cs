@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ProgressBar : MonoBehaviour
+{
+	public void UnitDead(object sender)
+	{
+		throw new System.NotImplementedException();
+	}
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+// The scene objects that the tutorial's PlayMaker actions reach.
+public class TutorialObjectCollector : MonoBehaviour
+{
+	public TutorialManager tutorialManager;
+	public CameraMove cameraMove;
+	public UnitManager unitManager;
+	public HeroControlButton moveLeft;
+	public HeroControlButton moveRight;
+	public MPButton mpButton;
+	public SkillButton skillButton;
+	public SummonButton summonButton;
+	public SlotItemButton slotItemButton;
+	public MPGenerator mpGenerator;
+	public ItemPanel itemPanel;
+}

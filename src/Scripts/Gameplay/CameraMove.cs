@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class CameraMove : MonoBehaviour
+{
+	public void ChangeTarget(GameObject target)
+	{
+		throw new System.NotImplementedException();
+	}
+}

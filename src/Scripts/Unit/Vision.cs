@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Vision : MonoBehaviour
+{
+	public bool HasRightTarget
+	{
+		get { throw new System.NotImplementedException(); }
+	}
+}
