@@ -28,7 +28,10 @@ namespace UnityEngine
 		// An empty scene at time zero; the assets are read again, the PlayerPrefs file is read again.
 		public static void Reset()
 		{
-			foreach (GameObject go in sceneObjects.ToArray()) go.destroyed = true;
+			foreach (GameObject go in sceneObjects.ToArray()) {
+				go.destroyed = true;
+				foreach (Component c in go.components) c.destroyed = true;
+			}
 			sceneObjects.Clear();
 			pendingStart.Clear();
 			coroutines.Clear();
