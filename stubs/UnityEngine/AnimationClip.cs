@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.AnimationClip: a named clip with a length and its events.
-// In prefab data a clip is written "name:length", then any events as ":time=Function" or ":time=Function(int)".
+// In prefab data a clip is written "name:length", then any events as ":time=Function" or ":time=Function(int)", and its
+// wrap mode as ":Loop" (or another WrapMode name).
 using System.Collections.Generic;
 using System.Globalization;
 
@@ -20,6 +21,10 @@ namespace UnityEngine
 			List<AnimationEvent> list = new List<AnimationEvent>();
 			for (int i = 2; i < parts.Length; i++) {
 				string[] ev = parts[i].Split('=');
+				if (ev.Length == 1) {
+					clip.wrapMode = (WrapMode)System.Enum.Parse(typeof(WrapMode), ev[0]);
+					continue;
+				}
 				AnimationEvent e = new AnimationEvent();
 				e.time = float.Parse(ev[0], CultureInfo.InvariantCulture);
 				e.functionName = ev[1];
