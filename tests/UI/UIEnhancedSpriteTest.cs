@@ -9,7 +9,7 @@ public class UIEnhancedSpriteTest : GameTest
 	[InlineData(false, false, "1,1 1,0 0,0 0,1")]
 	[InlineData(false, true, "0,1 0,0 1,0 1,1")]
 	[InlineData(true, false, "1,0 1,1 0,1 0,0")]
-	[InlineData(true, true, "0,1 0,0 1,0 1,1")] // as the code has it: both flips give the horizontal one
+	[InlineData(true, true, "0,0 0,1 1,1 1,0")]
 	public void FillsTheQuadWithFlippedUVs(bool vflip, bool hflip, string corners)
 	{
 		GameObject go = Engine.Build("Sprite\n\t+UIEnhancedSprite color=1,0,0,1 vflip=" + vflip + " hflip=" + hflip);

@@ -27,10 +27,10 @@ public class UIEnhancedSprite : UISprite
 		}
 		else if(vflip && hflip)
 		{
-			uvs.Add(new Vector2(uv0.x, uv1.y));
-			uvs.Add(uv0);			
-			uvs.Add(new Vector2(uv1.x, uv0.y));
-			uvs.Add(uv1);			
+			uvs.Add(uv0);
+			uvs.Add(new Vector2(uv0.x, uv1.y));			
+			uvs.Add(uv1);
+			uvs.Add(new Vector2(uv1.x, uv0.y));			
 		}
 		else if(hflip)
 		{
