@@ -1,0 +1,5 @@
+// The PVP enemy's MP.
+public struct MPData
+{
+	public float CurrentMP;
+}

@@ -1,0 +1,36 @@
+using System.Collections.Generic;
+
+// A fighting unit; its stats and drops come from its configuration (IConfiguration.SetupConfig).
+public class Character : Unit
+{
+	private float attackDamage;
+	private float moveSpeed;
+	private Dictionary<string, Dictionary<string, string>> basicItemDict;
+	private Dictionary<string, float> itemList;
+
+	public float AttackDamage
+	{
+		get { return attackDamage; }
+		set { attackDamage = value; }
+	}
+
+	public float MoveSpeed
+	{
+		get { return moveSpeed; }
+		set { moveSpeed = value; }
+	}
+
+	// Basic drops (Coins, Gems, MP): item key -> "prob" and "quantity".
+	public Dictionary<string, Dictionary<string, string>> BasicItemDict
+	{
+		get { return basicItemDict; }
+		set { basicItemDict = value; }
+	}
+
+	// Item drops: item key -> probability (1 or more: always dropped).
+	public Dictionary<string, float> ItemList
+	{
+		get { return itemList; }
+		set { itemList = value; }
+	}
+}

@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+
+// The player's (or the PVP enemy's) hero.
+public class Hero : Character
+{
+	private Dictionary<string, ObjectLevelDefinition> specialAttacks;
+
+	// The equipped special attacks: key -> its level (damage per hit).
+	public Dictionary<string, ObjectLevelDefinition> SpecialAttacks
+	{
+		get { return specialAttacks; }
+		set { specialAttacks = value; }
+	}
+}
