@@ -1,3 +1,5 @@
+using UnityEngine;
+using System.Collections;
 using System.Collections.Generic;
 
 // The player's (or the PVP enemy's) hero.
@@ -10,5 +12,18 @@ public class Hero : Character
 	{
 		get { return specialAttacks; }
 		set { specialAttacks = value; }
+	}
+
+	public string HeroKey { get; set; }
+
+	public Vector3 TargetPos { get; set; }
+
+	public bool SyncPosition { get; set; }
+
+	public float LifeRegenRate { get; set; }
+
+	public void HandleRequestSpecialAttack(byte eventCode, Hashtable evData)
+	{
+		throw new System.NotImplementedException();
 	}
 }

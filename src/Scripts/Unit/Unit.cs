@@ -17,4 +17,28 @@ public class Unit : MonoBehaviour
 		get { return maxHp; }
 		set { maxHp = value; }
 	}
+
+	public float Defense { get; set; }
+
+	public BoxCollider BodyCollider { get; set; }
+
+	public Transform UnitTransform { get; set; }
+
+	public string LastAnimationName { get; set; }
+
+	public bool IsVisible
+	{
+		get { throw new System.NotImplementedException(); }
+		set { throw new System.NotImplementedException(); }
+	}
+
+	public void DealDamage(float damage)
+	{
+		throw new System.NotImplementedException();
+	}
+
+	public void DealDamage(float power, float criticalRate, float knockbackDistance)
+	{
+		throw new System.NotImplementedException();
+	}
 }

@@ -20,4 +20,14 @@ public static class Manager
 	public static Configuration GiftConfig { get; internal set; }
 	public static Configuration PackageConfig { get; internal set; }
 	public static UserProfileManager UserProfileManager { get; internal set; }
+	public static PopupManager PopupManager { get; internal set; }
+	public static SceneManager SceneManager { get; internal set; }
+	public static AudioManager Audio { get; internal set; }
+	public static M2Wrapper M2Wrapper { get; internal set; }
+	public static UpgradeManager UpgradeManager { get; internal set; }
+	public static DailyRewardManager DailyRewardManager { get; internal set; }
+	public static NetworkEventManager NetworkEventManager { get; internal set; }
+	public static PhotonNetworkManager PhotonNetworkManager { get; internal set; }
+	public static RequestManager RequestManager { get; internal set; }
+	public static ResponseManager ResponseManager { get; internal set; }
 }

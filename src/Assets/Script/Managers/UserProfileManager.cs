@@ -19,6 +19,8 @@ public class UserProfileManager : MonoBehaviour
 		recRewardList = rewards.Length == 0 ? new List<string>() : new List<string>(rewards.Split(','));
 	}
 
+	public PVPProfile EnemyProfile { get; set; }
+
 	public string LastVersion
 	{
 		get { return lastVersion; }

@@ -4,7 +4,7 @@ public class TweenScaleWithBounce : UITweener
 {
 	public bool reverseTween;
 
-	protected override void OnUpdate(float factor, bool isFinished)
+	protected override void OnUpdate(float factor)
 	{
 		throw new System.NotImplementedException();
 	}
