@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-// The base of a unit's attacks (on the unit's Character, run by its animation events): the opposing units whose body is
+// The base of a unit's attacks (on the unit's Character or a part of it, run by animation events): the opposing units whose body is
 // inside the attack's range (a trigger collider whose PhysicsEventDispatcher reports who enters and leaves), the hit, the
 // combo (the hit of the attack's animation now due) and the cooldown (seconds left before the next attack).
 public class Action : MonoBehaviour {
@@ -56,7 +56,9 @@ public class Action : MonoBehaviour {
 	}
 
 	void Awake() {
-		owner = GetComponent<Character>();
+		for (Transform t = transform; owner == null && t != null; t = t.parent) {
+			owner = t.GetComponent<Character>();
+		}
 		if (range != null) {
 			range.TriggerEnterHandler += EnterRange;
 			range.TriggerExitHandler += LeaveRange;
