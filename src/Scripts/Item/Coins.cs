@@ -1,5 +1,6 @@
 using UnityEngine;
 
+// The coin pickup (DropItemsManager counts its coins).
 public class Coins : Item
 {
 }

@@ -1,7 +1,11 @@
 using UnityEngine;
+using System.Collections;
 using System.Collections.Generic;
 
-// A fighting unit; its stats and drops come from its configuration (IConfiguration.SetupConfig).
+// A fighting unit; its stats and drops come from its configuration (IConfiguration.SetupConfig). Its PlayMakerFSM runs its
+// behaviour; the unit itself moves its root along MoveDirection at MoveSpeed. When its life runs out it raises
+// beforeDeadEvent (a handler may revive it by giving life back), then unitDeadEvent, and deathDuration seconds later
+// unitDestroyEvent, and its root is destroyed.
 public class Character : Unit
 {
 	public enum Direction
@@ -16,9 +20,13 @@ public class Character : Unit
 	public event UnitEventHandler unitDestroyEvent;
 	public DealDamageDelegate dealDamageDelegate;
 	public bool isMainUnit;
+	public float deathDuration = 1f;
 
 	private float attackDamage;
 	private float moveSpeed;
+	private Direction moveDirection = Direction.None;
+	private bool frozen;
+	private bool dead;
 	private Dictionary<string, Dictionary<string, string>> basicItemDict;
 	private Dictionary<string, float> itemList;
 
@@ -58,17 +66,100 @@ public class Character : Unit
 
 	public GamePlayMode GameMode { get; set; }
 
+	// On the mirrored (PVP enemy) side: its left and right are the world's right and left.
 	public bool InverseDirection { get; set; }
 
-	public Direction MoveDirection { get; set; }
+	public Direction MoveDirection
+	{
+		get { return moveDirection; }
+		set { moveDirection = value; }
+	}
 
 	public PlayMakerFSM Fsm
 	{
-		get { throw new System.NotImplementedException(); }
+		get { return GetComponent<PlayMakerFSM>(); }
 	}
 
+	// Stops (or resumes) the unit: its state machine, its animations and its moving.
 	public void TriggerFreezeUnit(bool freeze)
 	{
-		throw new System.NotImplementedException();
+		frozen = freeze;
+		Fsm.enabled = !freeze;
+		foreach (Animation a in GetComponentsInChildren<Animation>())
+		{
+			a.enabled = !freeze;
+		}
+		foreach (exSpriteAnimation a in GetComponentsInChildren<exSpriteAnimation>())
+		{
+			a.enabled = !freeze;
+		}
+	}
+
+	public override void DealDamage(float damage)
+	{
+		if (dead)
+		{
+			return;
+		}
+		base.DealDamage(damage);
+		if (dealDamageDelegate != null)
+		{
+			dealDamageDelegate();
+		}
+		if (Hp <= 0f)
+		{
+			Die();
+		}
+	}
+
+	// Pushed back towards its own side; portals stand.
+	protected override void KnockBack(float distance)
+	{
+		if (UnitType != UnitType.Base)
+		{
+			transform.parent.position += new Vector3(UnitOwner == UnitOwner.Player ? -distance : distance, 0, 0);
+		}
+	}
+
+	protected virtual void Update()
+	{
+		if (dead || frozen || moveDirection == Direction.None)
+		{
+			return;
+		}
+		float step = moveSpeed * Time.deltaTime;
+		if ((moveDirection == Direction.Left) != InverseDirection)
+		{
+			step = -step;
+		}
+		transform.parent.position += new Vector3(step, 0, 0);
+	}
+
+	private void Die()
+	{
+		if (beforeDeadEvent != null)
+		{
+			beforeDeadEvent(this);
+		}
+		if (Hp > 0f)
+		{
+			return;
+		}
+		dead = true;
+		if (unitDeadEvent != null)
+		{
+			unitDeadEvent(this);
+		}
+		StartCoroutine(Remove());
+	}
+
+	private IEnumerator Remove()
+	{
+		yield return new WaitForSeconds(deathDuration);
+		if (unitDestroyEvent != null)
+		{
+			unitDestroyEvent(this);
+		}
+		Destroy(transform.parent.gameObject);
 	}
 }

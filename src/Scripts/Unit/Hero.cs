@@ -2,9 +2,11 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-// The player's (or the PVP enemy's) hero.
+// The player's (or the PVP enemy's) hero; it regains life over time (auto-heroes are set not to).
 public class Hero : Character
 {
+	public float lifeRegenRate;
+
 	private Dictionary<string, ObjectLevelDefinition> specialAttacks;
 
 	// The equipped special attacks: key -> its level (damage per hit).
@@ -20,7 +22,21 @@ public class Hero : Character
 
 	public bool SyncPosition { get; set; }
 
-	public float LifeRegenRate { get; set; }
+	// Life per second.
+	public float LifeRegenRate
+	{
+		get { return lifeRegenRate; }
+		set { lifeRegenRate = value; }
+	}
+
+	protected override void Update()
+	{
+		base.Update();
+		if (Hp > 0f && Hp < MaxHp)
+		{
+			Hp = Mathf.Min(MaxHp, Hp + lifeRegenRate * Time.deltaTime);
+		}
+	}
 
 	public void HandleRequestSpecialAttack(byte eventCode, Hashtable evData)
 	{

@@ -1,11 +1,25 @@
 using UnityEngine;
 
+// The match clock (PVP): seconds played, up to the time limit; disabled, it stops.
 public class GameTimer : MonoBehaviour
 {
-	public float TimeLimit { get; set; }
+	[SerializeField]
+	private float timeLimit = 180f;
+
+	private float elapsed;
+
+	public float TimeLimit
+	{
+		get { return timeLimit; }
+	}
 
 	public float GetTimeBaseOnSecond()
 	{
-		throw new System.NotImplementedException();
+		return elapsed;
+	}
+
+	private void Update()
+	{
+		elapsed = Mathf.Min(elapsed + Time.deltaTime, timeLimit);
 	}
 }

@@ -1,15 +1,127 @@
 using UnityEngine;
+using System.Collections;
 
+// The course of a battle, on GameCore: the level played (from the selected profile's dungeon and stage), the start (the
+// in-game panel's stage message; a PVP battle waits for its peer), and the end. The end comes from UnitManager's
+// win/lose checks, from the match clock running out (a draw) or from ProcessGameEnd: the units hear VICTORY/DEFEAT, a
+// win saves its award and what was picked and advances the profile's stage progress, and the Result popup shows it all.
 public class LevelManager : MonoBehaviour
 {
+	private static readonly string[] RESULT_TITLES = { null, "Victory", "Draw", "Fail" };
+
 	public static int CurrentLevel { get; set; }
 
 	public PlayerWinLose playerWinLose;
 
+	[SerializeField]
+	private GameObject inGamePanel;
+
+	private UserProfile userProfile;
+	private UnitManager unitManager;
+	private GameTimer gameTimer;
+
 	public bool PendingStartGame { get; set; }
+
+	private void Awake()
+	{
+		userProfile = Manager.UserProfileManager.GetSelectedProfile();
+		CurrentLevel = Manager.DungeonConfig.GetStageLevel(userProfile.CurrentDungeon, userProfile.CurrentStage);
+		PendingStartGame = userProfile.GameMode == GamePlayMode.PVP;
+	}
+
+	private void Start()
+	{
+		unitManager = GetComponent<UnitManager>();
+		unitManager.winLoseHandler += WinLoseChanged;
+		if (userProfile.GameMode != GamePlayMode.PVE)
+		{
+			gameTimer = GameObject.Find("Timer").GetComponent<GameTimer>();
+		}
+		if (!PendingStartGame)
+		{
+			StartCoroutine(StartGame());
+		}
+	}
+
+	// A frame later, when every scene script has started.
+	private IEnumerator StartGame()
+	{
+		yield return null;
+		if (inGamePanel != null)
+		{
+			inGamePanel.SendMessage("StartInGameEffect");
+		}
+	}
+
+	private void Update()
+	{
+		if (gameTimer != null && playerWinLose == PlayerWinLose.Normal && gameTimer.GetTimeBaseOnSecond() >= gameTimer.TimeLimit)
+		{
+			unitManager.ProcessTimeUp();
+			ProcessGameEnd(unitManager.CheckWinLose());
+		}
+	}
+
+	private void WinLoseChanged(object sender)
+	{
+		PlayerWinLose result = unitManager.CheckWinLose();
+		if (result != PlayerWinLose.Normal)
+		{
+			ProcessGameEnd(result);
+		}
+	}
 
 	public void ProcessGameEnd(PlayerWinLose winLose)
 	{
-		throw new System.NotImplementedException();
+		if (playerWinLose != PlayerWinLose.Normal)
+		{
+			return;
+		}
+		playerWinLose = winLose;
+		unitManager.BroadcastWinLoseEvent(UnitOwner.Player, winLose);
+		unitManager.BroadcastWinLoseEvent(UnitOwner.Enemy, winLose == PlayerWinLose.Win ? PlayerWinLose.Lose : winLose == PlayerWinLose.Lose ? PlayerWinLose.Win : winLose);
+		unitManager.GameFinish();
+		if (gameTimer != null)
+		{
+			gameTimer.enabled = false;
+		}
+
+		DropItemsManager dropItems = GetComponent<DropItemsManager>();
+		GetComponent<ItemManager>().CollectedCoin = dropItems.CollectedCoins;
+		Hashtable result = Utils.Hash(ResultPopup.KEY_RESULT_TITLE, RESULT_TITLES[(int)winLose], ResultPopup.KEY_BATTLE_RESULT, (int)winLose);
+		if (winLose == PlayerWinLose.Win)
+		{
+			int award = 0;
+			if (userProfile.GameMode == GamePlayMode.PVE)
+			{
+				award = int.Parse(Manager.LevelConfig.GetLevelSetting(CurrentLevel).GetAttributeValue("award"));
+				if (!userProfile.IsReplay())
+				{
+					userProfile.LevelProgress[userProfile.CurrentDungeon]++;
+				}
+			}
+			userProfile.Coins += award;
+			dropItems.SavePickedCoins();
+			dropItems.SavePickedItem();
+			userProfile.SaveUserProfile();
+			result[ResultPopup.KEY_AWARD_COIN_NUM] = award.ToString();
+			result[ResultPopup.KEY_PICKED_COIN_NUM] = dropItems.CollectedCoins.ToString();
+			result[ResultPopup.KEY_PICKED_GEM_NUM] = dropItems.CollectedGems.ToString();
+			if (dropItems.PickedList.Count > 0)
+			{
+				result[ResultPopup.KEY_PICKED_ITEM_ICONS] = dropItems.GetPickedItemIcons(false);
+			}
+		}
+		Definition def = new Definition(((int)PopupType.Result).ToString());
+		def.AttributeMap = result;
+		Manager.PopupManager.ShowPopup(ResultResponse, def);
+	}
+
+	private void ResultResponse(PopupResponse response)
+	{
+		if (response == PopupResponse.Confirm)
+		{
+			Manager.SceneManager.LoadScene(Scene.MapSelection);
+		}
 	}
 }

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
+// The units on the field of each side by spawn name, and the running count of spawns of each side (spawn names, z order).
 public class UnitCounter
 {
 	private string[] heroKeys;
@@ -28,16 +29,44 @@ public class UnitCounter
 
 	public void AddSummonCounter(Character character)
 	{
-		throw new System.NotImplementedException();
+		if (character.UnitOwner == UnitOwner.Player)
+		{
+			playerSpawnList[character.SummonName] = character;
+			PlayerSummonCount++;
+		}
+		else
+		{
+			enemySpawnList[character.SummonName] = character;
+			EnemySummonCount++;
+		}
 	}
 
 	public void ReduceSummonCounter(Character character)
 	{
-		throw new System.NotImplementedException();
+		if (character.UnitOwner == UnitOwner.Player)
+		{
+			playerSpawnList.Remove(character.SummonName);
+		}
+		else
+		{
+			enemySpawnList.Remove(character.SummonName);
+		}
 	}
 
+	// An auto-hero may be summoned only while it is not on the field; any other unit at any time.
 	public bool IsValidSpwan(string key)
 	{
-		throw new System.NotImplementedException();
+		if (System.Array.IndexOf(heroKeys, key) < 0)
+		{
+			return true;
+		}
+		foreach (Character character in playerSpawnList.Values)
+		{
+			if (character.SummonKey == key)
+			{
+				return false;
+			}
+		}
+		return true;
 	}
 }

@@ -1,0 +1,22 @@
+using UnityEngine;
+using Xunit;
+
+// J22 (PVE) and J25: UnitManager and EnvManager start a battle.
+public class BattleStartTest : GameTest
+{
+	[Fact]
+	public void PveBattleStartsWithPortalsHeroAndEnvUnits()
+	{
+		StartGame();
+		GameObject battle = BattleScene.Build();
+		UnitManager units = battle.GetComponentInChildren<UnitManager>();
+
+		Assert.Equal(1.75f, units.HomePortal.transform.parent.position.x);
+		Assert.Equal("Hero_Hero1", units.SummonedHero.SummonName);
+		Assert.Equal(500f, units.SummonedHero.Hp);
+		Assert.Equal(new[] { "PortalA", "Hero_Hero1", "Summon_02_W01", "Summon_03_W01" }, new System.Collections.Generic.List<string>(units.UnitCounter.PlayerSpawnList.Keys));
+		Assert.Equal(1200f, units.EnemyPortal.MaxHp);
+		Assert.Equal("Enemy", units.EnemyPortal.transform.parent.parent.name);
+		Assert.Equal("BG01(Clone)", GameObject.Find("StageBG").transform.GetChild(0).name);
+	}
+}
