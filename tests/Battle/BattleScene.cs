@@ -7,7 +7,7 @@ using UnityEngine;
 //   GameCore     LevelManager, EnvManager, ItemManager, UnitManager, DropItemsManager, WaveResolver, ReviveManager,
 //                MPGenerator (Start in this order) and its PlayMakerFSM: "Setup" (SummonSetup) -START-> "Play"
 //                (SummonControl, HeroControl) -GAME_OVER-> "GameEnd"
-//   Unit/Player, Unit/Enemy, StageBG (the map's bounds, x 0..29), ProgressBar, Timer (GameTimer)
+//   Unit/Player, Unit/Enemy, StageBG and StageBGPVP (the map's bounds, x 0..29), ProgressBar, Timer (GameTimer)
 //   UI           InGamePanel, HomeAlert, the arrows Left/Right (HeroControlButton), AutoHeroControl (Slot0-1,
 //                AutoHeroSummonButton) and SummonControl (Slot2-5, SummonButton)
 // Build runs the first frame (units spawn, the summon buttons are set up) and starts the "Play" state.
@@ -28,6 +28,8 @@ public static class BattleScene
 		Player
 		Enemy
 	StageBG
+		+BoxCollider size=29,10,1 center=14.5,5,0
+	StageBGPVP
 		+BoxCollider size=29,10,1 center=14.5,5,0
 	ProgressBar
 		+ProgressBar
