@@ -1,13 +1,25 @@
 using UnityEngine;
 
+// The device's connection and the player's name and picture as other players see them.
 public class NetworkEventManager : MonoBehaviour
 {
-	public string PlayerName { get; set; }
+	[SerializeField]
+	private string playerName;
+	[SerializeField]
+	private string playerPic;
 
-	public string PlayerPic { get; set; }
+	public string PlayerName
+	{
+		get { return playerName; }
+	}
+
+	public string PlayerPic
+	{
+		get { return playerPic; }
+	}
 
 	public bool IsConnectedToInternet()
 	{
-		throw new System.NotImplementedException();
+		return Application.internetReachability != NetworkReachability.NotReachable;
 	}
 }

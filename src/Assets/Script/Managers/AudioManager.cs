@@ -1,26 +1,43 @@
 using UnityEngine;
 
+// Plays the background music and the sound effects on its two sources, at the volumes the player chose.
 public class AudioManager : MonoBehaviour
 {
-	public SoundControl SoundControl { get; set; }
+	[SerializeField]
+	private AudioSource music;
+	[SerializeField]
+	private AudioSource sound;
+
+	public SoundControl SoundControl
+	{
+		get { return GetComponent<SoundControl>(); }
+	}
+
+	private void Start()
+	{
+		ReloadSoundVolume();
+	}
 
 	public void PlayBackgroundMusic(AudioClip clip)
 	{
-		throw new System.NotImplementedException();
+		PlayBackgroundMusic(clip, true);
 	}
 
 	public void PlayBackgroundMusic(AudioClip clip, bool loop)
 	{
-		throw new System.NotImplementedException();
+		music.clip = clip;
+		music.loop = loop;
+		music.Play();
 	}
 
 	public void Play(AudioClip clip)
 	{
-		throw new System.NotImplementedException();
+		sound.PlayOneShot(clip, 1f);
 	}
 
 	public void ReloadSoundVolume()
 	{
-		throw new System.NotImplementedException();
+		music.volume = Manager.UserProfileManager.BackgroundMusicVolume;
+		sound.volume = Manager.UserProfileManager.SoundEffectVolume;
 	}
 }

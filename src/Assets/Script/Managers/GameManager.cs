@@ -26,5 +26,11 @@ public class GameManager : MonoBehaviour
 		Manager.PackageConfig = new Configuration("Config/Package");
 		Manager.UserProfileManager = GetComponent<UserProfileManager>();
 		Manager.UserProfileManager.Load();
+		Manager.PopupManager = GetComponent<PopupManager>();
+		Manager.SceneManager = GetComponent<SceneManager>();
+		Manager.Audio = GetComponent<AudioManager>();
+		Manager.M2Wrapper = GetComponent<M2Wrapper>();
+		Manager.DailyRewardManager = GetComponent<DailyRewardManager>();
+		Manager.NetworkEventManager = GetComponent<NetworkEventManager>();
 	}
 }

@@ -1,5 +1,6 @@
 using UnityEngine;
 
+// The game's sound bank: the common effects (by CommonSFX), the numbered effects and the opening music.
 public class SoundControl : MonoBehaviour
 {
 	public enum CommonSFX
@@ -7,30 +8,47 @@ public class SoundControl : MonoBehaviour
 		PopupClose, Unlock, Warning, Message, Button02
 	}
 
-	public AudioClip BgmSound { get; set; }
+	[SerializeField]
+	private AudioClip[] commonSFX;
+	[SerializeField]
+	private AudioClip[] sfx;
+	[SerializeField]
+	private AudioClip bgmSound;
+	[SerializeField]
+	private AudioSource sound;
+	[SerializeField]
+	private AudioSource music;
+
+	public AudioClip BgmSound
+	{
+		get { return bgmSound; }
+	}
 
 	public void PlayCommonSFX(CommonSFX sfx)
 	{
-		throw new System.NotImplementedException();
+		PlayCommonSFX(sfx, 1f);
 	}
 
 	public void PlayCommonSFX(CommonSFX sfx, float volume)
 	{
-		throw new System.NotImplementedException();
+		sound.PlayOneShot(commonSFX[(int)sfx], volume);
 	}
 
 	public void PlaySFX(int index)
 	{
-		throw new System.NotImplementedException();
+		PlaySFX(index, false);
 	}
 
 	public void PlaySFX(int index, bool loop)
 	{
-		throw new System.NotImplementedException();
+		sound.clip = sfx[index];
+		sound.loop = loop;
+		sound.Play();
 	}
 
+	// Plays the music at a volume being chosen (the option slider), before it is kept.
 	public void PlayBGMWithVolume(float volume)
 	{
-		throw new System.NotImplementedException();
+		music.volume = volume;
 	}
 }

@@ -1,11 +1,15 @@
 using UnityEngine;
 
+// A popup's opening scale tween: from `from` to `to`, past it by a tenth on the way and back; reverseTween plays it backwards.
 public class TweenScaleWithBounce : UITweener
 {
+	public Vector3 from = Vector3.zero;
+	public Vector3 to = Vector3.one;
 	public bool reverseTween;
 
 	protected override void OnUpdate(float factor)
 	{
-		throw new System.NotImplementedException();
+		float f = reverseTween ? 1f - factor : factor;
+		transform.localScale = from + (to - from) * (f + 0.1f * Mathf.Sin(f * Mathf.PI));
 	}
 }

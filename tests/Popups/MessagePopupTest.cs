@@ -1,0 +1,95 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+// J1 the message popup, J10 its buttons and the PopupRoot preload list, and how PopupManager opens and hides popups.
+public class MessagePopupTest : GameTest
+{
+	List<PopupResponse> answers = new List<PopupResponse>();
+
+	PopupController Show(string id, params string[] keysAndValues)
+	{
+		Definition def = new Definition(id);
+		for (int i = 0; i < keysAndValues.Length; i += 2) def.AttributeMap.Add(keysAndValues[i], keysAndValues[i + 1]);
+		PopupController popup = Manager.PopupManager.ShowPopup(answers.Add, def);
+		Engine.Run(12);
+		return popup;
+	}
+
+	static GameObject Part(PopupController popup, string path)
+	{
+		return popup.transform.Find(path).gameObject;
+	}
+
+	[Fact]
+	public void MessagePopupShowsItsKeysAndAnswersConfirm()
+	{
+		StartGame();
+		PopupController popup = Show("1", "Title", "Warning", "Message", "Sure?", "PopupIcon", "caution_title", "OKButtonLabel", "Yes",
+			"CancelButtonLabel", "No", "MessagePosition", "10,20", "Image", "btn_PVP", "BannerVisible", "false");
+
+		Assert.Equal("Warning", Part(popup, "Win/Title").GetComponent<UILabel>().text);
+		Assert.Equal("Sure?", Part(popup, "Win/Message").GetComponent<UILabel>().text);
+		Assert.Equal(new Vector3(10, 20, -1), Part(popup, "Win/Message").transform.localPosition);
+		Assert.Equal("caution_title", Part(popup, "Win/Icon").GetComponent<UISprite>().spriteName);
+		Assert.True(Part(popup, "Win/Image").active);
+		Assert.False(Part(popup, "Win/Banner").active);
+		Assert.Equal("Yes", Part(popup, "Win/OK/L").GetComponent<UILabel>().text);
+		Assert.Equal("No", Part(popup, "Win/No/L").GetComponent<UILabel>().text);
+		Assert.False(Part(popup, "Win/X").active);
+
+		Click(Part(popup, "Win/OK"));
+		Engine.Run(12);
+		Assert.Equal(new[] { PopupResponse.FinishShow, PopupResponse.Confirm, PopupResponse.FinishHide }, answers);
+		Assert.False(popup);
+	}
+
+	[Theory]
+	[InlineData("Win/OK", PopupResponse.Confirm)]
+	[InlineData("Win/No", PopupResponse.Cancel)]
+	[InlineData("Win/X", PopupResponse.Close)]
+	public void EachButtonGivesItsResponse(string button, PopupResponse response)
+	{
+		StartGame();
+		PopupController popup = Show("1", "OKButtonLabel", "OK", "CancelButtonLabel", "Cancel", "CloseButtonVisible", "True");
+		Click(Part(popup, button));
+		Assert.Equal(new[] { PopupResponse.FinishShow, response }, answers);
+	}
+
+	[Fact]
+	public void PopupsHideByTicketByTypeAndLastFirst()
+	{
+		StartGame();
+		PopupManager popups = Manager.PopupManager;
+		PopupController first = Show("1");
+		PopupController loading = Show("13", "Message", "Wait");
+		PopupController store = Show("a store message's reason");
+		Assert.Equal(PopupType.Loading, loading.GetPopupType());
+		Assert.Equal(PopupType.Massage, store.GetPopupType());
+
+		popups.HideLastPopup();
+		popups.ForceHidePopup(PopupType.Loading);
+		Engine.Run(12);
+		Assert.False(store);
+		Assert.False(loading);
+		Assert.True(popups.IsShowing);
+
+		popups.HidePopup(first.showTicket);
+		Assert.False(popups.IsShowing);
+		Engine.Run(12);
+		Assert.False(first);
+	}
+
+	[Fact]
+	public void APopupRootsPreloadedPopupIsShownUnderIt()
+	{
+		StartGame();
+		GameObject root = Engine.Build("UI\n\t+PopupRoot preloadPopupList=@Note\n\tNote\n\t\t+UIPanel\n\t\t+UISprite\n\t\t" +
+			"+TweenScaleWithBounce enabled=false\n\t\t+MessagePopup popupType=Banner screenPlane=@Note animationObject=@Note");
+
+		PopupController popup = Manager.PopupManager.ShowPopup(PopupType.Banner, null);
+
+		Assert.Equal(PopupType.Banner, popup.GetPopupType());
+		Assert.Same(root.transform, popup.transform.parent);
+	}
+}
