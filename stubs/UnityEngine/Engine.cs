@@ -133,7 +133,7 @@ namespace UnityEngine
 						break;
 					}
 				}
-				if (ready == null) return;
+				if ((object)ready == null) return;
 				pendingStart.Remove(ready);
 				if (ready.destroyed) continue;
 				ready.started = true;

@@ -1,0 +1,92 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+// J2 the pause popup: resume, restart and exit (asking first, but in the tutorial), the Escape key.
+public class PausePopupTest : GameTest
+{
+	List<PopupResponse> answers = new List<PopupResponse>();
+
+	PopupController ShowPause()
+	{
+		Definition def = new Definition(((int)PopupType.Pause).ToString());
+		def.AttributeMap.Add("Title", "Pause");
+		def.AttributeMap.Add("RestartButtonLabel", "Restart");
+		PopupController popup = Manager.PopupManager.ShowPopup(answers.Add, def);
+		Engine.Run(12);
+		return popup;
+	}
+
+	static GameObject Button(PopupController popup, string name)
+	{
+		return popup.transform.Find("Win/" + name).gameObject;
+	}
+
+	static MessagePopup Question()
+	{
+		return Object.FindObjectOfType<MessagePopup>();
+	}
+
+	[Fact]
+	public void PauseResumesOnEscapeAndRestartsAfterAsking()
+	{
+		StartGame();
+		PopupController pause = ShowPause();
+		Assert.Equal("Restart", Button(pause, "Restart/L").GetComponent<UILabel>().text);
+		Engine.PressKey(KeyCode.Escape);
+		Engine.Run(12);
+		Assert.Equal(new[] { PopupResponse.FinishShow, PopupResponse.Cancel, PopupResponse.FinishHide }, answers);
+		Assert.False(pause);
+
+		pause = ShowPause();
+		Click(Button(pause, "Restart"));
+		Engine.Run(12);
+		Assert.Equal("Warning", Question().transform.Find("Win/Title").GetComponent<UILabel>().text);
+		Engine.PressKey(KeyCode.Escape);
+		Engine.Run(12);
+		Assert.Null(Question());
+
+		Click(Button(pause, "Restart"));
+		Engine.Run(12);
+		Click(Question().transform.Find("Win/OK").gameObject);
+		Engine.Run(2);
+		Assert.Equal("PlayGame", Application.loadedLevelName);
+		Assert.False(pause);
+	}
+
+	[Fact]
+	public void ExitAsksThenGoesBackToTheOptionsOrTheMap()
+	{
+		StartGame();
+		Manager.SceneManager.LoadScene(Scene.Option);
+		Manager.SceneManager.LoadScene(Scene.PlayGame);
+		PopupController pause = ShowPause();
+		Click(Button(pause, "Exit"));
+		Engine.Run(12);
+		Click(Question().transform.Find("Win/OK").gameObject);
+		Engine.Run(2);
+		Assert.Equal(Scene.Option, Manager.SceneManager.CurrentScene);
+
+		Manager.SceneManager.LoadScene(Scene.MapSelection);
+		Manager.SceneManager.LoadScene(Scene.PlayGame);
+		Click(Button(ShowPause(), "Exit"));
+		Engine.Run(12);
+		Click(Question().transform.Find("Win/OK").gameObject);
+		Engine.Run(2);
+		Assert.Equal(Scene.MapSelection, Manager.SceneManager.CurrentScene);
+	}
+
+	[Fact]
+	public void InTheTutorialPauseHasNoRestartAndExitsWithoutAsking()
+	{
+		StartGame();
+		Manager.SceneManager.LoadScene(Scene.Tutorial);
+		PopupController pause = ShowPause();
+		Assert.False(Button(pause, "Restart").activeInHierarchy);
+
+		Click(Button(pause, "Exit"));
+		Engine.Run(2);
+		Assert.Equal(Scene.MapSelection, Manager.SceneManager.CurrentScene);
+		Assert.True(Manager.UserProfileManager.GetSelectedProfile().isPassedTutorial);
+	}
+}
