@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Text;
 using HutongGames.PlayMaker.Actions;
 using UnityEngine;
@@ -10,7 +11,8 @@ using UnityEngine;
 //   Unit/Player, Unit/Enemy, StageBG and StageBGPVP (the map's bounds, x 0..29), ProgressBar, Timer (GameTimer)
 //   UI           InGamePanel, HomeAlert, the arrows Left/Right (HeroControlButton), AutoHeroControl (Slot0-1,
 //                AutoHeroSummonButton) and SummonControl (Slot2-5, SummonButton)
-// Build runs the first frame (units spawn, the summon buttons are set up) and starts the "Play" state.
+// Build runs the first frame (units spawn, the summon buttons are set up) and starts the "Play" state; the first wave
+// comes 3 s later.
 public static class BattleScene
 {
 	const string Scene = @"Battle
@@ -90,5 +92,13 @@ public static class BattleScene
 		Engine.Step();
 		fsm.SendEvent("START");
 		return root;
+	}
+
+	// Kills every enemy on the field but the portal.
+	public static void KillEnemies()
+	{
+		foreach (Character enemy in new List<Character>(GameObject.Find("GameCore").GetComponent<UnitManager>().UnitCounter.EnemySpawnList.Values)) {
+			if (enemy.UnitType != UnitType.Base) enemy.DealDamage(10000f);
+		}
 	}
 }

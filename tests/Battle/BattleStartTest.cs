@@ -1,7 +1,8 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// J22 (PVE) and J25: UnitManager and EnvManager start a battle.
+// J22 (PVE) and J25: UnitManager and EnvManager start a battle: units, stage background and music, the map's bounds.
 public class BattleStartTest : GameTest
 {
 	[Fact]
@@ -14,9 +15,11 @@ public class BattleStartTest : GameTest
 		Assert.Equal(1.75f, units.HomePortal.transform.parent.position.x);
 		Assert.Equal("Hero_Hero1", units.SummonedHero.SummonName);
 		Assert.Equal(500f, units.SummonedHero.Hp);
-		Assert.Equal(new[] { "PortalA", "Hero_Hero1", "Summon_02_W01", "Summon_03_W01" }, new System.Collections.Generic.List<string>(units.UnitCounter.PlayerSpawnList.Keys));
+		Assert.Equal(new[] { "PortalA", "Hero_Hero1", "Summon_02_W01", "Summon_03_W01" }, new List<string>(units.UnitCounter.PlayerSpawnList.Keys));
 		Assert.Equal(1200f, units.EnemyPortal.MaxHp);
 		Assert.Equal("Enemy", units.EnemyPortal.transform.parent.parent.name);
 		Assert.Equal("BG01(Clone)", GameObject.Find("StageBG").transform.GetChild(0).name);
+		Assert.Equal("Battle01", Get<AudioSource>(Manager.Audio, "music").clip.name);
+		Assert.Equal(30f, units.UnitSpawn("M01", new Vector3(40, 0, 0), UnitOwner.Enemy).transform.position.x);
 	}
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J31: the battle screen's InGamePanel, HeroControlButton and HomeAlert.
+// J31: the battle screen's InGamePanel, HeroControlButton, HomeAlert and ResultPanel (its SetupResult is run at the game end).
 public class BattleUITest : GameTest
 {
 	[Fact]
@@ -18,13 +18,7 @@ public class BattleUITest : GameTest
 		Assert.Equal("Fight!", message.text);
 
 		Engine.Run(60);
-		foreach (Character enemy in new System.Collections.Generic.List<Character>(GameObject.Find("GameCore").GetComponent<UnitManager>().UnitCounter.EnemySpawnList.Values))
-		{
-			if (enemy.UnitType != UnitType.Base)
-			{
-				enemy.DealDamage(10000f);
-			}
-		}
+		BattleScene.KillEnemies();
 		Engine.Run(220);
 		Assert.Equal("A big wave is coming!", message.text);
 	}
@@ -49,5 +43,21 @@ public class BattleUITest : GameTest
 		Assert.True(alert.enabled);
 		Engine.Run(160);
 		Assert.False(alert.enabled);
+	}
+
+	[Fact]
+	public void ResultPanelShowsTheWinsAwardAndCollectedCoins()
+	{
+		StartGame();
+		BattleScene.Build();
+		ResultPanel panel = Engine.Build("Panel\n\t+ResultPanel resultTitle=@T resultInfo=@A;@B;@C result=@T award=@W awardGoldIcon=@W collected=@W collectedGoldIcon=@W\n\tT\n\t\t+UISprite\n\tA\n\t\t+UILabel\n\tB\n\t\t+UILabel\n\tC\n\t\t+UILabel\n\tW\n\t\t+UISprite").GetComponent<ResultPanel>();
+		Engine.Step();
+
+		GameObject.Find("GameCore").GetComponent<UnitManager>().EnemyPortal.DealDamage(10000f);
+		Engine.Run(60);
+		panel.SetupResult();
+
+		Assert.Equal("result_title_victory", panel.resultTitle.spriteName);
+		Assert.Equal(new[] { "60", "0", "60" }, System.Array.ConvertAll(panel.resultInfo, delegate(UILabel l) { return l.text; }));
 	}
 }

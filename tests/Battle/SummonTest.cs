@@ -25,13 +25,14 @@ public class SummonTest : GameTest
 		Assert.Equal("10", Slot(2).FilledButton.Label.text);
 		Assert.False(Slot(3).icon.enabled);
 		Assert.Equal("icon_lock", Slot(4).icon.spriteName);
+		Engine.Step();
 		Assert.False(Slot(2).collider.enabled);
 
 		Engine.Run(300);
 		Click(Slot(2).gameObject);
 
 		Assert.True(Units().UnitCounter.PlayerSpawnList.ContainsKey("Summon_04_G01"));
-		Assert.Equal(2f, MPGenerator.PlayerMP, 1);
+		Assert.Equal(2.08f, MPGenerator.PlayerMP, 2);
 		Assert.True(Slot(2).FilledButton.filling);
 	}
 

@@ -1,0 +1,113 @@
+using UnityEngine;
+using Xunit;
+
+// J24: the deaths of the portals, the hero and the last enemy, and the match clock, end the battle with its result.
+public class WinLoseTest : GameTest
+{
+	static UnitManager Units()
+	{
+		return GameObject.Find("GameCore").GetComponent<UnitManager>();
+	}
+
+	static Transform Result(string part)
+	{
+		return Object.FindObjectOfType<ResultPopup>().transform.Find(part);
+	}
+
+	[Fact]
+	public void DestroyingTheEnemyPortalWinsForEveryUnitAndSavesTheAwardAndTheStage()
+	{
+		StartGame();
+		UserProfile profile = Manager.UserProfileManager.GetSelectedProfile();
+		BattleScene.Build();
+		Character ally = Units().UnitSpawn("G01").GetComponentInChildren<Character>();
+		ally.Fsm.AddState("Fight").AddTransition("VICTORY", "Cheer");
+		ally.Fsm.AddState("Cheer");
+		Character enemy = Units().UnitSpawn("M01", new Vector3(20, 0, 0), UnitOwner.Enemy).GetComponentInChildren<Character>();
+
+		Units().EnemyPortal.DealDamage(10000f);
+		Engine.Run(80);
+
+		Assert.Equal("Cheer", ally.Fsm.Fsm.ActiveState.Name);
+		Assert.Equal("GameEnd", GameObject.Find("GameCore").GetComponent<PlayMakerFSM>().Fsm.ActiveState.Name);
+		Assert.True(enemy.Hp <= 0f);
+		Assert.Equal("Victory!", Result("Win/Title").GetComponent<UILabel>().text);
+		Assert.Equal(560, profile.Coins);
+		Assert.Equal(2, profile.LevelProgress[1]);
+		Click(Result("Win/OK").gameObject);
+		Assert.Equal("MapSelection", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void KillingTheLastEnemyOfTheLastWaveWins()
+	{
+		StartGame();
+		BattleScene.Build();
+		Engine.Run(160);
+		BattleScene.KillEnemies();
+		Engine.Run(210);
+		BattleScene.KillEnemies();
+		Engine.Run(60);
+
+		Assert.Equal(PlayerWinLose.Win, GameObject.Find("GameCore").GetComponent<LevelManager>().playerWinLose);
+	}
+
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void LosingTheHeroOrTheHomePortalLosesAndKeepsNothing(bool hero)
+	{
+		StartGame();
+		UserProfile profile = Manager.UserProfileManager.GetSelectedProfile();
+		BattleScene.Build();
+
+		(hero ? Units().SummonedHero : Units().HomePortal).DealDamage(10000f);
+		Engine.Run(60);
+
+		Assert.Equal("Defeat", Result("Win/Title").GetComponent<UILabel>().text);
+		Assert.Equal(500, profile.Coins);
+		Assert.Equal(1, profile.LevelProgress[1]);
+	}
+
+	[Fact]
+	public void TimeUpIsADraw()
+	{
+		StartGame();
+		Manager.UserProfileManager.GetSelectedProfile().GameMode = GamePlayMode.FakePVP;
+		Manager.UserProfileManager.EnemyProfile = new PVPProfile(true, true);
+		BattleScene.Build();
+		Set(GameObject.Find("Timer").GetComponent<GameTimer>(), "timeLimit", 1f);
+		Engine.Run(60);
+
+		Assert.Equal("Draw", Result("Win/Title").GetComponent<UILabel>().text);
+	}
+
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void AHeroOutOfLifeMayBeRevivedOnceForAGem(bool revive)
+	{
+		StartGame();
+		UserProfile profile = Manager.UserProfileManager.GetSelectedProfile();
+		profile.Gems = 1;
+		BattleScene.Build();
+		Hero hero = Units().SummonedHero;
+
+		hero.DealDamage(10000f);
+		Engine.Run(25);
+		Assert.False(hero.Fsm.enabled);
+		Click(Object.FindObjectOfType<RevivePopup>().transform.Find(revive ? "Win/OK" : "Win/No").gameObject);
+		Engine.Run(60);
+
+		Assert.Equal(revive ? 0 : 1, profile.Gems);
+		Assert.Equal(revive ? PlayerWinLose.Normal : PlayerWinLose.Lose, GameObject.Find("GameCore").GetComponent<LevelManager>().playerWinLose);
+		if (revive)
+		{
+			Assert.Equal(hero.MaxHp, hero.Hp);
+			hero.DealDamage(10000f);
+			Engine.Run(60);
+			Assert.Null(Object.FindObjectOfType<RevivePopup>());
+			Assert.Equal(PlayerWinLose.Lose, GameObject.Find("GameCore").GetComponent<LevelManager>().playerWinLose);
+		}
+	}
+}
