@@ -37,9 +37,10 @@ public class SummonTest : GameTest
 	}
 
 	[Fact]
-	public void SummonIsRefusedWithoutMPDuringCooldownAndWhenLocked()
+	public void SummonIsRefusedWithoutMPDuringCooldownForAnAutoHeroOnTheFieldAndWhenLocked()
 	{
 		StartGame();
+		Manager.UserProfileManager.GetSelectedProfile().SelectedSummonArmy[0] = "B01";
 		BattleScene.Build();
 		SummonControl control = (SummonControl)GameObject.Find("GameCore").GetComponent<PlayMakerFSM>().Fsm.ActiveState.Actions[0];
 
@@ -48,6 +49,10 @@ public class SummonTest : GameTest
 		MPGenerator.PlayerMP = 50f;
 		Assert.NotNull(control.PressedSummonButton(2, 2));
 		Assert.Null(control.PressedSummonButton(2, 2));
+		Character autoHero = control.PressedSummonButton(0, 0).GetComponentInChildren<Character>();
+		Assert.Null(control.PressedSummonButton(0, 0));
+		autoHero.DealDamage(10000f);
+		Assert.True(Slot(0).FilledButton.filling);
 		Engine.Run(160);
 		control.summonInterval.Value = SummonControl.SUMMON_LOCK;
 		Assert.Null(control.PressedSummonButton(2, 2));

@@ -50,6 +50,7 @@ public class WinLoseTest : GameTest
 		Engine.Run(60);
 
 		Assert.Equal(PlayerWinLose.Win, GameObject.Find("GameCore").GetComponent<LevelManager>().playerWinLose);
+		Assert.Equal(1f, GameObject.Find("ProgressBar/Bar").GetComponent<UIFilledSprite>().fillAmount);
 	}
 
 	[Theory]

@@ -2,8 +2,8 @@ using UnityEngine;
 using HutongGames.PlayMaker.Actions;
 
 // One summon slot of the battle screen (under SummonControl): its unit's icon, its MP price on the label and its
-// cool-down on the UIFilledButton on it. A disabled slot takes no tap; a tap asks SummonControl (while its state runs)
-// to summon, and hands the summoned unit to summonHandler.
+// cool-down on the UIFilledButton on it. A disabled slot takes no tap; a tap on a slot with a unit asks SummonControl
+// (while its state runs) to summon, and hands the summoned unit to summonHandler.
 public class SummonButton : MonoBehaviour
 {
 	private const string LOCK_ICON = "icon_lock";
@@ -58,7 +58,7 @@ public class SummonButton : MonoBehaviour
 
 	private void OnClick()
 	{
-		if (summonControl == null)
+		if (summonControl == null || summonIndex < 0)
 		{
 			return;
 		}
