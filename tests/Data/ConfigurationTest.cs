@@ -15,9 +15,9 @@ public class ConfigurationTest : GameTest
 	{
 		DungeonConfiguration dungeons = Manager.DungeonConfig;
 		Assert.Equal(2, dungeons.GetTotalDungeons());
-		Assert.Equal(10, dungeons.GetTotalStages(2));
-		Assert.Equal(15, dungeons.GetStageLevel(2, 5));
-		Assert.Equal(new[] { 2, 5 }, dungeons.GetDungeonStageFromLevel(15));
+		Assert.Equal(20, dungeons.GetTotalStages(2));
+		Assert.Equal(13, dungeons.GetStageLevel(2, 5));
+		Assert.Equal(new[] { 2, 9 }, dungeons.GetDungeonStageFromLevel(15));
 		Assert.Null(dungeons.GetDungeonStageFromLevel(21));
 		Assert.Equal(20, Manager.LevelConfig.DefParser.GetTotalChildren());
 

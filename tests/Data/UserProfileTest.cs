@@ -26,10 +26,10 @@ public class UserProfileTest : GameTest
 		Assert.False(Profile.IsStageUnlocked(1, 2));
 		Assert.Equal(1, Profile.GetLastDungeon());
 
-		Profile.LevelProgress[1] = 11;
+		Profile.LevelProgress[1] = 21;
 		Profile.LevelProgress[2] = 3;
 		Assert.Equal(2, Profile.GetLastDungeon());
-		Assert.Equal(10, Profile.GetLastStage(1));
+		Assert.Equal(20, Profile.GetLastStage(1));
 		Assert.True(Profile.IsStageUnlocked(2, 3));
 		Assert.False(Profile.IsStageUnlocked(2, 4));
 		Assert.False(Profile.IsDungeonUnlocked(3));

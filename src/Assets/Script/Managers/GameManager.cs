@@ -26,5 +26,6 @@ public class GameManager : MonoBehaviour
 		Manager.PackageConfig = new Configuration("Config/Package");
 		Manager.UserProfileManager = GetComponent<UserProfileManager>();
 		Manager.UserProfileManager.Load();
+		Manager.UpgradeManager = GetComponent<UpgradeManager>();
 	}
 }

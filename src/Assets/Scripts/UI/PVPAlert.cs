@@ -1,6 +1,13 @@
 using UnityEngine;
 
+// The PVP arena's hint on the map: showArrow shows or hides its pointing arrow.
 public class PVPAlert : MonoBehaviour
 {
-	public bool showArrow;
+	[SerializeField]
+	private GameObject arrow;
+
+	public bool showArrow
+	{
+		set { arrow.SetActiveRecursively(value); }
+	}
 }
