@@ -310,9 +310,13 @@ namespace UnityEngine
 			if ((object)go != null) {
 				if (go.isAsset) return;
 				List<GameObject> all = new List<GameObject>(go.transform.Hierarchy());
+				// As Unity: the whole hierarchy is disabled first, then its components are destroyed.
 				foreach (GameObject g in all) {
 					bool active = g.activeInHierarchy;
-					foreach (Component c in g.components.ToArray()) Retire(c, active);
+					foreach (Component c in g.components.ToArray()) Disable(c, active);
+				}
+				foreach (GameObject g in all) {
+					foreach (Component c in g.components.ToArray()) Retire(c, false);
 				}
 				Transform parent = go.transform.parent;
 				if ((object)parent != null) parent.Children.Remove(go.transform);
@@ -332,11 +336,16 @@ namespace UnityEngine
 			if ((object)comp == null) obj.destroyed = true;
 		}
 
+		static void Disable(Component c, bool active)
+		{
+			Behaviour b = c as Behaviour;
+			if (b != null && !b.destroyed && active && b.enabledSelf && b.awoken) Send(b, "OnDisable");
+		}
+
 		static void Retire(Component c, bool active)
 		{
 			if (c.destroyed) return;
-			Behaviour b = c as Behaviour;
-			if (b != null && active && b.enabledSelf && b.awoken) Send(b, "OnDisable");
+			Disable(c, active);
 			if (c.awoken) Send(c, "OnDestroy");
 			if (c is MonoBehaviour) StopCoroutines((MonoBehaviour)c, null);
 			c.destroyed = true;

@@ -179,5 +179,10 @@ public class DungeonPopup : PopupController
 		{
 			Manager.UpgradeManager.Purchase(this.buyUnit, -this.unlockPrice);
 		}
+		else if (!this.userProfileMgr.GetSelectedProfile().IsDungeonUnlocked(this.dungeonID))
+		{
+			this.userProfileMgr.GetSelectedProfile().LevelProgress[this.dungeonID] = 1;
+			this.userProfileMgr.GetSelectedProfile().SaveUserProfile();
+		}
 	}
 }
