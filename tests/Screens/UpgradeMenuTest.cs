@@ -1,0 +1,141 @@
+using UnityEngine;
+using Xunit;
+
+// J15 the upgrade menu: the hero, creature and item tabs list their buttons; a button shows level, price, lock, max and
+// new states, opens the upgrade popup and upgrades with coins or gems, or warns when short and opens the shop or transfer.
+public class UpgradeMenuTest : GameTest
+{
+	const string MenuScene = "Upgrade\n" +
+		"\t+UIPanel\n" +
+		"\t+UITabHost firstTab=@Hero\n" +
+		"\tHero\n" +
+		"\t\t+BoxCollider\n" +
+		"\t\t+UISprite\n" +
+		"\t\t+UIButton\n" +
+		"\t\t+UpgradeHero upgardeHeroItem=$Prefabs/UI/UpgradeHeroItem upgradeSPItem=$Prefabs/UI/UpgradeSPItem addTarget=@HeroList tabHost=@\n" +
+		"\tCreature\n" +
+		"\t\t+BoxCollider\n" +
+		"\t\t+UISprite\n" +
+		"\t\t+UIButton\n" +
+		"\t\t+UpgradeCreature upgradeCreatureItem=$Prefabs/UI/UpgradeCreatureItem addTarget=@CreatureList tabHost=@\n" +
+		"\tItem\n" +
+		"\t\t+BoxCollider\n" +
+		"\t\t+UISprite\n" +
+		"\t\t+UIButton\n" +
+		"\t\t+UpgradeItem upgradeItem=$Prefabs/UI/UpgradeItemItem addTarget=@ItemList tabHost=@\n" +
+		"\tHeroList\n" +
+		"\t\t+UITable columns=1 cellHeight=100\n" +
+		"\tCreatureList\n" +
+		"\t\t+UITable columns=1 cellHeight=100\n" +
+		"\tItemList\n" +
+		"\t\t+UITable columns=1 cellHeight=100";
+
+	UserProfile profile;
+	GameObject menu;
+
+	void OpenMenu(int coins, int gems, int heroLevel)
+	{
+		StartGame();
+		profile = Manager.UserProfileManager.GetSelectedProfile();
+		profile.LevelProgress[1] = 5;
+		profile.Coins = coins;
+		profile.Gems = gems;
+		profile.HeroLevel = heroLevel;
+		menu = Engine.Build(MenuScene);
+		Engine.Step();
+	}
+
+	string Text(string entry, string part)
+	{
+		return menu.transform.Find(entry + "/Button/" + part).GetComponent<UILabel>().text;
+	}
+
+	void Press(string entry)
+	{
+		Click(menu.transform.Find(entry + "/Button").gameObject);
+		Engine.Run(12);
+	}
+
+	static void Answer(string button)
+	{
+		Click(Object.FindObjectOfType<PopupController>().transform.Find(button).gameObject);
+		Engine.Run(12);
+	}
+
+	[Fact]
+	public void TheHeroTabUpgradesTheHeroWithCoinsAndTheTabsSwitchPages()
+	{
+		Muneris.requests.Clear();
+		OpenMenu(500, 0, 1);
+		Assert.Equal(new[] { "Lv. 1", "200", "500", "30" }, new[] { Text("HeroList/Hero_Hero1", "Level"), Text("HeroList/Hero_Hero1", "Price"),
+			Text("HeroList/Hero_Hero1", "Hp"), Text("HeroList/Hero_Hero1", "Atk") });
+		Assert.Equal("120", Text("HeroList/SpecialSkill_SP11", "Atk"));
+		Assert.False(menu.transform.Find("CreatureList/Unit_G01").gameObject.active);
+
+		Press("HeroList/Hero_Hero1");
+		Assert.Equal("Lv.1", Object.FindObjectOfType<UpgradePopup>().transform.Find("Win/I/2").GetComponent<UILabel>().text);
+		Answer("Win/OK");
+		Assert.Equal(2, profile.HeroLevel);
+		Assert.Equal(300, profile.Coins);
+		Assert.Contains("CompleteAction 1stUpgradeHero", Muneris.requests);
+		Assert.Equal(new[] { "Lv. 2", "400", "600" }, new[] { Text("HeroList/Hero_Hero1", "Level"), Text("HeroList/Hero_Hero1", "Price"),
+			Text("HeroList/Hero_Hero1", "Hp") });
+
+		Click(menu.transform.Find("Creature").gameObject);
+		Assert.True(menu.transform.Find("CreatureList/Unit_G01").gameObject.active);
+		Assert.False(menu.transform.Find("HeroList/Hero_Hero1").gameObject.active);
+		Assert.Equal(Color.grey, menu.transform.Find("Hero").GetComponent<UISprite>().color);
+		Assert.Equal("10", Text("CreatureList/Unit_G01", "Atk"));
+		Muneris.requests.Clear();
+	}
+
+	[Fact]
+	public void ButtonsShowLockNewAndMaxStatesAndAShortPurseWarnsThenOpensTheShopOrTheTransfer()
+	{
+		OpenMenu(100, 0, 3);
+		Assert.Equal("Max", Text("HeroList/Hero_Hero1", "Price"));
+		Assert.Equal("Max level", Text("HeroList/Hero_Hero1", "Label"));
+		Assert.Equal("Locked", Text("HeroList/AutoHero_B02", "Price"));
+		Assert.Equal("Unlocks at stage 1-9", Text("HeroList/AutoHero_B02", "UnlockMsg"));
+		Assert.True(menu.transform.Find("HeroList/AutoHero_B02/Button/Lock").GetComponent<UISprite>().enabled);
+		Assert.True(menu.transform.Find("HeroList/AutoHero_B01/Button/New").GetComponent<UILabel>().enabled);
+		Assert.Equal(Color.red, menu.transform.Find("HeroList/AutoHero_B01/Button/Price").GetComponent<UILabel>().color);
+
+		Press("HeroList/Hero_Hero1");
+		Press("HeroList/AutoHero_B02");
+		Assert.False(Manager.PopupManager.IsShowing);
+
+		Press("HeroList/AutoHero_B01");
+		Assert.Equal("Not enough gems", Object.FindObjectOfType<MessagePopup>().transform.Find("Win/Title").GetComponent<UILabel>().text);
+		Answer("Win/OK");
+		Assert.Equal(PopupType.Shop, Object.FindObjectOfType<PopupController>().GetPopupType());
+		Manager.PopupManager.HideLastPopup();
+		Engine.Run(12);
+
+		Click(menu.transform.Find("Creature").gameObject);
+		Press("CreatureList/Unit_G02");
+		Assert.Equal("Not enough coins", Object.FindObjectOfType<MessagePopup>().transform.Find("Win/Title").GetComponent<UILabel>().text);
+		Answer("Win/OK");
+		Assert.Equal(PopupType.Transfer, Object.FindObjectOfType<PopupController>().GetPopupType());
+	}
+
+	[Fact]
+	public void ItemsAreBoughtOneMoreAtATimeAndAnUpgradeThePurseNoLongerAllowsIsRefused()
+	{
+		OpenMenu(300, 0, 1);
+		Click(menu.transform.Find("Item").gameObject);
+		Assert.Equal("Quantity: 1", Text("ItemList/Item_CI07_MPPotion", "Level"));
+		Press("ItemList/Item_CI07_MPPotion");
+		Answer("Win/OK");
+		Assert.Equal(2, profile.InGameItemQty["CI07_MPPotion"]);
+		Assert.Equal(200, profile.Coins);
+		Assert.Equal("Quantity: 2", Text("ItemList/Item_CI07_MPPotion", "Level"));
+
+		Click(menu.transform.Find("Creature").gameObject);
+		Press("CreatureList/Unit_G01");
+		profile.Coins = 50;
+		Answer("Win/OK");
+		Assert.Equal(1, int.Parse(profile.AllArmyLevel["G01"].LevelNum));
+		Assert.Equal(50, profile.Coins);
+	}
+}
