@@ -33,5 +33,6 @@ public class GameManager : MonoBehaviour
 		Manager.DailyRewardManager = GetComponent<DailyRewardManager>();
 		Manager.NetworkEventManager = GetComponent<NetworkEventManager>();
 		Manager.UpgradeManager = GetComponent<UpgradeManager>();
+		Manager.PhotonNetworkManager = GetComponent<PhotonNetworkManager>();
 	}
 }
