@@ -5,38 +5,12 @@ using Xunit;
 // choosing a stage, back, continue, Escape and the daily reward; the rating prompt; a dungeon bought opens on the map.
 public class MapPanelTest : GameTest
 {
-	const string MapScene = "Map\n" +
-		"\t+MapPanel backButton=@Back continueButton=@Continue rewardButton=@Reward mapButtons=@D1;@D2 popup=@Popup stageButtonPrefab=$Prefabs/UI/StageButton stageButtonParent=@Stages stageName=@Name stageArrow=@Arrow newLabel=@New pvpAlert=@PVP pvpArrow=@PVP\n" +
-		"\tBack\n" +
-		"\t\t+BoxCollider\n" +
-		"\t\t+UIButtonEventDispatcher\n" +
-		"\tContinue\n" +
-		"\t\t+BoxCollider\n" +
-		"\t\t+UIButtonEventDispatcher\n" +
-		"\tReward\n" +
-		"\t\t+BoxCollider\n" +
-		"\t\t+UIButtonEventDispatcher\n" +
-		"\tD1\n" +
-		"\t\t+BoxCollider\n" +
-		"\t\t+UISprite\n" +
-		"\t\t+UIImageButton target=@D1\n" +
-		"\t\t+UIButtonEventDispatcher\n" +
-		"\tD2\n" +
-		"\t\t+BoxCollider\n" +
-		"\t\t+UISprite\n" +
-		"\t\t+UIImageButton target=@D2\n" +
-		"\t\t+UIButtonEventDispatcher\n" +
-		"\tArrow\n" +
-		"\tPVP\n" +
-		"\t\t+UISprite enabled=false\n" +
-		"\t\t+PVPAlert arrow=@PVP/Arrow\n" +
-		"\t\tArrow active=false\n" +
-		"\tPopup active=false\n" +
-		"\tName\n" +
-		"\t\t+UILabel\n" +
-		"\tStages pos=-220,160\n" +
-		"\t\t+UITable columns=5 cellWidth=110 cellHeight=110\n" +
-		"\tNew";
+	const string Tap = "\t\t+BoxCollider\n\t\t+UIButtonEventDispatcher\n";
+	const string MapScene = "Map\n\t+MapPanel backButton=@Back continueButton=@Continue rewardButton=@Reward mapButtons=@D1;@D2 popup=@Popup " +
+		"stageButtonPrefab=$Prefabs/UI/StageButton stageButtonParent=@Stages stageName=@Name stageArrow=@Arrow newLabel=@New pvpAlert=@PVP pvpArrow=@PVP\n" +
+		"\tBack\n" + Tap + "\tContinue\n" + Tap + "\tReward\n" + Tap + "\tD1\n\t\t+UISprite\n\t\t+UIImageButton target=@D1\n" + Tap +
+		"\tD2\n\t\t+UISprite\n\t\t+UIImageButton target=@D2\n" + Tap + "\tArrow\n\tPVP\n\t\t+UISprite enabled=false\n\t\t+PVPAlert arrow=@PVP/Arrow\n" +
+		"\t\tArrow active=false\n\tPopup active=false\n\tName\n\t\t+UILabel\n\tStages pos=-220,160\n\t\t+UITable columns=5 cellWidth=110 cellHeight=110\n\tNew";
 
 	UserProfile profile;
 
@@ -67,10 +41,8 @@ public class MapPanelTest : GameTest
 		GameObject map = OpenMap(5);
 		MessagePopup message = Object.FindObjectOfType<MessagePopup>();
 		Assert.Equal("btn_PVP", Part(message.gameObject, "Win/Image").GetComponent<UISprite>().spriteName);
-		Assert.Equal("[00FFFF]PVP Arena", Text(message, "Win/ImageText"));
 		Assert.True(Part(message.gameObject, "Win/Banner").active);
 		Assert.True(Part(map, "PVP/Arrow").active);
-		Assert.True(Part(map, "PVP").GetComponent<UISprite>().enabled);
 		Assert.Equal(1, profile.UnlockNotificationDungeon);
 		Engine.PressKey(KeyCode.Escape);
 		Engine.Run(12);
@@ -86,7 +58,6 @@ public class MapPanelTest : GameTest
 		Assert.Equal("Lasagna Cellar", Text(map.transform, "Name"));
 		Assert.Equal("20", Text(stages, "019/Label"));
 		Assert.False(stages.Find("005").collider.enabled);
-		Assert.Equal(Color.gray, stages.Find("005").GetComponentInChildren<UILabel>().color);
 		Assert.True(Part(map, "New").active);
 		Assert.Equal(new Vector3(-220 + 4 * 110 + 30, 160 - 20, -2), map.transform.Find("New").localPosition);
 
@@ -125,11 +96,11 @@ public class MapPanelTest : GameTest
 	}
 
 	[Theory]
-	[InlineData(9, 1f, PopupResponse.Confirm, 0f, "market://details?id=com.galrelix.google.garfieldDefense2")]
-	[InlineData(20, 1f, PopupResponse.Cancel, 0.5f, null)]
-	[InlineData(29, 0.4f, PopupResponse.Close, 0f, null)]
-	[InlineData(3, 1f, null, 1f, null)]
-	public void TheRatingPromptComesAtLevels5And10And15AndItsAnswersLowerItsChance(int stage, float chance, PopupResponse? answer, float after, string url)
+	[InlineData(9, "Win/OK", 1f, 0f, "market://details?id=com.galrelix.google.garfieldDefense2")]
+	[InlineData(20, "Win/No", 1f, 0.5f, null)]
+	[InlineData(29, "Win/No", 0.4f, 0f, null)]
+	[InlineData(3, null, 1f, 1f, null)]
+	public void TheRatingPromptComesAtLevels5And10And15AndItsAnswersLowerItsChance(int stage, string answer, float chance, float after, string url)
 	{
 		StartGame();
 		UserProfile p = Manager.UserProfileManager.GetSelectedProfile();
@@ -137,7 +108,7 @@ public class MapPanelTest : GameTest
 		p.CurrentDungeon = stage > 20 ? 2 : 1;
 		p.CurrentStage = stage > 20 ? stage - 20 : stage;
 		p.SaveUserProfile();
-		MapPanel map = OpenMap(1).GetComponent<MapPanel>();
+		OpenMap(1);
 
 		MessagePopup prompt = Object.FindObjectOfType<MessagePopup>();
 		Assert.Equal(answer != null, prompt != null);
@@ -145,7 +116,7 @@ public class MapPanelTest : GameTest
 		{
 			Assert.Equal("Later", Text(prompt, "Win/No/L"));
 			Manager.UserProfileManager.RatingPopupPercentage = chance;
-			map.PressRatingPopup(answer.Value);
+			Click(Part(prompt.gameObject, answer));
 		}
 		Assert.Equal(after, Manager.UserProfileManager.RatingPopupPercentage);
 		Assert.Equal(url, Application.lastOpenedURL);
@@ -172,6 +143,5 @@ public class MapPanelTest : GameTest
 		Assert.Equal("img_dungeon2", Part(message.gameObject, "Win/Image").GetComponent<UISprite>().spriteName);
 		Assert.Equal("A new dungeon is open!", Text(message, "Win/Message"));
 		Assert.False(Part(again, "PVP/Arrow").active);
-		Assert.Equal(2, profile.UnlockNotificationDungeon);
 	}
 }

@@ -5,38 +5,14 @@ using Xunit;
 // the language popup's choice (LanguageButtonControl) kept on OK and undone on Cancel.
 public class OptionPanelTest : GameTest
 {
-	const string OptionScene = "Options\n" +
-		"\t+OptionPanel achButton=@Ach backButton=@Back soundButton=@Sound tutorialButton=@Tutorial languageButton=@Language csButton=@CS soundSettingPanel=@SoundPanel touchBlock=@Block sfxSlider=@SoundPanel/SFX bgmSlider=@SoundPanel/BGM versionLabel=@Version tutorialManager=@Tutorial\n" +
-		"\tAch\n" +
-		"\t\t+BoxCollider\n" +
-		"\t\t+UIButtonEventDispatcher\n" +
-		"\tBack\n" +
-		"\t\t+BoxCollider\n" +
-		"\t\t+UIButtonEventDispatcher\n" +
-		"\tSound pos=0,100\n" +
-		"\t\t+BoxCollider\n" +
-		"\t\t+UIButtonEventDispatcher\n" +
-		"\t\t+TweenPosition duration=0.2 enabled=false eventReceiver=@ callWhenFinished=SoundButtonTweenEnd\n" +
-		"\tTutorial\n" +
-		"\t\t+BoxCollider\n" +
-		"\t\t+UIButtonEventDispatcher\n" +
-		"\t\t+TutorialManager enabled=false\n" +
-		"\tLanguage\n" +
-		"\t\t+BoxCollider\n" +
-		"\t\t+UIButtonEventDispatcher\n" +
-		"\tCS\n" +
-		"\t\t+BoxCollider\n" +
-		"\t\t+UIButtonEventDispatcher\n" +
-		"\tBlock\n" +
-		"\t\t+BoxCollider\n" +
-		"\tSoundPanel\n" +
-		"\t\t+UIPanel\n" +
-		"\t\tSFX\n" +
-		"\t\t\t+UISlider eventReceiver=@ functionName=OnSFXSliderChange\n" +
-		"\t\tBGM\n" +
-		"\t\t\t+UISlider eventReceiver=@ functionName=OnBGMSliderChange\n" +
-		"\tVersion\n" +
-		"\t\t+UILabel";
+	const string Tap = "\t\t+BoxCollider\n\t\t+UIButtonEventDispatcher\n";
+	const string OptionScene = "Options\n\t+OptionPanel achButton=@Ach backButton=@Back soundButton=@Sound tutorialButton=@Tutorial " +
+		"languageButton=@Language csButton=@CS soundSettingPanel=@SoundPanel touchBlock=@Block sfxSlider=@SoundPanel/SFX bgmSlider=@SoundPanel/BGM " +
+		"versionLabel=@Version tutorialManager=@Tutorial\n\tAch\n" + Tap + "\tBack\n" + Tap + "\tLanguage\n" + Tap + "\tCS\n" + Tap +
+		"\tSound pos=0,100\n" + Tap + "\t\t+TweenPosition duration=0.2 enabled=false eventReceiver=@ callWhenFinished=SoundButtonTweenEnd\n" +
+		"\tTutorial\n" + Tap + "\t\t+TutorialManager enabled=false\n\tBlock\n\t\t+BoxCollider\n\tSoundPanel\n\t\t+UIPanel\n" +
+		"\t\tSFX\n\t\t\t+UISlider eventReceiver=@ functionName=OnSFXSliderChange\n" +
+		"\t\tBGM\n\t\t\t+UISlider eventReceiver=@ functionName=OnBGMSliderChange\n\tVersion\n\t\t+UILabel";
 
 	static GameObject OpenOptions(string store)
 	{

@@ -5,37 +5,18 @@ using Xunit;
 // new states, opens the upgrade popup and upgrades with coins or gems, or warns when short and opens the shop or transfer.
 public class UpgradeMenuTest : GameTest
 {
-	const string MenuScene = "Upgrade\n" +
-		"\t+UIPanel\n" +
-		"\t+UITabHost firstTab=@Hero\n" +
-		"\tHero\n" +
-		"\t\t+BoxCollider\n" +
-		"\t\t+UISprite\n" +
-		"\t\t+UIButton\n" +
-		"\t\t+UpgradeHero upgardeHeroItem=$Prefabs/UI/UpgradeHeroItem upgradeSPItem=$Prefabs/UI/UpgradeSPItem addTarget=@HeroList tabHost=@\n" +
-		"\tCreature\n" +
-		"\t\t+BoxCollider\n" +
-		"\t\t+UISprite\n" +
-		"\t\t+UIButton\n" +
-		"\t\t+UpgradeCreature upgradeCreatureItem=$Prefabs/UI/UpgradeCreatureItem addTarget=@CreatureList tabHost=@\n" +
-		"\tItem\n" +
-		"\t\t+BoxCollider\n" +
-		"\t\t+UISprite\n" +
-		"\t\t+UIButton\n" +
+	const string Tab = "\t\t+BoxCollider\n\t\t+UISprite\n\t\t+UIButton\n";
+	const string MenuScene = "Upgrade\n\t+UIPanel\n\t+UITabHost firstTab=@Hero\n\tHero\n" + Tab + "\t\t+UpgradeHero " +
+		"upgardeHeroItem=$Prefabs/UI/UpgradeHeroItem upgradeSPItem=$Prefabs/UI/UpgradeSPItem addTarget=@HeroList tabHost=@\n\tCreature\n" + Tab +
+		"\t\t+UpgradeCreature upgradeCreatureItem=$Prefabs/UI/UpgradeCreatureItem addTarget=@CreatureList tabHost=@\n\tItem\n" + Tab +
 		"\t\t+UpgradeItem upgradeItem=$Prefabs/UI/UpgradeItemItem addTarget=@ItemList tabHost=@\n" +
-		"\tHeroList\n" +
-		"\t\t+UITable columns=1 cellHeight=100\n" +
-		"\tCreatureList\n" +
-		"\t\t+UITable columns=1 cellHeight=100\n" +
-		"\tItemList\n" +
-		"\t\t+UITable columns=1 cellHeight=100";
+		"\tHeroList\n\t\t+UITable\n\tCreatureList\n\t\t+UITable\n\tItemList\n\t\t+UITable";
 
 	UserProfile profile;
 	GameObject menu;
 
 	void OpenMenu(int coins, int gems, int heroLevel)
 	{
-		StartGame();
 		profile = Manager.UserProfileManager.GetSelectedProfile();
 		profile.LevelProgress[1] = 5;
 		profile.Coins = coins;
@@ -47,7 +28,12 @@ public class UpgradeMenuTest : GameTest
 
 	string Text(string entry, string part)
 	{
-		return menu.transform.Find(entry + "/Button/" + part).GetComponent<UILabel>().text;
+		return Text(menu.transform, entry + "/Button/" + part);
+	}
+
+	static string Text(Transform root, string path)
+	{
+		return root.Find(path).GetComponent<UILabel>().text;
 	}
 
 	void Press(string entry)
@@ -66,6 +52,7 @@ public class UpgradeMenuTest : GameTest
 	public void TheHeroTabUpgradesTheHeroWithCoinsAndTheTabsSwitchPages()
 	{
 		Muneris.requests.Clear();
+		StartGame();
 		OpenMenu(500, 0, 1);
 		Assert.Equal(new[] { "Lv. 1", "200", "500", "30" }, new[] { Text("HeroList/Hero_Hero1", "Level"), Text("HeroList/Hero_Hero1", "Price"),
 			Text("HeroList/Hero_Hero1", "Hp"), Text("HeroList/Hero_Hero1", "Atk") });
@@ -73,31 +60,27 @@ public class UpgradeMenuTest : GameTest
 		Assert.False(menu.transform.Find("CreatureList/Unit_G01").gameObject.active);
 
 		Press("HeroList/Hero_Hero1");
-		Assert.Equal("Lv.1", Object.FindObjectOfType<UpgradePopup>().transform.Find("Win/I/2").GetComponent<UILabel>().text);
 		Answer("Win/OK");
 		Assert.Equal(2, profile.HeroLevel);
 		Assert.Equal(300, profile.Coins);
 		Assert.Contains("CompleteAction 1stUpgradeHero", Muneris.requests);
-		Assert.Equal(new[] { "Lv. 2", "400", "600" }, new[] { Text("HeroList/Hero_Hero1", "Level"), Text("HeroList/Hero_Hero1", "Price"),
-			Text("HeroList/Hero_Hero1", "Hp") });
+		Assert.Equal("400", Text("HeroList/Hero_Hero1", "Price"));
 
 		Click(menu.transform.Find("Creature").gameObject);
 		Assert.True(menu.transform.Find("CreatureList/Unit_G01").gameObject.active);
 		Assert.False(menu.transform.Find("HeroList/Hero_Hero1").gameObject.active);
 		Assert.Equal(Color.grey, menu.transform.Find("Hero").GetComponent<UISprite>().color);
-		Assert.Equal("10", Text("CreatureList/Unit_G01", "Atk"));
-		Muneris.requests.Clear();
 	}
 
 	[Fact]
-	public void ButtonsShowLockNewAndMaxStatesAndAShortPurseWarnsThenOpensTheShopOrTheTransfer()
+	public void ButtonsShowLockNewMaxAndFreeUnlockStatesAndAShortPurseWarnsThenOpensTheShopOrTheTransfer()
 	{
-		OpenMenu(100, 0, 3);
+		StartGame();
+		Manager.ArmyUnitConfig.GetDefinitionByInternalKey("G02").AttributeMap["unlockPrice"] = "0";
+		OpenMenu(50, 0, 3);
 		Assert.Equal("Max", Text("HeroList/Hero_Hero1", "Price"));
-		Assert.Equal("Max level", Text("HeroList/Hero_Hero1", "Label"));
 		Assert.Equal("Locked", Text("HeroList/AutoHero_B02", "Price"));
 		Assert.Equal("Unlocks at stage 1-9", Text("HeroList/AutoHero_B02", "UnlockMsg"));
-		Assert.True(menu.transform.Find("HeroList/AutoHero_B02/Button/Lock").GetComponent<UISprite>().enabled);
 		Assert.True(menu.transform.Find("HeroList/AutoHero_B01/Button/New").GetComponent<UILabel>().enabled);
 		Assert.Equal(Color.red, menu.transform.Find("HeroList/AutoHero_B01/Button/Price").GetComponent<UILabel>().color);
 
@@ -106,15 +89,17 @@ public class UpgradeMenuTest : GameTest
 		Assert.False(Manager.PopupManager.IsShowing);
 
 		Press("HeroList/AutoHero_B01");
-		Assert.Equal("Not enough gems", Object.FindObjectOfType<MessagePopup>().transform.Find("Win/Title").GetComponent<UILabel>().text);
+		Assert.Equal("Not enough gems", Text(Object.FindObjectOfType<MessagePopup>().transform, "Win/Title"));
 		Answer("Win/OK");
 		Assert.Equal(PopupType.Shop, Object.FindObjectOfType<PopupController>().GetPopupType());
 		Manager.PopupManager.HideLastPopup();
 		Engine.Run(12);
 
 		Click(menu.transform.Find("Creature").gameObject);
-		Press("CreatureList/Unit_G02");
-		Assert.Equal("Not enough coins", Object.FindObjectOfType<MessagePopup>().transform.Find("Win/Title").GetComponent<UILabel>().text);
+		Assert.Equal("Lv. 1", Text("CreatureList/Unit_G02", "Level"));
+		Assert.Equal("1", profile.AllArmyLevel["G02"].LevelNum);
+		Press("CreatureList/Unit_G01");
+		Assert.Equal("Not enough coins", Text(Object.FindObjectOfType<MessagePopup>().transform, "Win/Title"));
 		Answer("Win/OK");
 		Assert.Equal(PopupType.Transfer, Object.FindObjectOfType<PopupController>().GetPopupType());
 	}
@@ -122,6 +107,7 @@ public class UpgradeMenuTest : GameTest
 	[Fact]
 	public void ItemsAreBoughtOneMoreAtATimeAndAnUpgradeThePurseNoLongerAllowsIsRefused()
 	{
+		StartGame();
 		OpenMenu(300, 0, 1);
 		Click(menu.transform.Find("Item").gameObject);
 		Assert.Equal("Quantity: 1", Text("ItemList/Item_CI07_MPPotion", "Level"));

@@ -5,59 +5,14 @@ using Xunit;
 // back; the profile reset asked first.
 public class UserProfilePanelTest : GameTest
 {
-	const string ProfileScene = "Profile\n" +
-		"\t+UserProfilePanel backButton=@Back continueButton=@Continue leftButton=@Left rightButton=@Right resetButton=@Reset heroImages=@H1;@H2;@H3 heroDesc=@Desc heroInfo=@Info heroNameSp=@Name statusSpriteObject=@Hp;@Atk;@Range\n" +
-		"\tBack\n" +
-		"\t\t+BoxCollider\n" +
-		"\t\t+UIButtonEventDispatcher\n" +
-		"\tContinue\n" +
-		"\t\t+BoxCollider\n" +
-		"\t\t+UIButtonEventDispatcher\n" +
-		"\tLeft\n" +
-		"\t\t+BoxCollider\n" +
-		"\t\t+UIButtonEventDispatcher\n" +
-		"\tRight\n" +
-		"\t\t+BoxCollider\n" +
-		"\t\t+UIButtonEventDispatcher\n" +
-		"\tReset\n" +
-		"\t\t+BoxCollider\n" +
-		"\t\t+UIButtonEventDispatcher\n" +
-		"\tH1 pos=0,0\n" +
-		"\t\t+tk2dSprite\n" +
-		"\t\t+TweenPosition duration=0.2\n" +
-		"\tH2 pos=300,0\n" +
-		"\t\t+tk2dSprite\n" +
-		"\t\t+TweenPosition duration=0.2\n" +
-		"\tH3 pos=-300,0\n" +
-		"\t\t+tk2dSprite\n" +
-		"\t\t+TweenPosition duration=0.2\n" +
-		"\tDesc\n" +
-		"\t\t+UILabel\n" +
-		"\tInfo\n" +
-		"\t\t+UILabel\n" +
-		"\tName\n" +
-		"\t\t+UISprite\n" +
-		"\tHp\n" +
-		"\t\t0\n" +
-		"\t\t\t+UISprite\n" +
-		"\t\t1\n" +
-		"\t\t\t+UISprite\n" +
-		"\t\t2\n" +
-		"\t\t\t+UISprite\n" +
-		"\tAtk\n" +
-		"\t\t0\n" +
-		"\t\t\t+UISprite\n" +
-		"\t\t1\n" +
-		"\t\t\t+UISprite\n" +
-		"\t\t2\n" +
-		"\t\t\t+UISprite\n" +
-		"\tRange\n" +
-		"\t\t0\n" +
-		"\t\t\t+UISprite\n" +
-		"\t\t1\n" +
-		"\t\t\t+UISprite\n" +
-		"\t\t2\n" +
-		"\t\t\t+UISprite";
+	const string Tap = "\t\t+BoxCollider\n\t\t+UIButtonEventDispatcher\n";
+	const string Hero = "\t\t+tk2dSprite\n\t\t+TweenPosition duration=0.2\n";
+	const string Status = "\t\t0\n\t\t\t+UISprite\n\t\t1\n\t\t\t+UISprite\n\t\t2\n\t\t\t+UISprite\n";
+	const string ProfileScene = "Profile\n\t+UserProfilePanel backButton=@Back continueButton=@Continue leftButton=@Left rightButton=@Right " +
+		"resetButton=@Reset heroImages=@H1;@H2;@H3 heroDesc=@Desc heroInfo=@Info heroNameSp=@Name statusSpriteObject=@Hp;@Atk;@Range\n" +
+		"\tBack\n" + Tap + "\tContinue\n" + Tap + "\tLeft\n" + Tap + "\tRight\n" + Tap + "\tReset\n" + Tap +
+		"\tH1\n" + Hero + "\tH2 pos=300,0\n" + Hero + "\tH3 pos=-300,0\n" + Hero +
+		"\tDesc\n\t\t+UILabel\n\tInfo\n\t\t+UILabel\n\tName\n\t\t+UISprite\n\tHp\n" + Status + "\tAtk\n" + Status + "\tRange\n" + Status;
 
 	static GameObject OpenProfile()
 	{
