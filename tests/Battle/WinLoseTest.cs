@@ -39,6 +39,22 @@ public class WinLoseTest : GameTest
 	}
 
 	[Fact]
+	public void WinningTheLastStageOfADungeonOpensTheNextOne()
+	{
+		StartGame();
+		UserProfile profile = Manager.UserProfileManager.GetSelectedProfile();
+		profile.CurrentStage = 20;
+		profile.LevelProgress[1] = 20;
+		BattleScene.Build();
+
+		Units().EnemyPortal.DealDamage(10000f);
+		Engine.Run(80);
+
+		Assert.Equal(21, profile.LevelProgress[1]);
+		Assert.True(profile.IsDungeonUnlocked(2));
+	}
+
+	[Fact]
 	public void KillingTheLastEnemyOfTheLastWaveWins()
 	{
 		StartGame();

@@ -98,6 +98,11 @@ public class LevelManager : MonoBehaviour
 				if (!userProfile.IsReplay())
 				{
 					userProfile.LevelProgress[userProfile.CurrentDungeon]++;
+					int nextDungeon = userProfile.CurrentDungeon + 1;
+					if (userProfile.LevelProgress[userProfile.CurrentDungeon] > Manager.DungeonConfig.GetTotalStages(userProfile.CurrentDungeon) && nextDungeon < userProfile.LevelProgress.Count && userProfile.LevelProgress[nextDungeon] == 0)
+					{
+						userProfile.LevelProgress[nextDungeon] = 1;
+					}
 				}
 			}
 			userProfile.Coins += award;
