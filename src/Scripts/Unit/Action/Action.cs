@@ -1,24 +1,24 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-// The base of a unit's attacks (on the unit's Character or a part of it, run by animation events): the opposing units whose body is
-// inside the attack's range (a trigger collider whose PhysicsEventDispatcher reports who enters and leaves), the hit, the
-// combo (the hit of the attack's animation now due) and the cooldown (seconds left before the next attack).
+// The base of a unit's attacks (on the unit's Character or a part of it, run by animation events): the opposing units
+// whose body is inside the attack's range (a trigger collider whose PhysicsEventDispatcher reports who enters and leaves),
+// the hit, the combo (the hit of the attack's animation now due) and the cooldown (seconds left before the next attack).
 public class Action : MonoBehaviour {
 	[SerializeField]
-	protected PhysicsEventDispatcher range;
+	private PhysicsEventDispatcher range;
 	[SerializeField]
 	protected GameObject[] hitEffects = new GameObject[0];
 	[SerializeField]
-	protected GameObject[] effects = new GameObject[0];
+	private GameObject[] effects = new GameObject[0];
 	[SerializeField]
-	protected AudioClip[] sfxClips = new AudioClip[0];
+	private AudioClip[] sfxClips = new AudioClip[0];
 	[SerializeField]
 	protected float criticalRate;
 	[SerializeField]
 	protected float knockbackDistance;
 	[SerializeField]
-	protected float cooldownTime;
+	private float cooldownTime;
 	[SerializeField]
 	protected int numberOfCombo = 1;
 	protected float cooldown;
