@@ -32,5 +32,8 @@ public class GameManager : MonoBehaviour
 		Manager.M2Wrapper = GetComponent<M2Wrapper>();
 		Manager.DailyRewardManager = GetComponent<DailyRewardManager>();
 		Manager.NetworkEventManager = GetComponent<NetworkEventManager>();
+		Manager.PhotonNetworkManager = GetComponent<PhotonNetworkManager>();
+		Manager.RequestManager = new RequestManager();
+		Manager.ResponseManager = new ResponseManager();
 	}
 }
