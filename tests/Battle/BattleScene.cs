@@ -25,6 +25,7 @@ public static class BattleScene
 		+WaveResolver
 		+ReviveManager
 		+MPGenerator
+		+DataSyncManager enabled=false
 		+PlayMakerFSM
 	Unit
 		Player

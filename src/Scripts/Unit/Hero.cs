@@ -8,6 +8,7 @@ public class Hero : Character
 	public float lifeRegenRate;
 
 	private Dictionary<string, ObjectLevelDefinition> specialAttacks;
+	private bool syncPosition = true;
 
 	// The equipped special attacks: key -> its level (damage per hit).
 	public Dictionary<string, ObjectLevelDefinition> SpecialAttacks
@@ -20,7 +21,12 @@ public class Hero : Character
 
 	public Vector3 TargetPos { get; set; }
 
-	public bool SyncPosition { get; set; }
+	// Off: the PVP host's data sync leaves this hero's place alone (the client's own hero).
+	public bool SyncPosition
+	{
+		get { return syncPosition; }
+		set { syncPosition = value; }
+	}
 
 	// Life per second.
 	public float LifeRegenRate
@@ -38,8 +44,15 @@ public class Hero : Character
 		}
 	}
 
+	// The other PVP peer's hero used a special attack (this is the PVP enemy hero): its state machine gets the key of the
+	// equipped special attack of that index as the event.
 	public void HandleRequestSpecialAttack(byte eventCode, Hashtable evData)
 	{
-		throw new System.NotImplementedException();
+		if (!Manager.RequestManager.CheckCustomRequestCode(CustomRequest.SpecialAttack, evData))
+		{
+			return;
+		}
+		int spIndex = (int)evData[(int)ParamKeySPAttack.SPIndex];
+		Fsm.SendEvent(new List<string>(specialAttacks.Keys)[spIndex]);
 	}
 }

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 // The PVP host's side of the battle state (enabled on the host only): every SYNC_INTERVAL seconds, and for each unit that
 // dies, it sends the client a DataSync request whose ParamKeyDataSync.GameData is
 // { unit owner (as the host sees it) : { summon name : float[] { life, x of the unit's root } } }.
+// It also runs down the client's summon cooldowns, which the host keeps (EnemyProfile.CoolDownTimer).
 public class DataSyncManager : MonoBehaviour
 {
 	private const float SYNC_INTERVAL = 1f;
@@ -13,6 +14,15 @@ public class DataSyncManager : MonoBehaviour
 
 	private void Update()
 	{
+		List<float> coolDownTimer = Manager.UserProfileManager.EnemyProfile.CoolDownTimer;
+		for (int i = 0; i < coolDownTimer.Count; i++)
+		{
+			if (coolDownTimer[i] > 0f)
+			{
+				coolDownTimer[i] -= Time.deltaTime;
+			}
+		}
+
 		timeToSync -= Time.deltaTime;
 		if (timeToSync > 0f)
 		{

@@ -1,0 +1,154 @@
+using System.Collections;
+using System.Collections.Generic;
+using ExitGames.Client.Photon.InProcess;
+using UnityEngine;
+using Xunit;
+
+// J33 and J22 (PVP, FakePVP): two peers in the Photon stand-in's room, the game's and the test's own (the other player);
+// each battle of a test is a new scene and a new room, the test's peer passing on what the game's other side sent.
+public class PvpTest : GameTest
+{
+	readonly List<Hashtable> received = new List<Hashtable>();
+
+	PhotonRoomPeer Battle(bool host, GamePlayMode mode = GamePlayMode.PVP)
+	{
+		Assert.Empty(Engine.Errors);
+		Engine.Reset();
+		received.Clear();
+		StartGame();
+		Manager.UserProfileManager.GetSelectedProfile().GameMode = mode;
+		Manager.UserProfileManager.EnemyProfile = new PVPProfile(true);
+		PhotonRoomPeer other = host ? null : PhotonRoom.Join(true);
+		Manager.PhotonNetworkManager.JoinRoom(host);
+		if (host) other = PhotonRoom.Join(false);
+		other.EventReceived += (code, data) => received.Add(data);
+		BattleScene.Build();
+		return other;
+	}
+
+
+	static UnitManager Units()
+	{
+		return GameObject.Find("GameCore").GetComponent<UnitManager>();
+	}
+
+	static void EnemyMP(float mp)
+	{
+		MPData data = Manager.UserProfileManager.EnemyProfile.MpData;
+		data.CurrentMP = mp;
+		Manager.UserProfileManager.EnemyProfile.MpData = data;
+	}
+
+	static void Tap(int slot)
+	{
+		MPGenerator.PlayerMP = 50f;
+		Engine.Step();
+		Click(GameObject.Find("Slot" + slot));
+	}
+
+	[Fact]
+	public void AClientSummonIsAskedCheckedAndSpawnedOnBothSides()
+	{
+		Battle(false);
+		Tap(2);
+		Hashtable request = received[0];
+		Assert.Equal(105, request[-20]);
+		Assert.False(Units().UnitCounter.PlayerSpawnList.ContainsKey("Summon_02_G01"));
+
+		PhotonRoomPeer client = Battle(true);
+		EnemyMP(50f);
+		client.RaiseEvent(100, request);
+		Hashtable response = received[received.Count - 1];
+		Assert.Equal(155, response[-20]);
+		Assert.Equal(true, response[0]);
+		Assert.Equal(26.5f, Units().UnitCounter.EnemySpawnList["Summon_02_G01"].transform.parent.position.x);
+		Assert.Equal(3f, Manager.UserProfileManager.EnemyProfile.CoolDownTimer[2]);
+		Assert.Equal(40f, Manager.UserProfileManager.EnemyProfile.MpData.CurrentMP, 1);
+
+		PhotonRoomPeer host = Battle(false);
+		host.RaiseEvent(100, response);
+		Assert.Equal(1.5f, Units().UnitCounter.PlayerSpawnList["Summon_02_G01"].transform.parent.position.x);
+		Assert.True(GameObject.Find("Slot2").GetComponent<SummonButton>().FilledButton.filling);
+	}
+
+	// A request as the client sends it (keys and values as Photon delivers them), with one parameter changed or left out.
+	bool Allowed(PhotonRoomPeer client, int key, object value)
+	{
+		Hashtable request = new Hashtable { { 0, true }, { 1, 0 }, { 2, 2 }, { 3, 2 }, { 4, Vector3.zero }, { -20, 105 } };
+		if (value == null) request.Remove(key); else request[key] = value;
+		client.RaiseEvent(100, request);
+		return (bool)received[received.Count - 1][0];
+	}
+
+	[Fact]
+	public void TheHostRefusesBadRequestsAndSummonsWithoutMPOrCooldown()
+	{
+		PhotonRoomPeer client = Battle(true);
+		EnemyMP(100f);
+		Assert.False(Allowed(client, 4, null));
+		Assert.False(Allowed(client, 2, "2"));
+		Assert.False(Allowed(client, 3, 2f));
+		Assert.False(Allowed(client, 2, 6));
+		Assert.False(Allowed(client, 3, -1));
+		Assert.True(Allowed(client, 2, 2));
+		Assert.False(Allowed(client, 2, 2));
+		Engine.Run(155);
+		EnemyMP(5f);
+		Assert.False(Allowed(client, 2, 2));
+		EnemyMP(10f);
+		Assert.True(Allowed(client, 2, 2));
+		Assert.Equal(4, Units().UnitCounter.EnemySpawnList.Count);
+	}
+
+	[Fact]
+	public void AClientIgnoresAResponseForAnotherCode()
+	{
+		PhotonRoomPeer host = Battle(false);
+		Hashtable response = new Hashtable { { 0, true }, { 1, 0 }, { 2, 2 }, { 3, 2 }, { 4, Vector3.zero }, { -20, 157 } };
+		host.RaiseEvent(100, response);
+		Assert.Equal(2, Units().UnitCounter.PlayerSpawnList.Count);
+		response[-20] = 155;
+		host.RaiseEvent(100, response);
+		Assert.Equal(3, Units().UnitCounter.PlayerSpawnList.Count);
+	}
+
+	[Theory]
+	[InlineData(GamePlayMode.FakePVP, false)]
+	[InlineData(GamePlayMode.PVP, true)]
+	[InlineData(GamePlayMode.PVP, false)]
+	public void PvpStartsWithTheEnemySideMirrored(GamePlayMode mode, bool host)
+	{
+		Battle(host, mode);
+		UnitManager units = Units();
+		Character portal = units.UnitCounter.EnemySpawnList["PortalA"];
+		Assert.Equal(26.25f, portal.transform.parent.position.x);
+		Assert.True(portal.InverseDirection);
+		Assert.Equal(26.5f, units.SummonedEnemyHero.transform.parent.position.x);
+		Assert.True(units.SummonedEnemyHero.InverseDirection);
+		Assert.False(units.GetComponent<WaveResolver>().enabled);
+		Assert.Equal(mode == GamePlayMode.PVP && host, units.GetComponent<DataSyncManager>().enabled);
+		Assert.Equal(mode == GamePlayMode.PVP && !host, units.GetComponent<DataSyncManagerClient>() != null);
+		Assert.Equal(mode == GamePlayMode.PVP && !host ? 28.7f : 0f, GameObject.Find("StageBGPVP").transform.position.x);
+	}
+
+	[Fact]
+	public void TheHostKeepsTheClientsFieldInSync()
+	{
+		Battle(true);
+		Units().SummonedHero.transform.parent.position = new Vector3(5f, 0f, 0f);
+		Tap(2);
+		Units().UnitCounter.PlayerSpawnList["Summon_02_G01"].DealDamage(10000f);
+		Engine.Run(60);
+		List<Hashtable> sent = new List<Hashtable>(received);
+
+		PhotonRoomPeer host = Battle(false);
+		Units().SummonedHero.transform.parent.position = new Vector3(3f, 0f, 0f);
+		foreach (Hashtable data in sent) host.RaiseEvent(100, data);
+		Character enemy = Units().UnitCounter.EnemySpawnList["Summon_02_G01"];
+		Assert.True(enemy.Hp <= 0f);
+		Assert.Equal(23f, Units().SummonedEnemyHero.transform.parent.position.x);
+		Assert.Equal(3f, Units().SummonedHero.transform.parent.position.x);
+		Engine.Run(60);
+		Assert.False(Units().UnitCounter.EnemySpawnList.ContainsKey("Summon_02_G01"));
+	}
+}
