@@ -32,6 +32,7 @@ public class GameManager : MonoBehaviour
 		Manager.M2Wrapper = GetComponent<M2Wrapper>();
 		Manager.DailyRewardManager = GetComponent<DailyRewardManager>();
 		Manager.NetworkEventManager = GetComponent<NetworkEventManager>();
+		Manager.UpgradeManager = GetComponent<UpgradeManager>();
 		Manager.PhotonNetworkManager = GetComponent<PhotonNetworkManager>();
 		Manager.RequestManager = new RequestManager();
 		Manager.ResponseManager = new ResponseManager();
