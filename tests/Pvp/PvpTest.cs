@@ -26,7 +26,6 @@ public class PvpTest : GameTest
 		return other;
 	}
 
-
 	static UnitManager Units()
 	{
 		return GameObject.Find("GameCore").GetComponent<UnitManager>();
