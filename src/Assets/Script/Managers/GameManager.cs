@@ -34,5 +34,7 @@ public class GameManager : MonoBehaviour
 		Manager.NetworkEventManager = GetComponent<NetworkEventManager>();
 		Manager.UpgradeManager = GetComponent<UpgradeManager>();
 		Manager.PhotonNetworkManager = GetComponent<PhotonNetworkManager>();
+		Manager.RequestManager = new RequestManager();
+		Manager.ResponseManager = new ResponseManager();
 	}
 }
