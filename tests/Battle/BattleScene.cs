@@ -70,6 +70,14 @@ public static class BattleScene
 
 	public static GameObject Build()
 	{
+		GameObject root = Engine.Build(Text());
+		Play(root, new SummonControl());
+		return root;
+	}
+
+	// The scene's text, for scenes built on it (the tutorial's).
+	public static string Text()
+	{
 		StringBuilder text = new StringBuilder(Scene);
 		for (int i = 0; i < 6; i++) {
 			string group = i < 2 ? "AutoHeroControl" : "SummonControl";
@@ -80,19 +88,22 @@ public static class BattleScene
 			text.Append(" icon=@" + path + "/Icon\n\t\t\t\tBg\n\t\t\t\t\t+UISprite\n\t\t\t\t\t+TweenColor\n\t\t\t\tIcon\n\t\t\t\t\t+UISprite\n");
 			text.Append("\t\t\t\tFill\n\t\t\t\t\t+UIFilledSprite\n\t\t\t\tLabel\n\t\t\t\t\t+UILabel\n");
 		}
-		GameObject root = Engine.Build(text.ToString());
+		return text.ToString();
+	}
 
+	// GameCore's machine with that summon control; the first frame runs and the "Play" state starts.
+	public static void Play(GameObject root, SummonControl summonControl)
+	{
 		PlayMakerFSM fsm = root.transform.Find("GameCore").GetComponent<PlayMakerFSM>();
 		fsm.AddFloat("summonInterval", 0);
 		fsm.AddState("Setup", new SummonSetup()).AddTransition("START", "Play");
 		HeroControl heroControl = new HeroControl();
 		heroControl.controlButtons = root.GetComponentsInChildren<HeroControlButton>();
-		fsm.AddState("Play", new SummonControl(), heroControl).AddTransition("GAME_OVER", "GameEnd");
+		fsm.AddState("Play", summonControl, heroControl).AddTransition("GAME_OVER", "GameEnd");
 		fsm.AddState("GameEnd");
 
 		Engine.Step();
 		fsm.SendEvent("START");
-		return root;
 	}
 
 	// Kills every enemy on the field but the portal.

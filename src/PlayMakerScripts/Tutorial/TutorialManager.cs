@@ -16,7 +16,7 @@ public class TutorialManager : MonoBehaviour
 		SUMMON_ALLY, DROP_MP, PICK_ITEM, USE_ITEM, MP_LEVEL_UP, DESTROY_PORTA
 	}
 
-	public const string EVENT_NEXT = "NEXT";
+	private const string EVENT_NEXT = "NEXT";
 
 	public int tutorialSection;
 	public Character enemy;

@@ -1,6 +1,7 @@
 using UnityEngine;
 
-// The scene objects that the tutorial's PlayMaker actions reach.
+// The scene objects that the tutorial's PlayMaker actions reach; the PlayMakerFSM beside it is the tutorial's state machine
+// that the TutorialManager follows.
 public class TutorialObjectCollector : MonoBehaviour
 {
 	public TutorialManager tutorialManager;
