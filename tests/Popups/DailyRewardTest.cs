@@ -30,6 +30,11 @@ public class DailyRewardTest : GameTest
 		Assert.False(popup.transform.Find("Win/X").gameObject.active);
 		Assert.False(popup.transform.Find("Win/No").gameObject.active);
 		Assert.True(popup.transform.Find("Win/OK").gameObject.active);
+
+		int coins = Manager.UserProfileManager.GetSelectedProfile().Coins;
+		Click(popup.transform.Find("Win/OK").gameObject);
+		Assert.Equal(coins + 300, Manager.UserProfileManager.GetSelectedProfile().Coins);
+		Assert.False(Manager.DailyRewardManager.HasDailyReward());
 	}
 
 	[Theory]

@@ -67,6 +67,34 @@ public class ShopTest : GameTest
 		Assert.Equal("200", popup.Find("Win/Cookies").GetComponent<UILabel>().text);
 		Click(popup.Find("Win/Less").gameObject);
 		Assert.Equal("100", popup.Find("Win/Cookies").GetComponent<UILabel>().text);
+
+		UserProfile profile = Manager.UserProfileManager.GetSelectedProfile();
+		int coins = profile.Coins;
+		Click(popup.Find("Win/OK").gameObject);
+		Assert.Equal(1, profile.Gems);
+		Assert.Equal(coins + 100, profile.Coins);
+	}
+
+	[Fact]
+	public void APaidPurchaseAndTheStoresGemCreditsReachThePurse()
+	{
+		StartGame();
+		UserProfile profile = Manager.UserProfileManager.GetSelectedProfile();
+		int gems = profile.Gems;
+		Muneris.PayNextPurchase();
+		Manager.M2Wrapper.PurchasePackage("gems_large");
+		Engine.Run(12);
+		Assert.Equal(gems + 120, profile.Gems);
+		Assert.Equal("Thank you!", MessageTitle());
+		Manager.PopupManager.HideLastPopup();
+		Engine.Run(12);
+
+		Muneris.QueueMessage("Daily bonus", "Bonus gems", 5);
+		Manager.M2Wrapper.CheckMessages();
+		Engine.Run(12);
+		Muneris.requests.Clear();
+		Assert.Equal(gems + 125, profile.Gems);
+		Assert.Equal("Bonus gems", GameObject.Find("Massage(Clone)").transform.Find("Win/Message").GetComponent<UILabel>().text);
 	}
 
 	[Fact]
