@@ -8,7 +8,6 @@ public class Localization : MonoBehaviour
 	static Localization live;
 
 	public TextAsset[] languages;
-	public string startingLanguage = "English";
 	string language;
 	Dictionary<string, string> texts = new Dictionary<string, string>();
 
@@ -27,7 +26,7 @@ public class Localization : MonoBehaviour
 		if (live != null) return;
 		live = this;
 		DontDestroyOnLoad(gameObject);
-		currentLanguage = PlayerPrefs.GetString("Language", startingLanguage);
+		currentLanguage = PlayerPrefs.GetString("Language", "English");
 	}
 
 	// Setting it loads the language (from `languages` by name, else Resources.Load(name)), remembers it in PlayerPrefs

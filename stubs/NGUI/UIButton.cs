@@ -1,17 +1,13 @@
-// Stand-in for NGUI 2.x UIButton: a button that can be disabled (its collider then takes no input) and greys its target widget.
+// Stand-in for NGUI 2.x UIButton: a button that can be disabled (its collider then takes no input) and greys its widget.
 using UnityEngine;
 
 public class UIButton : MonoBehaviour
 {
-	// The object whose widget shows the button's state (this object when not given).
-	public GameObject tweenTarget;
-	public Color disabledColor = Color.grey;
 	Color normalColor;
 	bool normalColorKnown;
 
 	public bool isEnabled
 	{
-		get { return collider != null && collider.enabled; }
 		set
 		{
 			if (collider != null) collider.enabled = value;
@@ -22,12 +18,12 @@ public class UIButton : MonoBehaviour
 	// Shows the enabled or the disabled colour (at once either way: nothing is drawn, so there is no fade to watch).
 	public void UpdateColor(bool shouldBeEnabled, bool immediate)
 	{
-		UIWidget widget = (tweenTarget != null ? tweenTarget : gameObject).GetComponent<UIWidget>();
+		UIWidget widget = GetComponent<UIWidget>();
 		if (widget == null) return;
 		if (!normalColorKnown) {
 			normalColor = widget.color;
 			normalColorKnown = true;
 		}
-		widget.color = shouldBeEnabled ? normalColor : disabledColor;
+		widget.color = shouldBeEnabled ? normalColor : Color.grey;
 	}
 }

@@ -10,7 +10,6 @@ public class UISlider : MonoBehaviour
 
 	public float sliderValue
 	{
-		get { return rawValue; }
 		set
 		{
 			float v = Mathf.Clamp01(value);

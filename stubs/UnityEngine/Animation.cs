@@ -9,8 +9,6 @@ namespace UnityEngine
 		public AnimationClip clip;
 		[SerializeField]
 		AnimationClip[] animations = new AnimationClip[0];
-		public bool playAutomatically = true;
-		public WrapMode wrapMode = WrapMode.Default;
 		List<AnimationState> states;
 
 		List<AnimationState> States
@@ -19,49 +17,22 @@ namespace UnityEngine
 			{
 				if (states == null) {
 					states = new List<AnimationState>();
-					foreach (AnimationClip c in animations) AddState(c);
-					if (clip != null && FindState(clip.name) == null) AddState(clip);
+					foreach (AnimationClip c in animations) states.Add(new AnimationState(c));
+					if (clip != null && this[clip.name] == null) states.Add(new AnimationState(clip));
 				}
 				return states;
 			}
 		}
 
-		void AddState(AnimationClip c)
-		{
-			AnimationState s = new AnimationState();
-			s.clip = c;
-			s.wrapMode = c.wrapMode != WrapMode.Once || wrapMode == WrapMode.Default ? c.wrapMode : wrapMode;
-			states.Add(s);
-		}
-
-		AnimationState FindState(string name)
-		{
-			foreach (AnimationState s in States) {
-				if (s.name == name) return s;
-			}
-			return null;
-		}
-
 		public AnimationState this[string name]
-		{
-			get { return FindState(name); }
-		}
-
-		public bool isPlaying
 		{
 			get
 			{
 				foreach (AnimationState s in States) {
-					if (s.enabled) return true;
+					if (s.name == name) return s;
 				}
-				return false;
+				return null;
 			}
-		}
-
-		public void AddClip(AnimationClip newClip, string newName)
-		{
-			newClip.name = newName;
-			if (FindState(newName) == null) AddState(newClip);
 		}
 
 		public bool Play()
@@ -102,7 +73,7 @@ namespace UnityEngine
 
 		void Start()
 		{
-			if (playAutomatically) Play();
+			Play();
 		}
 
 		void Update()

@@ -5,7 +5,5 @@ namespace UnityEngine
 	{
 		public float time;
 		public string functionName;
-		public int intParameter;
-		internal bool hasParameter;
 	}
 }

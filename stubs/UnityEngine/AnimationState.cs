@@ -7,22 +7,23 @@ namespace UnityEngine
 		public bool enabled;
 		public float time;
 		public float speed = 1;
-		public float weight = 1;
 		public WrapMode wrapMode;
+
+		internal AnimationState(AnimationClip clip)
+		{
+			this.clip = clip;
+			wrapMode = clip.wrapMode;
+		}
 
 		public string name { get { return clip.name; } }
 		public float length { get { return clip.length; } }
-		public float normalizedTime { get { return length > 0 ? time / length : 1; } }
 
 		internal void Advance(GameObject target, float deltaTime)
 		{
 			float before = time;
 			time += deltaTime * speed;
 			foreach (AnimationEvent e in clip.events) {
-				if (Crossed(before, time, e.time)) {
-					if (e.hasParameter) target.SendMessage(e.functionName, e.intParameter, SendMessageOptions.DontRequireReceiver);
-					else target.SendMessage(e.functionName, null, SendMessageOptions.DontRequireReceiver);
-				}
+				if (Crossed(before, time, e.time)) target.SendMessage(e.functionName, null, SendMessageOptions.DontRequireReceiver);
 			}
 		}
 

@@ -3,7 +3,7 @@ namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
-		public static Camera main
+		public static Camera mainCamera
 		{
 			get
 			{
@@ -14,11 +14,6 @@ namespace UnityEngine
 				}
 				return null;
 			}
-		}
-
-		public static Camera mainCamera
-		{
-			get { return main; }
 		}
 	}
 }

@@ -51,11 +51,7 @@ namespace UnityEngine
 		internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
 		{
 			GameObject source = original as GameObject;
-			if ((object)source == null && original is Component) source = ((Component)original).gameObject;
-			if ((object)source == null) {
-				Object copy = original.ShallowCopy();
-				return copy;
-			}
+			if ((object)source == null) source = ((Component)original).gameObject;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceComparer.Instance);
 			GameObject root = CreateObjects(source, null, map);
 			root.transform.localPosition = position ?? source.transform.position;

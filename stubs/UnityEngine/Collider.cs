@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.Collider: can be enabled, may be a trigger, belongs to the nearest rigidbody up the hierarchy.
 namespace UnityEngine
 {
-	public class Collider : Component
+	public abstract class Collider : Component
 	{
 		[SerializeField]
 		bool colliderEnabled = true;
@@ -25,10 +25,6 @@ namespace UnityEngine
 			}
 		}
 
-		internal virtual Rect WorldBounds()
-		{
-			Vector3 p = transform.position;
-			return new Rect(p.x, p.y, 0, 0);
-		}
+		internal abstract Rect WorldBounds();
 	}
 }

@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine.Component: the parts of a GameObject, with Unity's shortcuts.
-using System;
-
 namespace UnityEngine
 {
 	public class Component : Object
@@ -25,27 +23,15 @@ namespace UnityEngine
 			set { owner.name = value; }
 		}
 
-		public string tag
-		{
-			get { return owner.tag; }
-			set { owner.tag = value; }
-		}
-
 		public Rigidbody rigidbody { get { return owner.GetComponent<Rigidbody>(); } }
 		public Collider collider { get { return owner.GetComponent<Collider>(); } }
 		public Animation animation { get { return owner.GetComponent<Animation>(); } }
-		public Renderer renderer { get { return owner.GetComponent<Renderer>(); } }
 
-		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
-		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return owner.GetComponentsInChildren<T>(includeInactive); }
 
 		public void SendMessage(string methodName) { owner.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { owner.SendMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { owner.BroadcastMessage(methodName, value, options); }
 	}
 }

@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Coroutine: a running routine that the frame loop resumes.
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -8,8 +7,8 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal string methodName;
-		internal readonly Stack<IEnumerator> routines = new Stack<IEnumerator>();
-		internal object waitingFor;
+		internal IEnumerator routine;
+		internal float resumeAt;
 		internal bool done;
 	}
 }

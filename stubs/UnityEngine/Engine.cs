@@ -22,8 +22,6 @@ namespace UnityEngine
 		public static float FrameTime = 0.02f;
 		// Exceptions thrown by the game's scripts: logged and kept, as Unity logs them and goes on.
 		public static readonly List<Exception> Errors = new List<Exception>();
-		// Called with the level's name after Application.LoadLevel, so that the host can build that scene's objects.
-		public static event Action<string> LevelLoaded;
 
 		// An empty scene at time zero; the assets are read again, the PlayerPrefs file is read again.
 		public static void Reset()
@@ -43,7 +41,6 @@ namespace UnityEngine
 			Physics.Reset();
 			PlayerPrefs.Reload();
 			Application.Reset();
-			LevelLoaded = null;
 			Time.time = 0;
 			Time.deltaTime = 0;
 			Time.frameCount = 0;
@@ -71,7 +68,6 @@ namespace UnityEngine
 
 		public static void Step()
 		{
-			Time.fixedDeltaTime = FrameTime;
 			Time.deltaTime = FrameTime;
 			Time.time += FrameTime;
 			Time.frameCount++;
@@ -109,7 +105,7 @@ namespace UnityEngine
 
 		static void Send(Component c, string message)
 		{
-			Messages.Invoke(c, message, null, false);
+			Messages.Invoke(c, message, null);
 		}
 
 		static void SendToAll(string message)
@@ -118,7 +114,7 @@ namespace UnityEngine
 				if (go.destroyed || !go.activeInHierarchy) continue;
 				foreach (Component c in go.components.ToArray()) {
 					Behaviour b = c as Behaviour;
-					if (b != null && !b.destroyed && b.enabledSelf && b.started && (object)b.gameObject == (object)go && go.activeInHierarchy) Send(b, message);
+					if (b != null && !b.destroyed && b.enabledSelf && b.started && go.activeInHierarchy) Send(b, message);
 				}
 			}
 		}
@@ -171,12 +167,8 @@ namespace UnityEngine
 		internal static void EnabledChanged(Behaviour b)
 		{
 			if (b.destroyed || (object)b.gameObject == null || b.gameObject.isAsset || !b.awoken || !b.gameObject.activeInHierarchy) return;
-			if (b.enabledSelf) {
-				Send(b, "OnEnable");
-				if (!b.started && !pendingStart.Contains(b)) pendingStart.Add(b);
-			} else {
-				Send(b, "OnDisable");
-			}
+			if (b.enabledSelf) Wake(b);
+			else Send(b, "OnDisable");
 		}
 
 		internal static List<KeyValuePair<GameObject, bool>> ActivationSnapshot(GameObject root)
@@ -198,8 +190,7 @@ namespace UnityEngine
 					if (now) {
 						Wake(c);
 					} else {
-						Behaviour b = c as Behaviour;
-						if (b != null && b.enabledSelf && b.awoken) Send(b, "OnDisable");
+						Disable(c, true);
 						if (c is MonoBehaviour) StopCoroutines((MonoBehaviour)c, null);
 					}
 				}
@@ -211,11 +202,7 @@ namespace UnityEngine
 			Coroutine co = new Coroutine();
 			co.owner = owner;
 			co.methodName = methodName;
-			if (routine == null) {
-				co.done = true;
-				return co;
-			}
-			co.routines.Push(routine);
+			co.routine = routine;
 			coroutines.Add(co);
 			Advance(co);
 			return co;
@@ -231,14 +218,6 @@ namespace UnityEngine
 			}
 		}
 
-		static bool Waiting(Coroutine co)
-		{
-			object w = co.waitingFor;
-			if (w is WaitForSeconds) return Time.time < ((WaitForSeconds)w).resumeAt;
-			if (w is Coroutine) return !((Coroutine)w).done;
-			return false;
-		}
-
 		static void ResumeCoroutines()
 		{
 			foreach (Coroutine co in coroutines.ToArray()) {
@@ -248,41 +227,27 @@ namespace UnityEngine
 					coroutines.Remove(co);
 					continue;
 				}
-				if (!Waiting(co)) Advance(co);
+				if (Time.time >= co.resumeAt) Advance(co);
 			}
 		}
 
+		// Runs the routine to its next yield: null waits for the next frame, WaitForSeconds for its time.
 		static void Advance(Coroutine co)
 		{
-			co.waitingFor = null;
-			while (co.routines.Count > 0 && !co.done) {
-				IEnumerator top = co.routines.Peek();
-				bool more;
-				try {
-					more = top.MoveNext();
-				} catch (Exception e) {
-					Report(e);
-					more = false;
-					co.routines.Clear();
-				}
-				if (!more) {
-					if (co.routines.Count > 0) co.routines.Pop();
-					continue;
-				}
-				object current = top.Current;
-				if (current is IEnumerator) {
-					co.routines.Push((IEnumerator)current);
-					continue;
-				}
-				if (current is WaitForSeconds) {
-					WaitForSeconds wait = (WaitForSeconds)current;
-					wait.resumeAt = Time.time + wait.seconds;
-				}
-				co.waitingFor = current;
+			bool more;
+			try {
+				more = co.routine.MoveNext();
+			} catch (Exception e) {
+				Report(e);
+				more = false;
+			}
+			if (!more) {
+				co.done = true;
+				coroutines.Remove(co);
 				return;
 			}
-			co.done = true;
-			coroutines.Remove(co);
+			WaitForSeconds wait = co.routine.Current as WaitForSeconds;
+			co.resumeAt = wait == null ? 0 : Time.time + wait.seconds;
 		}
 
 		internal static void ScheduleDestroy(Object obj)
@@ -356,7 +321,6 @@ namespace UnityEngine
 			foreach (GameObject go in AllSceneObjects()) {
 				if ((object)go.transform.parent == null && !go.keepOnLoad) ScheduleDestroy(go);
 			}
-			if (LevelLoaded != null) LevelLoaded(level);
 		}
 	}
 }

@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine.GameObject: components, activation (old and new API), messages by name, Find.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -11,12 +10,8 @@ namespace UnityEngine
 		internal bool activeSelf = true;
 		internal bool isAsset;
 		internal bool keepOnLoad;
-		int gameObjectLayer;
+		public int layer;
 		public string tag = "Untagged";
-
-		public GameObject() : this("New Game Object")
-		{
-		}
 
 		public GameObject(string name) : this(name, false)
 		{
@@ -42,12 +37,6 @@ namespace UnityEngine
 			get { return this; }
 		}
 
-		public int layer
-		{
-			get { return gameObjectLayer; }
-			set { gameObjectLayer = value; }
-		}
-
 		public bool activeInHierarchy
 		{
 			get
@@ -61,15 +50,13 @@ namespace UnityEngine
 		public bool active
 		{
 			get { return activeInHierarchy; }
-			set { SetActive(value); }
-		}
-
-		public void SetActive(bool value)
-		{
-			if (activeSelf == value) return;
-			List<KeyValuePair<GameObject, bool>> before = Engine.ActivationSnapshot(this);
-			activeSelf = value;
-			Engine.ActivationChanged(before);
+			set
+			{
+				if (activeSelf == value) return;
+				List<KeyValuePair<GameObject, bool>> before = Engine.ActivationSnapshot(this);
+				activeSelf = value;
+				Engine.ActivationChanged(before);
+			}
 		}
 
 		public void SetActiveRecursively(bool state)
@@ -79,7 +66,6 @@ namespace UnityEngine
 			Engine.ActivationChanged(before);
 		}
 
-		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
@@ -161,26 +147,16 @@ namespace UnityEngine
 			SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
 		}
 
-		public void SendMessage(string methodName, SendMessageOptions options)
-		{
-			SendMessage(methodName, null, options);
-		}
-
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
 			if (!activeInHierarchy) return;
 			bool received = false;
 			foreach (Component c in components.ToArray()) {
-				if (!c.destroyed && Messages.Invoke(c, methodName, value, true)) received = true;
+				if (!c.destroyed && Messages.Invoke(c, methodName, value)) received = true;
 			}
 			if (!received && options == SendMessageOptions.RequireReceiver) {
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 			}
-		}
-
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
-		{
-			foreach (GameObject go in transform.Hierarchy()) go.SendMessage(methodName, value, options);
 		}
 
 		public static GameObject Find(string name)
@@ -195,14 +171,6 @@ namespace UnityEngine
 					match = (object)t != null && t.name == path[i];
 				}
 				if (match && (!name.StartsWith("/") || (object)t.parent == null)) return go;
-			}
-			return null;
-		}
-
-		public static GameObject FindWithTag(string tag)
-		{
-			foreach (GameObject go in Engine.AllSceneObjects()) {
-				if (go.activeInHierarchy && go.tag == tag) return go;
 			}
 			return null;
 		}

@@ -31,60 +31,42 @@ namespace UnityEngine
 			return found;
 		}
 
-		internal static MethodInfo Find(Type type, string name, bool hasArgument)
+		internal static MethodInfo Find(Type type, string name)
 		{
-			return Choose(Candidates(type, name), null, hasArgument);
+			return Choose(Candidates(type, name), null);
 		}
 
-		static MethodInfo Choose(MethodInfo[] candidates, object value, bool hasArgument)
+		static MethodInfo Choose(MethodInfo[] candidates, object value)
 		{
 			MethodInfo none = null, one = null;
 			foreach (MethodInfo m in candidates) {
 				ParameterInfo[] ps = m.GetParameters();
 				if (ps.Length == 0) {
 					if (none == null) none = m;
-				} else if (one == null && (value == null || Accepts(ps[0].ParameterType, value))) {
+				} else if (one == null && (value == null || ps[0].ParameterType.IsInstanceOfType(value))) {
 					one = m;
 				}
 			}
-			if (hasArgument) return one ?? none;
+			if (value != null) return one ?? none;
 			return none ?? one;
 		}
 
-		static bool Accepts(Type type, object value)
+		internal static bool Invoke(object target, string name, object value)
 		{
-			if (type.IsInstanceOfType(value)) return true;
-			return type.IsPrimitive && value is IConvertible && value.GetType().IsPrimitive;
-		}
-
-		internal static bool Has(object target, string name)
-		{
-			return Candidates(target.GetType(), name).Length > 0;
-		}
-
-		internal static bool Invoke(object target, string name, object value, bool hasArgument)
-		{
-			MethodInfo m = Choose(Candidates(target.GetType(), name), value, hasArgument && value != null);
+			MethodInfo m = Choose(Candidates(target.GetType(), name), value);
 			if (m == null) return false;
 			ParameterInfo[] ps = m.GetParameters();
 			object[] args = new object[ps.Length];
 			if (ps.Length == 1) {
 				Type pt = ps[0].ParameterType;
-				if (value == null) args[0] = pt.IsValueType ? Activator.CreateInstance(pt) : null;
-				else args[0] = pt.IsInstanceOfType(value) ? value : Convert.ChangeType(value, pt);
+				args[0] = value ?? (pt.IsValueType ? Activator.CreateInstance(pt) : null);
 			}
-			Call(m, target, args);
-			return true;
-		}
-
-		internal static object Call(MethodInfo m, object target, object[] args)
-		{
 			try {
-				return m.Invoke(target, args);
+				m.Invoke(target, args);
 			} catch (TargetInvocationException e) {
 				Engine.Report(e.InnerException ?? e);
-				return null;
 			}
+			return true;
 		}
 	}
 }

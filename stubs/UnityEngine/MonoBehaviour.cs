@@ -13,33 +13,17 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(string methodName)
 		{
-			return StartCoroutine(methodName, null);
-		}
-
-		public Coroutine StartCoroutine(string methodName, object value)
-		{
-			MethodInfo method = Messages.Find(GetType(), methodName, value != null);
+			MethodInfo method = Messages.Find(GetType(), methodName);
 			if (method == null) {
 				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
 				return null;
 			}
-			object[] args = method.GetParameters().Length == 1 ? new object[] { value } : new object[0];
-			return Engine.StartCoroutine(this, (IEnumerator)method.Invoke(this, args), methodName);
+			return Engine.StartCoroutine(this, (IEnumerator)method.Invoke(this, new object[method.GetParameters().Length]), methodName);
 		}
 
 		public void StopCoroutine(string methodName)
 		{
 			Engine.StopCoroutines(this, methodName);
-		}
-
-		public void StopAllCoroutines()
-		{
-			Engine.StopCoroutines(this, null);
-		}
-
-		public static void print(object message)
-		{
-			Debug.Log(message);
 		}
 	}
 }

@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Object (Unity is the host and is not here): names, Instantiate, Destroy and Unity's null semantics.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -60,11 +59,6 @@ namespace UnityEngine
 			return instanceId;
 		}
 
-		internal Object ShallowCopy()
-		{
-			return (Object)MemberwiseClone();
-		}
-
 		public static Object Instantiate(Object original)
 		{
 			if ((object)original == null || original.destroyed) throw new ArgumentException("The Object you want to instantiate is null.");
@@ -85,11 +79,6 @@ namespace UnityEngine
 		public static void Destroy(Object obj, float delay)
 		{
 			if (IsAlive(obj)) Engine.ScheduleDestroy(obj, delay);
-		}
-
-		public static void DestroyImmediate(Object obj)
-		{
-			if (IsAlive(obj)) Engine.DestroyNow(obj);
 		}
 
 		public static void DontDestroyOnLoad(Object target)

@@ -1,7 +1,7 @@
 // Part of the engine stand-in: reads the plain text prefab format into a GameObject tree that is an asset (not in the scene).
 //
 //   # a comment
-//   Root layer=5 tag=MainCamera pos=0,10,0 scale=1,1,1 active=false
+//   Root tag=MainCamera pos=0,10,0 active=false
 //   	+UIPanel
 //   	+MessagePopup titleLabel=@Title okButton=@Buttons/OK clip=$Sound/click names=a;b;c
 //   	Title pos=0,120
@@ -9,11 +9,10 @@
 //
 // An object line names a child of the object above it with less indentation; a "+Type" line adds that component (a type of
 // the engine, the plug-ins or the game) and sets its serialized fields. Values are read by the field's type: numbers, bools,
-// strings (quoted when they hold spaces), enum names, vectors and colours as "x,y[,z[,w]]", arrays and lists as "a;b;c",
+// strings (quoted when they hold spaces), enum names, vectors and colours as "x,y[,z[,w]]", arrays as "a;b;c",
 // "@path" a part of this prefab (a GameObject, its Transform or a component of the field's type; "@" is the root),
 // "$path" an asset loaded with Resources.Load (a prefab, or a component of the field's type on it), clips as "name:length".
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
@@ -73,11 +72,8 @@ namespace UnityEngine
 			Split(token, out key, out value);
 			switch (key) {
 				case "active": go.activeSelf = bool.Parse(value); break;
-				case "layer": go.layer = int.Parse(value); break;
 				case "tag": go.tag = value; break;
 				case "pos": go.transform.localPosition = (Vector3)ParseValue(value, typeof(Vector3), null); break;
-				case "scale": go.transform.localScale = (Vector3)ParseValue(value, typeof(Vector3), null); break;
-				case "rot": go.transform.localRotation = Quaternion.Euler((Vector3)ParseValue(value, typeof(Vector3), null)); break;
 				default: throw new FormatException("unknown object setting " + key);
 			}
 		}
@@ -87,7 +83,7 @@ namespace UnityEngine
 			string typeName = tokens[0].Substring(1);
 			Type type = FindType(typeName);
 			if (type == null) throw new FormatException("unknown component type " + typeName);
-			Component c = type == typeof(Transform) ? go.transform : go.AddComponent(type);
+			Component c = go.AddComponent(type);
 			for (int i = 1; i < tokens.Count; i++) {
 				string key, value;
 				Split(tokens[i], out key, out value);
@@ -141,9 +137,6 @@ namespace UnityEngine
 				if (ch == '"') {
 					quoted = !quoted;
 					any = true;
-				} else if (ch == '\\' && quoted && i + 1 < line.Length) {
-					char next = line[++i];
-					current.Append(next == 'n' ? '\n' : next);
 				} else if (char.IsWhiteSpace(ch) && !quoted) {
 					if (any || current.Length > 0) tokens.Add(current.ToString());
 					current.Length = 0;
@@ -158,27 +151,19 @@ namespace UnityEngine
 
 		internal static object ParseValue(string value, Type type, GameObject root)
 		{
-			if (type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))) {
-				Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+			if (type.IsArray) {
 				string[] parts = value.Length == 0 ? new string[0] : value.Split(';');
-				IList list = type.IsArray ? (IList)Array.CreateInstance(element, parts.Length) : (IList)Activator.CreateInstance(type);
-				for (int i = 0; i < parts.Length; i++) {
-					object item = ParseValue(parts[i], element, root);
-					if (type.IsArray) list[i] = item;
-					else list.Add(item);
-				}
-				return list;
+				Array array = Array.CreateInstance(type.GetElementType(), parts.Length);
+				for (int i = 0; i < parts.Length; i++) array.SetValue(ParseValue(parts[i], type.GetElementType(), root), i);
+				return array;
 			}
-			if (value == "null" && !type.IsValueType) return null;
 			if (type == typeof(string)) return value;
 			if (type.IsEnum) return Enum.Parse(type, value, true);
 			if (type.IsPrimitive) return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
-			if (type == typeof(Vector2) || type == typeof(Vector3) || type == typeof(Color) || type == typeof(Rect) || type == typeof(Quaternion)) {
+			if (type == typeof(Vector2) || type == typeof(Vector3) || type == typeof(Color)) {
 				float[] f = Floats(value);
 				if (type == typeof(Vector2)) return new Vector2(f[0], f[1]);
 				if (type == typeof(Vector3)) return new Vector3(f[0], f[1], f.Length > 2 ? f[2] : 0);
-				if (type == typeof(Quaternion)) return Quaternion.Euler(f[0], f[1], f[2]);
-				if (type == typeof(Rect)) return new Rect(f[0], f[1], f[2], f[3]);
 				return new Color(f[0], f[1], f[2], f.Length > 3 ? f[3] : 1);
 			}
 			if (type == typeof(AnimationClip)) return AnimationClip.Parse(value);

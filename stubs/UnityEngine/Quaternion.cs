@@ -10,7 +10,6 @@ namespace UnityEngine
 		public Vector3 eulerAngles
 		{
 			get { return angles; }
-			set { angles = value; }
 		}
 
 		public static Quaternion Euler(Vector3 euler)
@@ -18,11 +17,6 @@ namespace UnityEngine
 			Quaternion q = new Quaternion();
 			q.angles = euler;
 			return q;
-		}
-
-		public static Quaternion Euler(float x, float y, float z)
-		{
-			return Euler(new Vector3(x, y, z));
 		}
 	}
 }

@@ -23,19 +23,11 @@ namespace UnityEngine
 
 		public Vector2 center
 		{
-			get { return new Vector2(x + width / 2, y + height / 2); }
 			set
 			{
 				x = value.x - width / 2;
 				y = value.y - height / 2;
 			}
 		}
-
-		public bool Contains(Vector2 point)
-		{
-			return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-		}
-
-		public override string ToString() { return "(x:" + x + ", y:" + y + ", width:" + width + ", height:" + height + ")"; }
 	}
 }

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Resources: loads from the folder the host sets (Engine.AssetsFolder):
-// *.prefab as GameObjects (PrefabLoader's text format), *.txt / *.xml / *.json as TextAssets, *.wav / *.ogg / *.mp3 as AudioClips.
+// *.prefab as GameObjects (PrefabLoader's text format), *.txt / *.xml as TextAssets, *.wav as AudioClips.
 // A missing asset gives null; an asset is loaded once and the same object is returned after.
 using System;
 using System.Collections.Generic;
@@ -11,8 +11,8 @@ namespace UnityEngine
 	{
 		static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
 		static readonly string[] prefabExtensions = { ".prefab" };
-		static readonly string[] textExtensions = { ".txt", ".xml", ".json", ".bytes", ".csv" };
-		static readonly string[] audioExtensions = { ".wav", ".ogg", ".mp3" };
+		static readonly string[] textExtensions = { ".txt", ".xml" };
+		static readonly string[] audioExtensions = { ".wav" };
 
 		internal static void Reset()
 		{
@@ -22,11 +22,6 @@ namespace UnityEngine
 		public static Object Load(string path)
 		{
 			return Load(path, typeof(Object));
-		}
-
-		public static T Load<T>(string path) where T : Object
-		{
-			return (T)Load(path, typeof(T));
 		}
 
 		public static Object Load(string path, Type systemTypeInstance)

@@ -7,12 +7,10 @@ namespace UnityEngine
 		Vector3 rigidbodyVelocity;
 		public bool useGravity = true;
 		public bool isKinematic;
-		public float mass = 1;
 		bool sleeping;
 
 		public Vector3 velocity
 		{
-			get { return rigidbodyVelocity; }
 			set
 			{
 				rigidbodyVelocity = value;
@@ -29,11 +27,6 @@ namespace UnityEngine
 		public void WakeUp()
 		{
 			sleeping = false;
-		}
-
-		public bool IsSleeping()
-		{
-			return sleeping;
 		}
 
 		internal void Integrate(float deltaTime)

@@ -9,10 +9,5 @@ namespace UnityEngine
 		{
 			get { return content; }
 		}
-
-		public override string ToString()
-		{
-			return content;
-		}
 	}
 }

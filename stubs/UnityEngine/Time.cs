@@ -5,9 +5,7 @@ namespace UnityEngine
 	{
 		public static float time { get; internal set; }
 		public static float deltaTime { get; internal set; }
-		public static float fixedDeltaTime { get; internal set; }
 		public static float realtimeSinceStartup { get { return time; } }
 		public static int frameCount { get; internal set; }
-		public static float timeScale = 1;
 	}
 }

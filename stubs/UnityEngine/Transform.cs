@@ -59,16 +59,9 @@ namespace UnityEngine
 		public Quaternion rotation
 		{
 			get { return localRotation; }
-			set { localRotation = value; }
 		}
 
 		public Vector3 eulerAngles
-		{
-			get { return localRotation.eulerAngles; }
-			set { localRotation = Quaternion.Euler(value); }
-		}
-
-		public Vector3 localEulerAngles
 		{
 			get { return localRotation.eulerAngles; }
 			set { localRotation = Quaternion.Euler(value); }
@@ -116,19 +109,6 @@ namespace UnityEngine
 				current = next;
 			}
 			return current;
-		}
-
-		public Transform FindChild(string name)
-		{
-			return Find(name);
-		}
-
-		public bool IsChildOf(Transform other)
-		{
-			for (Transform t = this; (object)t != null; t = t.parentTransform) {
-				if ((object)t == (object)other) return true;
-			}
-			return false;
 		}
 
 		public IEnumerator GetEnumerator()

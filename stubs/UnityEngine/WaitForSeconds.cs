@@ -4,7 +4,6 @@ namespace UnityEngine
 	public sealed class WaitForSeconds : YieldInstruction
 	{
 		internal readonly float seconds;
-		internal float resumeAt = -1;
 
 		public WaitForSeconds(float seconds)
 		{

@@ -3,9 +3,7 @@ using UnityEngine;
 
 public class exSpriteAnimState : AnimationState
 {
-	internal exSpriteAnimState(AnimationClip clip)
+	internal exSpriteAnimState(AnimationClip clip) : base(clip)
 	{
-		this.clip = clip;
-		wrapMode = clip.wrapMode;
 	}
 }
