@@ -22,39 +22,19 @@ public class Character : Unit
 	public bool isMainUnit;
 	public float deathDuration = 1f;
 
-	private float attackDamage;
-	private float moveSpeed;
 	private Direction moveDirection = Direction.None;
 	private bool frozen;
 	private bool dead;
-	private Dictionary<string, Dictionary<string, string>> basicItemDict;
-	private Dictionary<string, float> itemList;
 
-	public float AttackDamage
-	{
-		get { return attackDamage; }
-		set { attackDamage = value; }
-	}
+	public float AttackDamage { get; set; }
 
-	public float MoveSpeed
-	{
-		get { return moveSpeed; }
-		set { moveSpeed = value; }
-	}
+	public float MoveSpeed { get; set; }
 
 	// Basic drops (Coins, Gems, MP): item key -> "prob" and "quantity".
-	public Dictionary<string, Dictionary<string, string>> BasicItemDict
-	{
-		get { return basicItemDict; }
-		set { basicItemDict = value; }
-	}
+	public Dictionary<string, Dictionary<string, string>> BasicItemDict { get; set; }
 
 	// Item drops: item key -> probability (1 or more: always dropped).
-	public Dictionary<string, float> ItemList
-	{
-		get { return itemList; }
-		set { itemList = value; }
-	}
+	public Dictionary<string, float> ItemList { get; set; }
 
 	public string SummonKey { get; set; }
 
@@ -127,7 +107,7 @@ public class Character : Unit
 		{
 			return;
 		}
-		float step = moveSpeed * Time.deltaTime;
+		float step = MoveSpeed * Time.deltaTime;
 		if ((moveDirection == Direction.Left) != InverseDirection)
 		{
 			step = -step;

@@ -7,15 +7,10 @@ public class Hero : Character
 {
 	public float lifeRegenRate;
 
-	private Dictionary<string, ObjectLevelDefinition> specialAttacks;
 	private bool syncPosition = true;
 
 	// The equipped special attacks: key -> its level (damage per hit).
-	public Dictionary<string, ObjectLevelDefinition> SpecialAttacks
-	{
-		get { return specialAttacks; }
-		set { specialAttacks = value; }
-	}
+	public Dictionary<string, ObjectLevelDefinition> SpecialAttacks { get; set; }
 
 	public string HeroKey { get; set; }
 
@@ -53,6 +48,6 @@ public class Hero : Character
 			return;
 		}
 		int spIndex = (int)evData[(int)ParamKeySPAttack.SPIndex];
-		Fsm.SendEvent(new List<string>(specialAttacks.Keys)[spIndex]);
+		Fsm.SendEvent(new List<string>(SpecialAttacks.Keys)[spIndex]);
 	}
 }

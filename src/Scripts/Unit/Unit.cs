@@ -8,21 +8,11 @@ public class Unit : MonoBehaviour
 	[SerializeField]
 	private BoxCollider bodyCollider;
 
-	private float hp;
-	private float maxHp;
 	private bool isVisible = true;
 
-	public float Hp
-	{
-		get { return hp; }
-		set { hp = value; }
-	}
+	public float Hp { get; set; }
 
-	public float MaxHp
-	{
-		get { return maxHp; }
-		set { maxHp = value; }
-	}
+	public float MaxHp { get; set; }
 
 	// Taken from each attack's power (1000: practically invulnerable).
 	public float Defense { get; set; }
@@ -30,7 +20,6 @@ public class Unit : MonoBehaviour
 	public BoxCollider BodyCollider
 	{
 		get { return bodyCollider; }
-		set { bodyCollider = value; }
 	}
 
 	// The unit's own object (set on waking): its art and its "Colliders" turn with it.
@@ -58,7 +47,7 @@ public class Unit : MonoBehaviour
 
 	public virtual void DealDamage(float damage)
 	{
-		hp -= damage;
+		Hp -= damage;
 	}
 
 	// An attack: doubled on a critical hit, less the defense; the unit is pushed back.
