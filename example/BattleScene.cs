@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Text;
 using HutongGames.PlayMaker.Actions;
 using UnityEngine;
@@ -104,13 +103,5 @@ public static class BattleScene
 
 		Engine.Step();
 		fsm.SendEvent("START");
-	}
-
-	// Kills every enemy on the field but the portal.
-	public static void KillEnemies()
-	{
-		foreach (Character enemy in new List<Character>(GameObject.Find("GameCore").GetComponent<UnitManager>().UnitCounter.EnemySpawnList.Values)) {
-			if (enemy.UnitType != UnitType.Base) enemy.DealDamage(10000f);
-		}
 	}
 }

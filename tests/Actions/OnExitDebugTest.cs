@@ -1,4 +1,3 @@
-using HutongGames.PlayMaker;
 using HutongGames.PlayMaker.Actions;
 using UnityEngine;
 using Xunit;
@@ -11,7 +10,7 @@ public class OnExitDebugTest : GameTest
 	{
 		PlayMakerFSM fsm = new GameObject("Hero").AddComponent<PlayMakerFSM>();
 		OnExitDebug debug = new OnExitDebug();
-		debug.sendEvent = new FsmEvent { Name = "NEXT" };
+		debug.sendEvent = Event("NEXT");
 		fsm.AddState("Idle", debug).AddTransition("VICTORY", "Victory");
 		fsm.AddState("Victory").AddTransition("NEXT", "Dance");
 		fsm.AddState("Dance");

@@ -1,4 +1,3 @@
-using HutongGames.PlayMaker;
 using HutongGames.PlayMaker.Actions;
 using UnityEngine;
 using Xunit;
@@ -11,8 +10,8 @@ public class PlaySpriteAnimationTest : GameTest
 		PlaySpriteAnimation action = new PlaySpriteAnimation();
 		action.Reset();
 		action.animName = clip;
-		action.finishEvent = finishEvent == null ? null : new FsmEvent { Name = finishEvent };
-		action.loopEvent = loopEvent == null ? null : new FsmEvent { Name = loopEvent };
+		action.finishEvent = finishEvent == null ? null : Event(finishEvent);
+		action.loopEvent = loopEvent == null ? null : Event(loopEvent);
 		return action;
 	}
 

@@ -1,4 +1,3 @@
-using HutongGames.PlayMaker;
 using HutongGames.PlayMaker.Actions;
 using UnityEngine;
 using Xunit;
@@ -8,11 +7,6 @@ using Xunit;
 public class AttackTest : GameTest
 {
 	const string Arrow = "Arrow\n\t+Rigidbody\n\t+BoxCollider isTrigger=true size=0.2,0.2,1\n\t+Bullet speed=20";
-
-	static FsmEvent Event(string name)
-	{
-		return new FsmEvent { Name = name };
-	}
 
 	[Fact]
 	public void TheAttacksHitAndShootOnTheirAnimationEvents()

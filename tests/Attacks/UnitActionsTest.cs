@@ -1,4 +1,3 @@
-using HutongGames.PlayMaker;
 using HutongGames.PlayMaker.Actions;
 using UnityEngine;
 using Xunit;
@@ -6,11 +5,6 @@ using Xunit;
 // J30: the unit actions, run by a PlayMakerFSM on a unit (PlaySpriteAnimation and OnExitDebug: tests/Actions).
 public class UnitActionsTest : GameTest
 {
-	static FsmEvent Event(string name)
-	{
-		return new FsmEvent { Name = name };
-	}
-
 	[Fact]
 	public void AUnitsMachineTurnsItShowsItsStateAndChecksItsTargets()
 	{

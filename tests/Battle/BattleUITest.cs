@@ -18,7 +18,7 @@ public class BattleUITest : GameTest
 		Assert.Equal("Fight!", message.text);
 
 		Engine.Run(60);
-		BattleScene.KillEnemies();
+		KillEnemies();
 		Engine.Run(220);
 		Assert.Equal("A big wave is coming!", message.text);
 	}
@@ -28,7 +28,7 @@ public class BattleUITest : GameTest
 	{
 		StartGame();
 		BattleScene.Build();
-		UnitManager units = GameObject.Find("GameCore").GetComponent<UnitManager>();
+		UnitManager units = Units();
 		Transform hero = units.SummonedHero.transform.parent;
 		GameObject right = GameObject.Find("UI/Right");
 
@@ -53,7 +53,7 @@ public class BattleUITest : GameTest
 		ResultPanel panel = Engine.Build("Panel\n\t+ResultPanel resultTitle=@T resultInfo=@A;@B;@C result=@T award=@W awardGoldIcon=@W collected=@W collectedGoldIcon=@W\n\tT\n\t\t+UISprite\n\tA\n\t\t+UILabel\n\tB\n\t\t+UILabel\n\tC\n\t\t+UILabel\n\tW\n\t\t+UISprite").GetComponent<ResultPanel>();
 		Engine.Step();
 
-		GameObject.Find("GameCore").GetComponent<UnitManager>().EnemyPortal.DealDamage(10000f);
+		Units().EnemyPortal.DealDamage(10000f);
 		Engine.Run(60);
 		panel.SetupResult();
 

@@ -12,7 +12,7 @@ public class ItemTest : GameTest
 
 	static Character Spawn(string key)
 	{
-		return Core().GetComponent<UnitManager>().UnitSpawn(key, new Vector3(5, 0, 0), UnitOwner.Enemy).GetComponentInChildren<Character>();
+		return Units().UnitSpawn(key, new Vector3(5, 0, 0), UnitOwner.Enemy).GetComponentInChildren<Character>();
 	}
 
 	[Fact]

@@ -10,11 +10,6 @@ public class SummonTest : GameTest
 		return GameObject.Find("Slot" + i).GetComponent<SummonButton>();
 	}
 
-	static UnitManager Units()
-	{
-		return GameObject.Find("GameCore").GetComponent<UnitManager>();
-	}
-
 	[Fact]
 	public void SlotsAreSetUpAndATapSummonsOnceTheMPIsThere()
 	{

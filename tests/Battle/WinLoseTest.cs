@@ -4,11 +4,6 @@ using Xunit;
 // J24: the deaths of the portals, the hero and the last enemy, and the match clock, end the battle with its result.
 public class WinLoseTest : GameTest
 {
-	static UnitManager Units()
-	{
-		return GameObject.Find("GameCore").GetComponent<UnitManager>();
-	}
-
 	static Transform Result(string part)
 	{
 		return Object.FindObjectOfType<ResultPopup>().transform.Find(part);
@@ -60,9 +55,9 @@ public class WinLoseTest : GameTest
 		StartGame();
 		BattleScene.Build();
 		Engine.Run(160);
-		BattleScene.KillEnemies();
+		KillEnemies();
 		Engine.Run(210);
-		BattleScene.KillEnemies();
+		KillEnemies();
 		Engine.Run(60);
 
 		Assert.Equal(PlayerWinLose.Win, GameObject.Find("GameCore").GetComponent<LevelManager>().playerWinLose);

@@ -7,7 +7,7 @@ public class ConfigurationTest : GameTest
 {
 	public ConfigurationTest()
 	{
-		Object.Instantiate(Resources.Load("Prefabs/GameManager"));
+		StartGame();
 	}
 
 	[Fact]

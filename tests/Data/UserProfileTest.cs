@@ -9,7 +9,7 @@ public class UserProfileTest : GameTest
 
 	public UserProfileTest()
 	{
-		game = (GameObject)Object.Instantiate(Resources.Load("Prefabs/GameManager"));
+		game = StartGame();
 	}
 
 	private static UserProfile Profile
@@ -78,7 +78,7 @@ public class UserProfileTest : GameTest
 		Manager.UserProfileManager.CurrentLanguage = GameLanguage.German;
 
 		Engine.Reset();
-		Object.Instantiate(Resources.Load("Prefabs/GameManager"));
+		StartGame();
 		Assert.Equal("Hero2", Manager.UserProfileManager.GetSelectedHero());
 		Assert.Equal(1234, Profile.Coins);
 		Assert.Equal(4, Profile.LevelProgress[1]);

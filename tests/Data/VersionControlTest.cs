@@ -10,7 +10,7 @@ public class VersionControlTest : GameTest
 	public void ComparesTheLastRunsVersionWithThisOne()
 	{
 		PlayerPrefs.SetString("LastVersion", "v0.9.3 (a)");
-		UnityEngine.Object.Instantiate(Resources.Load("Prefabs/GameManager"));
+		StartGame();
 		VersionControl control = new GameObject("VersionControl").AddComponent<VersionControl>();
 		StringWriter log = new StringWriter();
 		TextWriter console = Console.Out;
@@ -25,7 +25,7 @@ public class VersionControlTest : GameTest
 		Assert.True(Get<bool>(control, "endVersionControl"));
 
 		Engine.Reset();
-		UnityEngine.Object.Instantiate(Resources.Load("Prefabs/GameManager"));
+		StartGame();
 		Assert.Equal("v1.0.0 (a)", Manager.UserProfileManager.LastVersion);
 		Assert.False(control.IsVersionUpdate(Manager.UserProfileManager.LastVersion, Manager.Version));
 	}

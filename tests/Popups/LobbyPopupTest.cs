@@ -10,12 +10,9 @@ public class LobbyPopupTest : GameTest
 	{
 		StartGame();
 		List<PopupResponse> answers = new List<PopupResponse>();
-		Definition def = new Definition(((int)PopupType.Lobby).ToString());
-		def.AttributeMap = Utils.Hash("PopupIcon", "icon_pvp", "Title", "Lobby", "Message", "Waiting", "MessagePosition", "0,40",
+		PopupController popup = ShowPopup(((int)PopupType.Lobby).ToString(), answers.Add, "PopupIcon", "icon_pvp", "Title", "Lobby", "Message", "Waiting", "MessagePosition", "0,40",
 			"MessageLineWidth", "300", "MessagePivot", "left", "CountDownSecond", "2", "MessageIcon", "icon_vs", "IconMessage", "vs",
 			"CancelButtonLabel", "Leave", "OKButtonVisible", "false");
-		PopupController popup = Manager.PopupManager.ShowPopup(answers.Add, def);
-		Engine.Run(12);
 
 		UILabel message = Get<UILabel>(popup, "message");
 		Assert.Equal("icon_pvp", Get<UISprite>(popup, "popupIcon").spriteName);

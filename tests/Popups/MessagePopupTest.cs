@@ -7,15 +7,6 @@ public class MessagePopupTest : GameTest
 {
 	List<PopupResponse> answers = new List<PopupResponse>();
 
-	PopupController Show(string id, params string[] keysAndValues)
-	{
-		Definition def = new Definition(id);
-		for (int i = 0; i < keysAndValues.Length; i += 2) def.AttributeMap.Add(keysAndValues[i], keysAndValues[i + 1]);
-		PopupController popup = Manager.PopupManager.ShowPopup(answers.Add, def);
-		Engine.Run(12);
-		return popup;
-	}
-
 	static GameObject Part(PopupController popup, string path)
 	{
 		return popup.transform.Find(path).gameObject;
@@ -25,7 +16,7 @@ public class MessagePopupTest : GameTest
 	public void MessagePopupShowsItsKeysAndAnswersConfirm()
 	{
 		StartGame();
-		PopupController popup = Show("1", "Title", "Warning", "Message", "Sure?", "PopupIcon", "caution_title", "OKButtonLabel", "Yes",
+		PopupController popup = ShowPopup("1", answers.Add, "Title", "Warning", "Message", "Sure?", "PopupIcon", "caution_title", "OKButtonLabel", "Yes",
 			"CancelButtonLabel", "No", "MessagePosition", "10,20", "Image", "btn_PVP", "BannerVisible", "false");
 
 		Assert.Equal("Warning", Part(popup, "Win/Title").GetComponent<UILabel>().text);
@@ -51,7 +42,7 @@ public class MessagePopupTest : GameTest
 	public void EachButtonGivesItsResponse(string button, PopupResponse response)
 	{
 		StartGame();
-		PopupController popup = Show("1", "OKButtonLabel", "OK", "CancelButtonLabel", "Cancel", "CloseButtonVisible", "True");
+		PopupController popup = ShowPopup("1", answers.Add, "OKButtonLabel", "OK", "CancelButtonLabel", "Cancel", "CloseButtonVisible", "True");
 		Click(Part(popup, button));
 		Assert.Equal(new[] { PopupResponse.FinishShow, response }, answers);
 	}
@@ -61,9 +52,9 @@ public class MessagePopupTest : GameTest
 	{
 		StartGame();
 		PopupManager popups = Manager.PopupManager;
-		PopupController first = Show("1");
-		PopupController loading = Show("13", "Message", "Wait");
-		PopupController store = Show("a store message's reason");
+		PopupController first = ShowPopup("1", answers.Add);
+		PopupController loading = ShowPopup("13", answers.Add, "Message", "Wait");
+		PopupController store = ShowPopup("a store message's reason", answers.Add);
 		Assert.Equal(PopupType.Loading, loading.GetPopupType());
 		Assert.Equal(PopupType.Massage, store.GetPopupType());
 

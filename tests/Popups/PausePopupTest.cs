@@ -9,12 +9,7 @@ public class PausePopupTest : GameTest
 
 	PopupController ShowPause()
 	{
-		Definition def = new Definition(((int)PopupType.Pause).ToString());
-		def.AttributeMap.Add("Title", "Pause");
-		def.AttributeMap.Add("RestartButtonLabel", "Restart");
-		PopupController popup = Manager.PopupManager.ShowPopup(answers.Add, def);
-		Engine.Run(12);
-		return popup;
+		return ShowPopup(((int)PopupType.Pause).ToString(), answers.Add, "Title", "Pause", "RestartButtonLabel", "Restart");
 	}
 
 	static GameObject Button(PopupController popup, string name)

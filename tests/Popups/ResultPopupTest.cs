@@ -1,4 +1,3 @@
-using System.Collections;
 using UnityEngine;
 using Xunit;
 
@@ -8,12 +7,10 @@ public class ResultPopupTest : GameTest
 	PopupController popup;
 	PopupResponse answer;
 
-	void Show(int type, Hashtable keys)
+	void Show(int type, params object[] keys)
 	{
-		Definition def = new Definition(type.ToString());
-		def.AttributeMap = keys;
-		popup = Manager.PopupManager.ShowPopup(delegate(PopupResponse r) { answer = r; }, def);
-		Engine.Run(25);
+		popup = ShowPopup(type.ToString(), delegate(PopupResponse r) { answer = r; }, keys);
+		Engine.Run(13);
 	}
 
 	T Part<T>(string path) where T : Component
@@ -25,8 +22,8 @@ public class ResultPopupTest : GameTest
 	public void ResultShowsTheVictoryWithItsAwardsAndPickedItems()
 	{
 		StartGame();
-		Show(7, Utils.Hash("ResultTitle", "Victory", "AwardCoinNum", "100", "PickedCoinNum", "25", "AwardGemNum", "1", "PickedGemNum", "2",
-			"BattleResult", 1, "PickedItemIcons", "icon_mppotion,icon_luckypotion"));
+		Show(7, "ResultTitle", "Victory", "AwardCoinNum", "100", "PickedCoinNum", "25", "AwardGemNum", "1", "PickedGemNum", "2",
+			"BattleResult", 1, "PickedItemIcons", "icon_mppotion,icon_luckypotion");
 
 		Assert.Equal("Victory!", Part<UILabel>("Win/Title").text);
 		Assert.Equal(Get<Color>(popup, "victoryColor"), Part<UILabel>("Win/Title").color);
@@ -44,7 +41,7 @@ public class ResultPopupTest : GameTest
 	public void ResultOfALossHidesTheItemsAndShowsTheLoserBoard()
 	{
 		StartGame();
-		Show(7, Utils.Hash("ResultTitle", "Fail", "PickedCoinNum", "5", "BattleResult", 3, "PickedItemIcons", "icon_mppotion"));
+		Show(7, "ResultTitle", "Fail", "PickedCoinNum", "5", "BattleResult", 3, "PickedItemIcons", "icon_mppotion");
 
 		Assert.Equal(Get<Color>(popup, "failColor"), Part<UILabel>("Win/Title").color);
 		Assert.Equal("5", Part<UILabel>("Win/C/2").text);
@@ -57,8 +54,8 @@ public class ResultPopupTest : GameTest
 	public void ReviveShowsPickedCoinsPotionsAndIconsAndAnswersItsButtons()
 	{
 		StartGame();
-		Show(6, Utils.Hash("Title", "Revive?", "Message", "Use a potion", "OKButtonLabel", "Yes", "CancelButtonLabel", "No",
-			"PickedCoinNum", "30", "revivePotionQty", "2", "PickedItemIcons", "a,b,c"));
+		Show(6, "Title", "Revive?", "Message", "Use a potion", "OKButtonLabel", "Yes", "CancelButtonLabel", "No",
+			"PickedCoinNum", "30", "revivePotionQty", "2", "PickedItemIcons", "a,b,c");
 
 		Assert.Equal("Revive?", Part<UILabel>("Win/Title").text);
 		Assert.Equal(" x 30", Part<UILabel>("Win/Coins").text);

@@ -26,11 +26,6 @@ public class PvpTest : GameTest
 		return other;
 	}
 
-	static UnitManager Units()
-	{
-		return GameObject.Find("GameCore").GetComponent<UnitManager>();
-	}
-
 	static void EnemyMP(float mp)
 	{
 		MPData data = Manager.UserProfileManager.EnemyProfile.MpData;

@@ -5,11 +5,10 @@ using Xunit;
 // choosing a stage, back, continue, Escape and the daily reward; the rating prompt; a dungeon bought opens on the map.
 public class MapPanelTest : GameTest
 {
-	const string Tap = "\t\t+BoxCollider\n\t\t+UIButtonEventDispatcher\n";
 	const string MapScene = "Map\n\t+MapPanel backButton=@Back continueButton=@Continue rewardButton=@Reward mapButtons=@D1;@D2 popup=@Popup " +
 		"stageButtonPrefab=$Prefabs/UI/StageButton stageButtonParent=@Stages stageName=@Name stageArrow=@Arrow newLabel=@New pvpAlert=@PVP pvpArrow=@PVP\n" +
-		"\tBack\n" + Tap + "\tContinue\n" + Tap + "\tReward\n" + Tap + "\tD1\n\t\t+UISprite\n\t\t+UIImageButton target=@D1\n" + Tap +
-		"\tD2\n\t\t+UISprite\n\t\t+UIImageButton target=@D2\n" + Tap + "\tArrow\n\tPVP\n\t\t+UISprite enabled=false\n\t\t+PVPAlert arrow=@PVP/Arrow\n" +
+		"\tBack\n" + Tappable + "\tContinue\n" + Tappable + "\tReward\n" + Tappable + "\tD1\n\t\t+UISprite\n\t\t+UIImageButton target=@D1\n" + Tappable +
+		"\tD2\n\t\t+UISprite\n\t\t+UIImageButton target=@D2\n" + Tappable + "\tArrow\n\tPVP\n\t\t+UISprite enabled=false\n\t\t+PVPAlert arrow=@PVP/Arrow\n" +
 		"\t\tArrow active=false\n\tPopup active=false\n\tName\n\t\t+UILabel\n\tStages pos=-220,160\n\t\t+UITable columns=5 cellWidth=110 cellHeight=110\n\tNew";
 
 	UserProfile profile;
@@ -22,16 +21,6 @@ public class MapPanelTest : GameTest
 		GameObject map = Engine.Build(MapScene);
 		Engine.Run(30);
 		return map;
-	}
-
-	static GameObject Part(GameObject root, string path)
-	{
-		return root.transform.Find(path).gameObject;
-	}
-
-	static string Text(Component popup, string path)
-	{
-		return popup.transform.Find(path).GetComponent<UILabel>().text;
 	}
 
 	[Fact]

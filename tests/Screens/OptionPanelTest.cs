@@ -5,12 +5,11 @@ using Xunit;
 // the language popup's choice (LanguageButtonControl) kept on OK and undone on Cancel.
 public class OptionPanelTest : GameTest
 {
-	const string Tap = "\t\t+BoxCollider\n\t\t+UIButtonEventDispatcher\n";
 	const string OptionScene = "Options\n\t+OptionPanel achButton=@Ach backButton=@Back soundButton=@Sound tutorialButton=@Tutorial " +
 		"languageButton=@Language csButton=@CS soundSettingPanel=@SoundPanel touchBlock=@Block sfxSlider=@SoundPanel/SFX bgmSlider=@SoundPanel/BGM " +
-		"versionLabel=@Version tutorialManager=@Tutorial\n\tAch\n" + Tap + "\tBack\n" + Tap + "\tLanguage\n" + Tap + "\tCS\n" + Tap +
-		"\tSound pos=0,100\n" + Tap + "\t\t+TweenPosition duration=0.2 enabled=false eventReceiver=@ callWhenFinished=SoundButtonTweenEnd\n" +
-		"\tTutorial\n" + Tap + "\t\t+TutorialManager enabled=false\n\tBlock\n\t\t+BoxCollider\n\tSoundPanel\n\t\t+UIPanel\n" +
+		"versionLabel=@Version tutorialManager=@Tutorial\n\tAch\n" + Tappable + "\tBack\n" + Tappable + "\tLanguage\n" + Tappable + "\tCS\n" + Tappable +
+		"\tSound pos=0,100\n" + Tappable + "\t\t+TweenPosition duration=0.2 enabled=false eventReceiver=@ callWhenFinished=SoundButtonTweenEnd\n" +
+		"\tTutorial\n" + Tappable + "\t\t+TutorialManager enabled=false\n\tBlock\n\t\t+BoxCollider\n\tSoundPanel\n\t\t+UIPanel\n" +
 		"\t\tSFX\n\t\t\t+UISlider eventReceiver=@ functionName=OnSFXSliderChange\n" +
 		"\t\tBGM\n\t\t\t+UISlider eventReceiver=@ functionName=OnBGMSliderChange\n\tVersion\n\t\t+UILabel";
 
@@ -23,11 +22,6 @@ public class OptionPanelTest : GameTest
 		GameObject options = Engine.Build(OptionScene);
 		Engine.Step();
 		return options;
-	}
-
-	static GameObject Part(GameObject root, string path)
-	{
-		return root.transform.Find(path).gameObject;
 	}
 
 	[Fact]

@@ -31,11 +31,6 @@ public class UpgradeMenuTest : GameTest
 		return Text(menu.transform, entry + "/Button/" + part);
 	}
 
-	static string Text(Transform root, string path)
-	{
-		return root.Find(path).GetComponent<UILabel>().text;
-	}
-
 	void Press(string entry)
 	{
 		Click(menu.transform.Find(entry + "/Button").gameObject);

@@ -5,12 +5,11 @@ using Xunit;
 // back; the profile reset asked first.
 public class UserProfilePanelTest : GameTest
 {
-	const string Tap = "\t\t+BoxCollider\n\t\t+UIButtonEventDispatcher\n";
 	const string Hero = "\t\t+tk2dSprite\n\t\t+TweenPosition duration=0.2\n";
 	const string Status = "\t\t0\n\t\t\t+UISprite\n\t\t1\n\t\t\t+UISprite\n\t\t2\n\t\t\t+UISprite\n";
 	const string ProfileScene = "Profile\n\t+UserProfilePanel backButton=@Back continueButton=@Continue leftButton=@Left rightButton=@Right " +
 		"resetButton=@Reset heroImages=@H1;@H2;@H3 heroDesc=@Desc heroInfo=@Info heroNameSp=@Name statusSpriteObject=@Hp;@Atk;@Range\n" +
-		"\tBack\n" + Tap + "\tContinue\n" + Tap + "\tLeft\n" + Tap + "\tRight\n" + Tap + "\tReset\n" + Tap +
+		"\tBack\n" + Tappable + "\tContinue\n" + Tappable + "\tLeft\n" + Tappable + "\tRight\n" + Tappable + "\tReset\n" + Tappable +
 		"\tH1\n" + Hero + "\tH2 pos=300,0\n" + Hero + "\tH3 pos=-300,0\n" + Hero +
 		"\tDesc\n\t\t+UILabel\n\tInfo\n\t\t+UILabel\n\tName\n\t\t+UISprite\n\tHp\n" + Status + "\tAtk\n" + Status + "\tRange\n" + Status;
 
@@ -20,11 +19,6 @@ public class UserProfilePanelTest : GameTest
 		GameObject screen = Engine.Build(ProfileScene);
 		Engine.Run(12);
 		return screen;
-	}
-
-	static GameObject Part(GameObject root, string path)
-	{
-		return root.transform.Find(path).gameObject;
 	}
 
 	static int Shown(GameObject screen, string status)

@@ -54,11 +54,6 @@ public class TutorialPopupTest : GameTest
 		return Manager.PopupManager.ShowPopup(PopupType.Tutorial, delegate(PopupResponse r) { if (r <= PopupResponse.Close) answers.Add(r); }, null, def);
 	}
 
-	static string Text(PopupController popup, string path)
-	{
-		return popup.transform.Find(path).GetComponent<UILabel>().text;
-	}
-
 	static void Next(PopupController popup, string button)
 	{
 		Engine.Run(15);

@@ -35,11 +35,6 @@ public class TutorialTest : GameTest
 			+SlotItemButton icon=@Items/ItemSlot itemManager=@GameCore
 ";
 
-	static FsmEvent Event(string name)
-	{
-		return new FsmEvent { Name = name };
-	}
-
 	static LoadTutorialStage Load()
 	{
 		return new LoadTutorialStage { gameCoreObject = new FsmOwnerDefault { gameObject = GameObject.Find("GameCore") }, sendEvent = Event("LOADED") };
@@ -99,7 +94,7 @@ public class TutorialTest : GameTest
 	public void TheTutorialGoesThroughEveryCheckToTheMap()
 	{
 		TutorialManager tutorial = StartTutorial();
-		UnitManager units = GameObject.Find("GameCore").GetComponent<UnitManager>();
+		UnitManager units = Units();
 		Assert.Equal("Talk1", State());
 		Talk();
 		Assert.Equal("HERO_MOVE", State());
