@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.AnimationClip: a named clip with a length and its events.
-// In prefab data a clip is written "name:length", then any events as ":time=Function", and its wrap mode as ":Loop"
+// In prefab data a clip is written "name:length", then any events as ":time=Function" or ":time=Function(int)", and its wrap mode as ":Loop"
 // (or another WrapMode name).
 using System.Collections.Generic;
 using System.Globalization;
@@ -28,6 +28,12 @@ namespace UnityEngine
 				AnimationEvent e = new AnimationEvent();
 				e.time = float.Parse(ev[0], CultureInfo.InvariantCulture);
 				e.functionName = ev[1];
+				int open = e.functionName.IndexOf('(');
+				if (open >= 0) {
+					e.intParameter = int.Parse(e.functionName.Substring(open + 1).TrimEnd(')'));
+					e.functionName = e.functionName.Substring(0, open);
+					e.hasParameter = true;
+				}
 				list.Add(e);
 			}
 			clip.events = list.ToArray();

@@ -5,5 +5,7 @@ namespace UnityEngine
 	{
 		public float time;
 		public string functionName;
+		public int intParameter;
+		internal bool hasParameter;
 	}
 }

@@ -23,7 +23,7 @@ namespace UnityEngine
 			float before = time;
 			time += deltaTime * speed;
 			foreach (AnimationEvent e in clip.events) {
-				if (Crossed(before, time, e.time)) target.SendMessage(e.functionName, null, SendMessageOptions.DontRequireReceiver);
+				if (Crossed(before, time, e.time)) target.SendMessage(e.functionName, e.hasParameter ? (object)e.intParameter : null, SendMessageOptions.DontRequireReceiver);
 			}
 		}
 

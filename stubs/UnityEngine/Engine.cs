@@ -247,7 +247,7 @@ namespace UnityEngine
 				return;
 			}
 			WaitForSeconds wait = co.routine.Current as WaitForSeconds;
-			co.resumeAt = wait == null ? 0 : Time.time + wait.seconds;
+			co.resumeAt = Time.time + (wait == null ? FrameTime / 2 : wait.seconds);
 		}
 
 		internal static void ScheduleDestroy(Object obj)

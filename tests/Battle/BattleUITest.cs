@@ -14,7 +14,7 @@ public class BattleUITest : GameTest
 
 		Engine.Step();
 		Assert.Equal("Stage 1-1", message.text);
-		Engine.Run(100);
+		Engine.Run(101);
 		Assert.Equal("Fight!", message.text);
 
 		Engine.Run(60);
