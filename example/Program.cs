@@ -27,13 +27,21 @@ public static class Program
 		UnitCounter counter = core.GetComponent<UnitManager>().UnitCounter;
 		LevelManager level = core.GetComponent<LevelManager>();
 		GameObject summon = GameObject.Find("Slot2");
-		HashSet<string> seen = new HashSet<string>();
+		Dictionary<string, Character> seen = new Dictionary<string, Character>();
 		bool tapped = false;
-		for (int frame = 0; frame < 3000 && level.playerWinLose == PlayerWinLose.Normal; frame++)
+		for (int frame = 0; frame < 6000 && level.playerWinLose == PlayerWinLose.Normal; frame++)
 		{
 			Engine.Step();
 			Report(counter.PlayerSpawnList, "ally", seen);
 			Report(counter.EnemySpawnList, "enemy", seen);
+			foreach (KeyValuePair<string, Character> unit in new List<KeyValuePair<string, Character>>(seen))
+			{
+				if (unit.Value.Hp <= 0f)
+				{
+					Console.WriteLine(Stamp() + unit.Key + " dies");
+					seen.Remove(unit.Key);
+				}
+			}
 			if (!tapped && summon.collider.enabled && MPGenerator.PlayerMP >= 10f)
 			{
 				Console.WriteLine(Stamp() + "the player taps the first summon button (MP " + MPGenerator.PlayerMP.ToString("F0") + ")");
@@ -44,7 +52,12 @@ public static class Program
 			}
 			if (Time.frameCount % 500 == 0)
 			{
-				Console.WriteLine(Stamp() + "MP " + MPGenerator.PlayerMP.ToString("F0") + ", allies " + counter.PlayerSpawnList.Count + ", enemies " + counter.EnemySpawnList.Count);
+				string lives = "";
+				foreach (KeyValuePair<string, Character> unit in seen)
+				{
+					lives += ", " + unit.Key + " " + unit.Value.Hp.ToString("F0") + " at x " + unit.Value.transform.position.x.ToString("F1");
+				}
+				Console.WriteLine(Stamp() + "MP " + MPGenerator.PlayerMP.ToString("F0") + "; lives" + lives);
 			}
 		}
 		Console.WriteLine(Stamp() + (level.playerWinLose == PlayerWinLose.Normal ? "the frames ran out, the battle goes on" : "the battle ended: " + level.playerWinLose));
@@ -56,11 +69,15 @@ public static class Program
 		return Time.time.ToString("F2").PadLeft(6) + " s  ";
 	}
 
-	static void Report(Dictionary<string, Character> units, string side, HashSet<string> seen)
+	static void Report(Dictionary<string, Character> units, string side, Dictionary<string, Character> seen)
 	{
 		foreach (KeyValuePair<string, Character> unit in units)
 		{
-			if (seen.Add(unit.Key)) Console.WriteLine(Stamp() + side + " " + unit.Key + " spawned (life " + unit.Value.Hp + ")");
+			if (!seen.ContainsKey(unit.Key) && unit.Value.Hp > 0f)
+			{
+				seen[unit.Key] = unit.Value;
+				Console.WriteLine(Stamp() + side + " " + unit.Key + " spawned (life " + unit.Value.Hp + ")");
+			}
 		}
 	}
 }

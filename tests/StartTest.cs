@@ -2,7 +2,8 @@ using System;
 using System.IO;
 using Xunit;
 
-// J0: the start runs the PVE battle: the units and the first wave spawn, the player's tap summons, the run reports.
+// J0: the start runs the PVE battle: the units and the first wave spawn, the player's tap summons, the units fight, the
+// second wave follows the first, and the battle ends in a result.
 public class StartTest : GameTest
 {
 	[Fact]
@@ -23,7 +24,9 @@ public class StartTest : GameTest
 		Assert.Contains("enemy Summon_01_M01 spawned", text);
 		Assert.Contains("the player taps the first summon button", text);
 		Assert.Contains("ally Summon_04_G01 spawned", text);
-		Assert.Contains("the frames ran out", text);
+		Assert.Contains("Summon_01_M01 dies", text);
+		Assert.Contains("enemy Summon_03_M01 spawned", text);
+		Assert.Contains("the battle ended: Win", text);
 		Assert.DoesNotContain("error:", text);
 	}
 }

@@ -10,6 +10,8 @@ namespace HutongGames.PlayMaker
 	{
 		public List<FsmState> States = new List<FsmState>();
 		public List<FsmFloat> FloatVariables = new List<FsmFloat>();
+		// Transitions that any state follows (PlayMaker's global transitions), when the active state has none for the event.
+		public FsmState GlobalTransitions = new FsmState();
 		PlayMakerFSM owner;
 		FsmState active;
 		bool exiting;
@@ -47,9 +49,10 @@ namespace HutongGames.PlayMaker
 				pending = eventName;
 				return;
 			}
-			int i = active.TransitionEvents.IndexOf(eventName);
+			FsmState from = active.TransitionEvents.Contains(eventName) ? active : GlobalTransitions;
+			int i = from.TransitionEvents.IndexOf(eventName);
 			if (i < 0) return;
-			string target = active.TransitionTargets[i];
+			string target = from.TransitionTargets[i];
 			exiting = true;
 			foreach (FsmStateAction action in active.Actions) action.OnExit();
 			exiting = false;

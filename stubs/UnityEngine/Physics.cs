@@ -1,6 +1,9 @@
 // Stand-in for UnityEngine.Physics: each fixed step moves rigidbodies, then sends trigger and collision messages
-// for overlapping colliders (in the x-y plane; a pair needs a rigidbody, and a trigger for trigger messages).
+// for overlapping colliders (in the x-y plane; a pair needs a rigidbody, and a trigger for trigger messages) whose layers
+// meet in the layer collision matrix, the project settings' ProjectSettings/LayerCollisionMatrix.txt beside the Assets
+// folder: a line "layer: layers" names the only layers that layer meets; a layer without a line meets every layer.
 using System.Collections.Generic;
+using System.IO;
 
 namespace UnityEngine
 {
@@ -8,10 +11,26 @@ namespace UnityEngine
 	{
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 		static readonly Dictionary<long, Collider[]> contacts = new Dictionary<long, Collider[]>();
+		static Dictionary<int, List<int>> matrix;
 
 		internal static void Reset()
 		{
 			contacts.Clear();
+			matrix = null;
+		}
+
+		static bool Meet(int a, int b)
+		{
+			if (matrix == null) {
+				matrix = new Dictionary<int, List<int>>();
+				string file = Path.Combine(Engine.AssetsFolder ?? "", "..", "..", "ProjectSettings", "LayerCollisionMatrix.txt");
+				foreach (string line in File.Exists(file) ? File.ReadAllLines(file) : new string[0]) {
+					string[] parts = line.Split('#')[0].Split(':');
+					if (parts.Length < 2) continue;
+					matrix[int.Parse(parts[0])] = new List<string>(parts[1].Split(new char[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries)).ConvertAll(int.Parse);
+				}
+			}
+			return (!matrix.ContainsKey(a) || matrix[a].Contains(b)) && (!matrix.ContainsKey(b) || matrix[b].Contains(a));
 		}
 
 		internal static void Simulate(List<GameObject> objects, float deltaTime)
@@ -29,7 +48,7 @@ namespace UnityEngine
 				for (int j = i + 1; j < colliders.Count; j++) {
 					Collider a = colliders[i], b = colliders[j];
 					Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
-					if (((object)ra == null && (object)rb == null) || (object)ra == (object)rb) continue;
+					if (((object)ra == null && (object)rb == null) || (object)ra == (object)rb || !Meet(a.gameObject.layer, b.gameObject.layer)) continue;
 					if (!Overlaps(a.WorldBounds(), b.WorldBounds())) continue;
 					long key = Key(a, b);
 					touching[key] = new Collider[] { a, b };

@@ -12,11 +12,22 @@
 // strings (quoted when they hold spaces), enum names, vectors and colours as "x,y[,z[,w]]", arrays as "a;b;c",
 // "@path" a part of this prefab (a GameObject, its Transform or a component of the field's type; "@" is the root),
 // "$path" an asset loaded with Resources.Load (a prefab, or a component of the field's type on it), clips as "name:length".
+// The lines under a "+PlayMakerFSM" line (or those of a text asset named by its template=path, as PlayMaker's FSM templates
+// are shared) define its state machine: "state Name" starts a state (the first is the start state), "on EVENT State" is a
+// transition of the state, "any EVENT State" a global one, and any other line an action of the state (a type of
+// HutongGames.PlayMaker.Actions, Reset() first) with its fields: FsmEvent by name, FsmString/FsmBool/FsmFloat by value,
+// FsmOwnerDefault as "@path", others as above.
+//   	+PlayMakerFSM
+//   		state Walk
+//   			SetMoveDirection moveDirection=Right
+//   			on ATTACK Attack
+//   		any GO_TO_HELL Dead
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
 using System.Text;
+using HutongGames.PlayMaker;
 
 namespace UnityEngine
 {
@@ -26,7 +37,7 @@ namespace UnityEngine
 
 		sealed class Pending
 		{
-			public Component target;
+			public object target;
 			public FieldInfo field;
 			public string value;
 		}
@@ -36,6 +47,8 @@ namespace UnityEngine
 			List<KeyValuePair<int, GameObject>> stack = new List<KeyValuePair<int, GameObject>>();
 			List<Pending> pending = new List<Pending>();
 			GameObject root = null;
+			PlayMakerFSM machine = null;
+			int machineIndent = 0;
 			int lineNumber = 0;
 			foreach (string rawLine in text.Replace("\r", "").Split('\n')) {
 				lineNumber++;
@@ -46,11 +59,17 @@ namespace UnityEngine
 				while (stack.Count > 0 && stack[stack.Count - 1].Key >= indent) stack.RemoveAt(stack.Count - 1);
 				List<string> tokens = Tokenize(trimmed);
 				try {
-					if (tokens[0].StartsWith("+")) {
-						if (stack.Count == 0) throw new FormatException("a component needs an object above it");
-						AddComponent(stack[stack.Count - 1].Value, tokens, pending);
+					if ((object)machine != null && indent > machineIndent) {
+						AddFsmLine(machine.Fsm, tokens, pending);
 						continue;
 					}
+					if (tokens[0].StartsWith("+")) {
+						if (stack.Count == 0) throw new FormatException("a component needs an object above it");
+						machine = AddComponent(stack[stack.Count - 1].Value, tokens, pending) as PlayMakerFSM;
+						machineIndent = indent;
+						continue;
+					}
+					machine = null;
 					GameObject go = new GameObject(tokens[0], true);
 					if (stack.Count > 0) go.transform.SetParent(stack[stack.Count - 1].Value.transform, false);
 					else if ((object)root == null) root = go;
@@ -74,14 +93,15 @@ namespace UnityEngine
 				case "active": go.activeSelf = bool.Parse(value); break;
 				case "tag": go.tag = value; break;
 				case "pos": go.transform.localPosition = (Vector3)ParseValue(value, typeof(Vector3), null); break;
+				case "layer": go.layer = int.Parse(value); break;
 				default: throw new FormatException("unknown object setting " + key);
 			}
 		}
 
-		static void AddComponent(GameObject go, List<string> tokens, List<Pending> pending)
+		static Component AddComponent(GameObject go, List<string> tokens, List<Pending> pending)
 		{
 			string typeName = tokens[0].Substring(1);
-			Type type = FindType(typeName);
+			Type type = FindType(typeName, typeof(Component), "UnityEngine.");
 			if (type == null) throw new FormatException("unknown component type " + typeName);
 			Component c = go.AddComponent(type);
 			for (int i = 1; i < tokens.Count; i++) {
@@ -89,15 +109,61 @@ namespace UnityEngine
 				Split(tokens[i], out key, out value);
 				if (key == "enabled" && c is Behaviour) {
 					((Behaviour)c).enabledSelf = bool.Parse(value);
-					continue;
+				} else if (key == "template" && c is PlayMakerFSM) {
+					TextAsset template = (TextAsset)Resources.Load(value, typeof(TextAsset));
+					if ((object)template == null) throw new FormatException("no template " + value);
+					foreach (string line in template.text.Replace("\r", "").Split('\n')) {
+						if (line.Trim().Length > 0 && !line.Trim().StartsWith("#")) AddFsmLine(((PlayMakerFSM)c).Fsm, Tokenize(line.Trim()), pending);
+					}
+				} else {
+					SetField(c, key, value, pending);
 				}
-				FieldInfo field = FindField(type, key);
-				if (field == null) throw new FormatException(typeName + " has no serialized field " + key);
-				Pending p = new Pending();
-				p.target = c;
-				p.field = field;
-				p.value = value;
-				pending.Add(p);
+			}
+			return c;
+		}
+
+		static void SetField(object target, string key, string value, List<Pending> pending)
+		{
+			FieldInfo field = FindField(target.GetType(), key);
+			if (field == null) throw new FormatException(target.GetType().Name + " has no serialized field " + key);
+			if (field.FieldType == typeof(FsmOwnerDefault)) {
+				FsmOwnerDefault owner = new FsmOwnerDefault();
+				field.SetValue(target, owner);
+				SetField(owner, "gameObject", value, pending);
+				return;
+			}
+			Pending p = new Pending();
+			p.target = target;
+			p.field = field;
+			p.value = value;
+			pending.Add(p);
+		}
+
+		// A line of a state machine: a state, a transition or an action of the last state.
+		static void AddFsmLine(Fsm fsm, List<string> tokens, List<Pending> pending)
+		{
+			FsmState state = fsm.States.Count > 0 ? fsm.States[fsm.States.Count - 1] : null;
+			if (tokens[0] == "state") {
+				state = new FsmState();
+				state.Name = tokens[1];
+				fsm.States.Add(state);
+			} else if (tokens[0] == "any") {
+				fsm.GlobalTransitions.AddTransition(tokens[1], tokens[2]);
+			} else if (state == null) {
+				throw new FormatException("a state first: " + tokens[0]);
+			} else if (tokens[0] == "on") {
+				state.AddTransition(tokens[1], tokens[2]);
+			} else {
+				Type type = FindType(tokens[0], typeof(FsmStateAction), "HutongGames.PlayMaker.Actions.");
+				if (type == null) throw new FormatException("unknown action " + tokens[0]);
+				FsmStateAction action = (FsmStateAction)Activator.CreateInstance(type);
+				action.Reset();
+				for (int i = 1; i < tokens.Count; i++) {
+					string key, value;
+					Split(tokens[i], out key, out value);
+					SetField(action, key, value, pending);
+				}
+				state.Actions.Add(action);
 			}
 		}
 
@@ -110,11 +176,11 @@ namespace UnityEngine
 			return null;
 		}
 
-		internal static Type FindType(string name)
+		static Type FindType(string name, Type kind, string space)
 		{
 			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies()) {
-				Type t = a.GetType(name) ?? a.GetType("UnityEngine." + name);
-				if (t != null && typeof(Component).IsAssignableFrom(t)) return t;
+				Type t = a.GetType(name) ?? a.GetType(space + name);
+				if (t != null && kind.IsAssignableFrom(t)) return t;
 			}
 			return null;
 		}
@@ -158,6 +224,10 @@ namespace UnityEngine
 				return array;
 			}
 			if (type == typeof(string)) return value;
+			if (type == typeof(FsmEvent)) return new FsmEvent { Name = value };
+			if (type == typeof(FsmString)) return (FsmString)value;
+			if (type == typeof(FsmBool)) return (FsmBool)bool.Parse(value);
+			if (type == typeof(FsmFloat)) return (FsmFloat)float.Parse(value, CultureInfo.InvariantCulture);
 			if (type.IsEnum) return Enum.Parse(type, value, true);
 			if (type.IsPrimitive) return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
 			if (type == typeof(Vector2) || type == typeof(Vector3) || type == typeof(Color)) {

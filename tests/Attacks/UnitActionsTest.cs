@@ -1,56 +1,90 @@
-using HutongGames.PlayMaker.Actions;
 using UnityEngine;
 using Xunit;
 
-// J30: the unit actions, run by a PlayMakerFSM on a unit (PlaySpriteAnimation and OnExitDebug: tests/Actions).
+// J30: the unit actions, run by the state machines of the game's unit prefabs (PlaySpriteAnimation and OnExitDebug alone:
+// tests/Actions); then the rules the machines rest on: a dead unit stops, a unit stays inside the map.
 public class UnitActionsTest : GameTest
 {
 	[Fact]
-	public void AUnitsMachineTurnsItShowsItsStateAndChecksItsTargets()
+	public void WalkersWalkTurnTowardsTheOtherSideAttackInRangeAndStopWhenDead()
 	{
-		Engine.Build("GameCore\n\t+EnvManager enabled=false").GetComponent<EnvManager>().BgBound = new Rect(-20, 0, 10, 5);
-		GameObject spark = Engine.Build("Spark");
-		Character hero = Fighters.Unit("Hero", "3,1,0", UnitOwner.Player, "\t\t+Animation animations=Idle:1:Loop;Half:1:Loop\n\t\t+Renderer\n\t\t+MeleeAttack\n\t\tColliders\n");
-		GameObject go = hero.gameObject;
-		Character portal = Fighters.Unit("Portal", "9,0,0", UnitOwner.Enemy, "\t\tIdle\n\t\tHalf\n");
+		StartGame();
+		BattleScene.Build();
+		Character ally = Spawn("G01", 14, UnitOwner.Player), enemy = Spawn("M01", 19, UnitOwner.Enemy);
+
+		Engine.Run(10);
+		Assert.Equal(new object[] { "Walk", Character.Direction.Right, 1f, 1f }, new object[] { State(ally), ally.MoveDirection, ally.transform.localScale.x, ally.transform.Find("Colliders").lossyScale.x });
+		Assert.Equal(new object[] { "Walk", Character.Direction.Left, -1f, -1f }, new object[] { State(enemy), enemy.MoveDirection, enemy.transform.localScale.x, enemy.transform.Find("Colliders").lossyScale.x });
+		Assert.True(ally.transform.parent.position.x > 14 && enemy.transform.parent.position.x < 19);
+
+		Engine.Run(60);
+		Assert.Equal(new object[] { "Attack", Character.Direction.None, true }, new object[] { State(enemy), enemy.MoveDirection, enemy.GetComponent<exSpriteAnimation>().IsPlaying("attack") });
+
+		while (ally.Hp == 120) {
+			Engine.Step();
+		}
+		enemy.DealDamage(10000f);
+		Assert.Equal("Dead", State(enemy));
+		float life = ally.Hp;
+		Engine.Run(80);
+		Assert.Equal(new object[] { life, "Walk" }, new object[] { ally.Hp, State(ally) });
+	}
+
+	[Fact]
+	public void PortalsShowTheirLifeAndGoOnGoToHell()
+	{
+		StartGame();
+		BattleScene.Build();
+		Character home = Units().HomePortal, portal = Units().EnemyPortal;
 		GameObject idle = portal.transform.Find("Idle").gameObject, half = portal.transform.Find("Half").gameObject;
-
-		PlayMakerFSM fsm = go.AddComponent<PlayMakerFSM>();
-		SetMoveDirection left = new SetMoveDirection();
-		left.moveDirection = Character.Direction.Left;
-		fsm.AddState("Turn", left, new RefreshCharacterDirection()).AddTransition("SHOW", "Show");
-		ShowEffect show = new ShowEffect();
-		show.effect = spark;
-		show.position = new Vector2(1, 2);
-		SetUnitVisibility hide = new SetUnitVisibility();
-		hide.visible = false;
-		fsm.AddState("Show", show, hide, new UpdateAppearance()).AddTransition("CHECK", "Check");
-		CheckFakeHeroTarget check = new CheckFakeHeroTarget();
-		check.goForwardEvent = Event("FORWARD");
-		fsm.AddState("Check", check).AddTransition("FORWARD", "Forward");
-		fsm.AddState("Forward");
-		UpdateEnemyPortalAppearance looks = new UpdateEnemyPortalAppearance();
-		looks.idleGameObject = idle;
-		looks.halfGameObject = half;
-		portal.gameObject.AddComponent<PlayMakerFSM>().AddState("Stand", looks);
-
 		Engine.Step();
-		Assert.Equal(Character.Direction.Left, hero.MoveDirection);
-		Assert.Equal(-1, go.transform.localScale.x);
-		Assert.Equal(1, go.transform.Find("Colliders").localScale.x);
-		Assert.True(idle.active && !half.active);
+		Assert.True(idle.active && !half.active && home.animation.IsPlaying("Idle"));
 
-		fsm.SendEvent("SHOW");
-		hero.Hp = portal.Hp = 40;
+		home.Hp = portal.Hp = 100;
 		Engine.Step();
-		Assert.Equal(new Vector3(4, 3, -8), GameObject.Find("Spark(Clone)").transform.position);
-		Assert.False(go.renderer.enabled);
-		Assert.True(go.animation.IsPlaying("Half"));
-		Assert.Equal("Half", hero.LastAnimationName);
-		Assert.True(half.active && !idle.active);
+		Assert.True(half.active && !idle.active && home.animation.IsPlaying("Half"));
+		Assert.Equal("Half", home.LastAnimationName);
 
-		fsm.SendEvent("CHECK");
+		portal.DealDamage(10000f);
 		Engine.Step();
-		Assert.Equal("Forward", fsm.Fsm.ActiveState.Name);
+		Assert.Equal(new Vector3(25, 4.5f, -8), GameObject.Find("Explosion(Clone)").transform.position);
+		Assert.False(half.renderer.enabled);
+	}
+
+	[Fact]
+	public void TheFakeHeroGoesForwardTurnsBackToAUnitBehindAndAttacksInRange()
+	{
+		StartGame();
+		Manager.UserProfileManager.GetSelectedProfile().GameMode = GamePlayMode.FakePVP;
+		Manager.UserProfileManager.EnemyProfile = new PVPProfile(true, true);
+		BattleScene.Build();
+		Hero fake = Units().SummonedEnemyHero;
+		Engine.Run(5);
+		Assert.Equal("Forward", State(fake));
+		Assert.True(fake.transform.position.x < 26.5f);
+
+		Spawn("G01", fake.transform.position.x + 2, UnitOwner.Player);
+		Engine.Run(2);
+		Assert.Equal("Backward", State(fake));
+
+		Spawn("G03", fake.transform.position.x - 2, UnitOwner.Player);
+		for (int i = 0; i < 100 && State(fake) != "Attack"; i++) {
+			Engine.Step();
+		}
+		Assert.Equal("Attack", State(fake));
+	}
+
+	[Fact]
+	public void TheHeroStopsAtTheEndOfTheMap()
+	{
+		StartGame();
+		BattleScene.Build();
+		Hero hero = Units().SummonedHero;
+		hero.transform.parent.position = new Vector3(28, 0, 0);
+
+		GameObject.Find("UI/Right").SendMessage("OnPress", true);
+		Engine.Run(50);
+
+		Assert.Equal(29, hero.transform.position.x);
 	}
 }

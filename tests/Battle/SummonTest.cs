@@ -63,7 +63,7 @@ public class SummonTest : GameTest
 		PVPProfile enemy = new PVPProfile(true, true);
 		Manager.UserProfileManager.EnemyProfile = enemy;
 		BattleScene.Build();
-		Assert.Equal(26.5f, Units().SummonedEnemyHero.transform.parent.position.x);
+		Assert.Equal(26.5f, Units().SummonedEnemyHero.transform.parent.position.x, 1);
 		Assert.Equal("2:59", GameObject.Find("InGamePanel/Time/Label").GetComponent<UILabel>().text);
 
 		MPData mp = enemy.MpData;

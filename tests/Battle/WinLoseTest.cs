@@ -16,14 +16,12 @@ public class WinLoseTest : GameTest
 		UserProfile profile = Manager.UserProfileManager.GetSelectedProfile();
 		BattleScene.Build();
 		Character ally = Units().UnitSpawn("G01").GetComponentInChildren<Character>();
-		ally.Fsm.AddState("Fight").AddTransition("VICTORY", "Cheer");
-		ally.Fsm.AddState("Cheer");
 		Character enemy = Units().UnitSpawn("M01", new Vector3(20, 0, 0), UnitOwner.Enemy).GetComponentInChildren<Character>();
 
 		Units().EnemyPortal.DealDamage(10000f);
 		Engine.Run(80);
 
-		Assert.Equal("Cheer", ally.Fsm.Fsm.ActiveState.Name);
+		Assert.Equal("End", State(ally));
 		Assert.Equal("GameEnd", GameObject.Find("GameCore").GetComponent<PlayMakerFSM>().Fsm.ActiveState.Name);
 		Assert.True(enemy.Hp <= 0f);
 		Assert.Equal("Victory!", Result("Win/Title").GetComponent<UILabel>().text);

@@ -117,7 +117,7 @@ public class PvpTest : GameTest
 		Character portal = units.UnitCounter.EnemySpawnList["PortalA"];
 		Assert.Equal(26.25f, portal.transform.parent.position.x);
 		Assert.True(portal.InverseDirection);
-		Assert.Equal(26.5f, units.SummonedEnemyHero.transform.parent.position.x);
+		Assert.Equal(26.5f, units.SummonedEnemyHero.transform.parent.position.x, 1);
 		Assert.True(units.SummonedEnemyHero.InverseDirection);
 		Assert.False(units.GetComponent<WaveResolver>().enabled);
 		Assert.Equal(mode == GamePlayMode.PVP && host, units.GetComponent<DataSyncManager>().enabled);

@@ -4,8 +4,8 @@ using System.Collections.Generic;
 
 // A fighting unit; its stats and drops come from its configuration (IConfiguration.SetupConfig). Its PlayMakerFSM runs its
 // behaviour; the unit itself moves its root along MoveDirection at MoveSpeed. When its life runs out it raises
-// beforeDeadEvent (a handler may revive it by giving life back), then unitDeadEvent, and deathDuration seconds later
-// unitDestroyEvent, and its root is destroyed.
+// beforeDeadEvent (a handler may revive it by giving life back), then unitDeadEvent, its state machine hears GO_TO_HELL,
+// and deathDuration seconds later unitDestroyEvent, and its root is destroyed.
 public class Character : Unit
 {
 	public enum Direction
@@ -25,6 +25,7 @@ public class Character : Unit
 	private Direction moveDirection = Direction.None;
 	private bool frozen;
 	private bool dead;
+	private EnvManager envManager;
 
 	public float AttackDamage { get; set; }
 
@@ -101,6 +102,16 @@ public class Character : Unit
 		}
 	}
 
+	private void Start()
+	{
+		GameObject core = GameObject.Find("GameCore");
+		if (core != null)
+		{
+			envManager = core.GetComponent<EnvManager>();
+		}
+	}
+
+	// Moves along MoveDirection, inside the map.
 	protected virtual void Update()
 	{
 		if (dead || frozen || moveDirection == Direction.None)
@@ -113,6 +124,10 @@ public class Character : Unit
 			step = -step;
 		}
 		transform.parent.position += new Vector3(step, 0, 0);
+		if (envManager != null)
+		{
+			envManager.BoundInMap(transform.parent.gameObject);
+		}
 	}
 
 	private void Die()
@@ -130,6 +145,7 @@ public class Character : Unit
 		{
 			unitDeadEvent(this);
 		}
+		Fsm.SendEvent("GO_TO_HELL");
 		StartCoroutine(Remove());
 	}
 

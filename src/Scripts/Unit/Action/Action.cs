@@ -35,7 +35,7 @@ public class Action : MonoBehaviour {
 	}
 
 	// The damage of one attack: the owner's attack damage, as its configuration sets it.
-	protected float power {
+	protected virtual float power {
 		get { return OwnerCharacter.AttackDamage; }
 	}
 

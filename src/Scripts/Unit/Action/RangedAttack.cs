@@ -86,7 +86,7 @@ public class RangedAttack : Action {
 		ammo.CriticalRate = criticalRate;
 		ammo.KnockbackDistance = knockbackDistance;
 		ammo.FloorHeight = transform.position.y;
-		if(OwnerCharacter.UnitOwner == UnitOwner.Enemy) {
+		if(OwnerCharacter.UnitOwner == UnitOwner.Player) {
 			ammo.FlyingDirection = Character.Direction.Right;
 			ammo.gameObject.layer = 9;
 		}

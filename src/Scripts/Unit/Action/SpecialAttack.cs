@@ -8,6 +8,21 @@ public class SpecialAttack : Action {
 	[SerializeField]
 	private Vector2[] startPositions;
 	
+	// The hero's special attack of this object's name (its key), at its level: hit i of the attack's kind deals damage<i>,
+	// hitCount<i> hits in a row (the combo counts the hits).
+	protected override float power {
+		get {
+			SpecialAttackConfiguration config = Manager.SpConfig;
+			Definition def = config.GetDefinitionByInternalKey(name);
+			int hit = currentCombo, i = 0;
+			while (i < config.KEY_ATTACK_HIT_COUNT.Length - 1 && hit >= int.Parse(def.GetAttributeValue(config.KEY_ATTACK_HIT_COUNT[i]))) {
+				hit -= int.Parse(def.GetAttributeValue(config.KEY_ATTACK_HIT_COUNT[i]));
+				i++;
+			}
+			return float.Parse(((Hero)OwnerCharacter).SpecialAttacks[name].GetAttributeValue(config.KEY_ATTACK_DAMAGE[i]));
+		}
+	}
+	
 	public void DoMeleeDamage() {
 		ResetCooldown();
 		
@@ -59,7 +74,7 @@ public class SpecialAttack : Action {
 			ammo.AttackPower = power;
 			ammo.CriticalRate = criticalRate;
 			ammo.KnockbackDistance = knockbackDistance;
-			if(OwnerCharacter.UnitOwner == UnitOwner.Enemy) {
+			if(OwnerCharacter.UnitOwner == UnitOwner.Player) {
 				ammo.FlyingDirection = Character.Direction.Right;
 				ammo.gameObject.layer = 9;
 			}

@@ -48,7 +48,7 @@ namespace HutongGames.PlayMaker.Actions
 			switch (character.MoveDirection)
 			{
 				case Character.Direction.Left:
-					if (character.UnitOwner == UnitOwner.Enemy)
+					if (character.UnitOwner == UnitOwner.Player)
 					{
 						if (transform.localScale.x != -1)
 						{
@@ -67,7 +67,7 @@ namespace HutongGames.PlayMaker.Actions
 					break;
 				
 				case Character.Direction.Right:
-					if (character.UnitOwner == UnitOwner.Enemy)
+					if (character.UnitOwner == UnitOwner.Player)
 					{
 						if (transform.localScale.x != 1)
 						{
@@ -86,7 +86,7 @@ namespace HutongGames.PlayMaker.Actions
 					break;
 				
 				case Character.Direction.None:
-					if (character.UnitOwner == UnitOwner.Enemy)
+					if (character.UnitOwner == UnitOwner.Player)
 					{
 						if (transform.localScale.x != 1)
 						{
@@ -114,7 +114,7 @@ namespace HutongGames.PlayMaker.Actions
 			if (resetOnExit && transform != null)
 			{
 				// flip transform
-				if (character.UnitOwner == UnitOwner.Enemy)
+				if (character.UnitOwner == UnitOwner.Player)
 				{
 					if (transform.localScale.x != 1)
 					{
