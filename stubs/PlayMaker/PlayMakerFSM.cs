@@ -1,5 +1,5 @@
 // Stand-in for PlayMaker's PlayMakerFSM: a component running a state machine (HutongGames.PlayMaker.Fsm).
-// A Unity project holds the machine as FSM data; here the host (tests, the game's data code) defines it in code:
+// A Unity project holds the machine as FSM data: here prefab text (see PrefabLoader), or the host defines it in code:
 //   PlayMakerFSM fsm = go.AddComponent<PlayMakerFSM>();
 //   PlaySpriteAnimation walk = new PlaySpriteAnimation();
 //   walk.Reset();                                   // the editor's defaults, if wanted; then the fields, as FSM data sets them
@@ -13,7 +13,8 @@
 // every action of the state has finished, the event "FINISHED" is sent. An event (Fsm.Event from an action, SendEvent,
 // BroadcastEvent, or from any C# handler) follows the active state's transition: OnExit of each action, then the new state
 // is entered; an event sent from OnExit is handled in the state entered next. A disabled or inactive FSM neither runs nor
-// takes events. The definition is serialized data: Instantiate copies it, pointing references at the clone's parts.
+// takes events. A global transition (Fsm.GlobalTransitions) is followed from any state that has no transition for the
+// event. The definition is serialized data: Instantiate copies it, pointing references at the clone's parts.
 using HutongGames.PlayMaker;
 using UnityEngine;
 
