@@ -1,5 +1,6 @@
-// Stand-in for NGUI 2.x UITweener: runs from its start to its end over `duration` seconds while enabled; at the end it
-// sends callWhenFinished to eventReceiver (if set) and disables itself, unless the callback has started it again.
+// Stand-in for NGUI 2.x UITweener: runs from its start to its end over `duration` seconds of real time (NGUI's tweens
+// ignore Time.timeScale) while enabled; at the end it sends callWhenFinished to eventReceiver (if set) and disables
+// itself, unless the callback has started it again.
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
@@ -31,7 +32,7 @@ public abstract class UITweener : MonoBehaviour
 
 	void Update()
 	{
-		factor = duration > 0 ? factor + Time.deltaTime / duration : 1;
+		factor = duration > 0 ? factor + Engine.FrameTime / duration : 1;
 		if (style == Style.Once && factor >= 1) {
 			factor = 1;
 			Sample(1);

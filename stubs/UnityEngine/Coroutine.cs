@@ -9,6 +9,7 @@ namespace UnityEngine
 		internal string methodName;
 		internal IEnumerator routine;
 		internal float resumeAt;
+		internal int resumeFrame;
 		internal bool done;
 	}
 }

@@ -1,6 +1,7 @@
 // The host side of the engine stand-in (not a Unity class): the scene's objects, the lifecycle messages in Unity's order,
-// and the frame loop that the host (the example, the tests) drives with a fixed time step:
-// Start for new behaviours, FixedUpdate, physics, Update (animations included), coroutines, LateUpdate, then destruction.
+// and the frame loop that the host (the example, the tests) drives with a fixed time step (game time scaled by
+// Time.timeScale): Start for new behaviours, FixedUpdate and physics (while time runs), Update (animations included),
+// coroutines, LateUpdate, then destruction.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -43,6 +44,8 @@ namespace UnityEngine
 			Application.Reset();
 			Time.time = 0;
 			Time.deltaTime = 0;
+			Time.timeScale = 1;
+			Time.realtimeSinceStartup = 0;
 			Time.frameCount = 0;
 		}
 
@@ -68,15 +71,18 @@ namespace UnityEngine
 
 		public static void Step()
 		{
-			Time.deltaTime = FrameTime;
-			Time.time += FrameTime;
+			Time.deltaTime = FrameTime * Time.timeScale;
+			Time.time += Time.deltaTime;
+			Time.realtimeSinceStartup += FrameTime;
 			Time.frameCount++;
 			Input.down.Clear();
 			Input.down.AddRange(Input.queued);
 			Input.queued.Clear();
 			RunStarts();
-			SendToAll("FixedUpdate");
-			Physics.Simulate(new List<GameObject>(sceneObjects), FrameTime);
+			if (Time.deltaTime > 0) {
+				SendToAll("FixedUpdate");
+				Physics.Simulate(new List<GameObject>(sceneObjects), Time.deltaTime);
+			}
 			RunStarts();
 			SendToAll("Update");
 			ResumeCoroutines();
@@ -227,11 +233,11 @@ namespace UnityEngine
 					coroutines.Remove(co);
 					continue;
 				}
-				if (Time.time >= co.resumeAt) Advance(co);
+				if (Time.frameCount > co.resumeFrame && Time.time >= co.resumeAt) Advance(co);
 			}
 		}
 
-		// Runs the routine to its next yield: null waits for the next frame, WaitForSeconds for its time.
+		// Runs the routine to its next yield: null waits for the next frame, WaitForSeconds for its game time.
 		static void Advance(Coroutine co)
 		{
 			bool more;
@@ -247,7 +253,8 @@ namespace UnityEngine
 				return;
 			}
 			WaitForSeconds wait = co.routine.Current as WaitForSeconds;
-			co.resumeAt = Time.time + (wait == null ? FrameTime / 2 : wait.seconds);
+			co.resumeAt = Time.time + (wait == null ? 0 : wait.seconds);
+			co.resumeFrame = Time.frameCount;
 		}
 
 		internal static void ScheduleDestroy(Object obj)
