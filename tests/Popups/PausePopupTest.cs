@@ -23,6 +23,29 @@ public class PausePopupTest : GameTest
 	}
 
 	[Fact]
+	public void EscapeInBattlePausesItsTimeUntilContinue()
+	{
+		StartGame();
+		BattleScene.Build();
+		GameObject.Find("Right").SendMessage("OnPress", true);
+		Transform hero = Units().SummonedHero.transform.parent;
+		Engine.PressKey(KeyCode.Escape);
+		Engine.Run(12);
+		PopupController pause = Object.FindObjectOfType<PausePopup>();
+		float mp = MPGenerator.PlayerMP;
+		Vector3 at = hero.position;
+		Engine.Run(50);
+		Assert.Equal(mp, MPGenerator.PlayerMP);
+		Assert.Equal(at, hero.position);
+
+		Click(Button(pause, "Continue"));
+		Engine.Run(12);
+		Assert.False(pause);
+		Assert.True(MPGenerator.PlayerMP > mp);
+		Assert.NotEqual(at, hero.position);
+	}
+
+	[Fact]
 	public void PauseResumesOnEscapeAndRestartsAfterAsking()
 	{
 		StartGame();

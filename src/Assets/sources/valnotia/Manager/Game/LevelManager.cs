@@ -5,6 +5,7 @@ using System.Collections;
 // in-game panel's stage message; a PVP battle waits for its peer), and the end. The end comes from UnitManager's
 // win/lose checks, from the match clock running out (a draw) or from ProcessGameEnd: the units hear VICTORY/DEFEAT, a
 // win saves its award and what was picked and advances the profile's stage progress, and the Result popup shows it all.
+// Escape (the device's back key) pauses the battle: the Pause popup shows and game time stands still until it answers.
 public class LevelManager : MonoBehaviour
 {
 	private static readonly string[] RESULT_TITLES = { null, "Victory", "Draw", "Fail" };
@@ -19,6 +20,7 @@ public class LevelManager : MonoBehaviour
 	private UserProfile userProfile;
 	private UnitManager unitManager;
 	private GameTimer gameTimer;
+	private PopupController pausePopup;
 
 	public bool PendingStartGame { get; set; }
 
@@ -55,10 +57,24 @@ public class LevelManager : MonoBehaviour
 
 	private void Update()
 	{
+		if (playerWinLose == PlayerWinLose.Normal && !pausePopup && !Manager.PopupManager.IsShowing && Input.GetKeyDown(KeyCode.Escape))
+		{
+			Time.timeScale = 0;
+			pausePopup = Manager.PopupManager.ShowPopup(PopupType.Pause, PauseResponse);
+		}
 		if (gameTimer != null && playerWinLose == PlayerWinLose.Normal && gameTimer.GetTimeBaseOnSecond() >= gameTimer.TimeLimit)
 		{
 			unitManager.ProcessTimeUp();
 			ProcessGameEnd(unitManager.CheckWinLose());
+		}
+	}
+
+	// Continue, Restart and Exit all go on with time running.
+	private void PauseResponse(PopupResponse response)
+	{
+		if (response != PopupResponse.FinishShow)
+		{
+			Time.timeScale = 1;
 		}
 	}
 
