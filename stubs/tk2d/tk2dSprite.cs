@@ -15,10 +15,10 @@ public class tk2dSprite : MonoBehaviour, tk2dRuntime.ISpriteCollectionForceBuild
 		get { return collection; }
 	}
 
-	// The sprite's id in the current collection, -1 when it holds no sprite of that name.
+	// The sprite's id in the current collection; as in 2D Toolkit, 0 (the first sprite) when it holds no sprite of that name.
 	public int GetSpriteIdByName(string name)
 	{
-		return Array.IndexOf(collection.spriteNames, name);
+		return Math.Max(0, Array.IndexOf(collection.spriteNames, name));
 	}
 
 	public void SwitchCollectionAndSprite(tk2dSpriteCollectionData newCollection, int newSpriteId)

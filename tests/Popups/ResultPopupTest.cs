@@ -48,6 +48,8 @@ public class ResultPopupTest : GameTest
 		Assert.False(Part<UILabel>("Win/C/0").enabled);
 		Assert.False(Part<Transform>("Win/Items").gameObject.active);
 		Assert.Equal(3, Get<int>(Part<tk2dSprite>("BG/2"), "spriteId"));
+		Assert.Equal("LoseBG", Part<tk2dSprite>("BG/0").Collection.name);
+		Assert.Equal(0, Get<int>(Part<tk2dSprite>("BG/0"), "spriteId"));
 	}
 
 	[Fact]
