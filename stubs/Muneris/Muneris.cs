@@ -1,4 +1,5 @@
 // Stand-in for the Muneris SDK (ads, messages, in-app purchase): purchases answer unpaid, messages and cargo come only from tests, the rest is recorded.
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -86,8 +87,15 @@ public class Muneris : MonoBehaviour
 		instance.eventMessageTarget.SendMessage(paid ? "onPurchaseSucceeded" : "onPurchaseFailed", item);
 	}
 
+	// The SDK answers over the network: the queued messages arrive on the next frame.
 	public static void CheckMessages(MessageType[] types, MessageListener listener)
 	{
+		instance.StartCoroutine(DeliverMessages(listener));
+	}
+
+	static IEnumerator DeliverMessages(MessageListener listener)
+	{
+		yield return null;
 		Message[] messages = queuedMessages.ToArray();
 		queuedMessages.Clear();
 		listener.OnMessagesReceived(messages);

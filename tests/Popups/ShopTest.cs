@@ -90,7 +90,7 @@ public class ShopTest : GameTest
 		Engine.Run(12);
 
 		Muneris.QueueMessage("Daily bonus", "Bonus gems", 5);
-		Manager.M2Wrapper.CheckMessages();
+		Manager.SceneManager.LoadScene(Scene.UserProfile);
 		Engine.Run(12);
 		Muneris.requests.Clear();
 		Assert.Equal(gems + 125, profile.Gems);
