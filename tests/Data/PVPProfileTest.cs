@@ -1,7 +1,6 @@
-using System.IO;
 using Xunit;
 
-// J35 the PVP profile: the player's own, a random opponent, and the profile as it is sent.
+// J35 the PVP profile: the player's own, a random opponent, and the profile as the other player reads it.
 public class PVPProfileTest : GameTest
 {
 	[Fact]
@@ -19,7 +18,8 @@ public class PVPProfileTest : GameTest
 		Assert.Equal("G04", rival.SelectedSummonArmy[5]);
 		Assert.Equal(own.SelectedSummonArmyLevel["Hero1"], rival.SelectedSummonArmyLevel[rival.HeroKey]);
 
-		BinaryReader sent = new BinaryReader(new MemoryStream(PVPProfile.SerializePvpFile(rival)));
-		Assert.Equal(rival.HeroKey, sent.ReadString());
+		PVPProfile sent = (PVPProfile)PVPProfile.DeserializePvpFile(PVPProfile.SerializePvpFile(rival));
+		Assert.Equal(rival.SelectedSP, sent.SelectedSP);
+		Assert.Equal(rival.SelectedSummonArmyLevel, sent.SelectedSummonArmyLevel);
 	}
 }

@@ -330,7 +330,54 @@ public class PVPProfile {
         BinaryWriter binaryWriter = new BinaryWriter(memoryStream);
 
         binaryWriter.Write(pvpProfile.HeroKey);
+        binaryWriter.Write(string.Join(",", pvpProfile.SelectedSummonArmy.ToArray()));
+        binaryWriter.Write(string.Join(",", pvpProfile.SelectedSP.ToArray()));
+        foreach (Dictionary<string, int> levels in new Dictionary<string, int>[] { pvpProfile.SelectedSummonArmyLevel, pvpProfile.SelectedSPLevel })
+        {
+            binaryWriter.Write(levels.Count);
+            foreach (KeyValuePair<string, int> level in levels)
+            {
+                binaryWriter.Write(level.Key);
+                binaryWriter.Write(level.Value);
+            }
+        }
+        binaryWriter.Write(pvpProfile.MpData.CurrentMP);
+        binaryWriter.Write(pvpProfile.SummonInterval);
+        binaryWriter.Write(pvpProfile.CoolDownTimer.Count);
+        foreach (float time in pvpProfile.CoolDownTimer)
+        {
+            binaryWriter.Write(time);
+        }
 
         return memoryStream.ToArray();
+    }
+
+    // The profile that SerializePvpFile wrote (what the battle reads of the opponent).
+    public static object DeserializePvpFile(byte[] pvpFile)
+    {
+        BinaryReader binaryReader = new BinaryReader(new MemoryStream(pvpFile));
+        PVPProfile pvpProfile = new PVPProfile();
+
+        pvpProfile.HeroKey = binaryReader.ReadString();
+        pvpProfile.SelectedSummonArmy = new List<string>(binaryReader.ReadString().Split(','));
+        pvpProfile.SelectedSP = new List<string>(binaryReader.ReadString().Split(new char[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries));
+        pvpProfile.SelectedSummonArmyLevel = new Dictionary<string, int>();
+        pvpProfile.SelectedSPLevel = new Dictionary<string, int>();
+        foreach (Dictionary<string, int> levels in new Dictionary<string, int>[] { pvpProfile.SelectedSummonArmyLevel, pvpProfile.SelectedSPLevel })
+        {
+            for (int i = binaryReader.ReadInt32(); i > 0; i--)
+            {
+                levels.Add(binaryReader.ReadString(), binaryReader.ReadInt32());
+            }
+        }
+        pvpProfile.mpData.CurrentMP = binaryReader.ReadSingle();
+        pvpProfile.SummonInterval = binaryReader.ReadSingle();
+        pvpProfile.CoolDownTimer = new List<float>();
+        for (int i = binaryReader.ReadInt32(); i > 0; i--)
+        {
+            pvpProfile.CoolDownTimer.Add(binaryReader.ReadSingle());
+        }
+
+        return pvpProfile;
     }
 }
