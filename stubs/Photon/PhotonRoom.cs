@@ -8,6 +8,12 @@ namespace ExitGames.Client.Photon.InProcess
 	{
 		static readonly List<PhotonRoomPeer> peers = new List<PhotonRoomPeer>();
 
+		// A room is open while its host waits alone for the other player.
+		public static bool IsOpen
+		{
+			get { return peers.Count == 1 && peers[0].IsHost; }
+		}
+
 		// A host creates a new room (the peers of the last one are left out); a client joins the room the last host created.
 		public static PhotonRoomPeer Join(bool asHost)
 		{
@@ -15,6 +21,12 @@ namespace ExitGames.Client.Photon.InProcess
 			PhotonRoomPeer peer = new PhotonRoomPeer(asHost);
 			peers.Add(peer);
 			return peer;
+		}
+
+		// The peer neither sends nor receives any more.
+		public static void Leave(PhotonRoomPeer peer)
+		{
+			peers.Remove(peer);
 		}
 
 		internal static void Relay(PhotonRoomPeer sender, byte code, Hashtable data)

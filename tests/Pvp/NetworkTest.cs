@@ -10,8 +10,8 @@ public class NetworkTest : GameTest
 	public void EverySendGoesOutAsEvent100WithItsCode()
 	{
 		StartGame();
-		Manager.PhotonNetworkManager.JoinRoom(true);
-		PhotonRoomPeer other = PhotonRoom.Join(false);
+		PhotonRoomPeer other = PhotonRoom.Join(true);
+		Manager.PhotonNetworkManager.JoinRoom();
 		byte code = 0;
 		Hashtable data = null;
 		other.EventReceived += (c, d) => { code = c; data = d; };

@@ -4,24 +4,36 @@ using ExitGames.Client.Photon.InProcess;
 using UnityEngine;
 using Xunit;
 
-// J33 and J22 (PVP, FakePVP): two peers in the Photon stand-in's room, the game's and the test's own (the other player);
-// each battle of a test is a new scene and a new room, the test's peer passing on what the game's other side sent.
+// J33 and J22 (PVP, FakePVP): each battle of a test is a new game that the lobby starts (Scene.Lobby), and a new room
+// where the test's own peer is the other player, passing on what the game's other side sent.
 public class PvpTest : GameTest
 {
 	readonly List<Hashtable> received = new List<Hashtable>();
 
-	PhotonRoomPeer Battle(bool host, GamePlayMode mode = GamePlayMode.PVP)
+	// The game's peer joins as the host when the test's peer comes second (no test leaves a room open). FakePVP: the
+	// test's peer never answers and the lobby's countdown runs out; PVP: the test's peer sends its profile (the player's
+	// own, or a random opponent's).
+	PhotonRoomPeer Battle(bool host, GamePlayMode mode = GamePlayMode.PVP, bool rival = false)
 	{
 		Assert.Empty(Engine.Errors);
 		Engine.Reset();
 		received.Clear();
 		StartGame();
-		Manager.UserProfileManager.GetSelectedProfile().GameMode = mode;
-		Manager.UserProfileManager.EnemyProfile = new PVPProfile(true);
-		PhotonRoomPeer other = host ? null : PhotonRoom.Join(true);
-		Manager.PhotonNetworkManager.JoinRoom(host);
-		if (host) other = PhotonRoom.Join(false);
-		other.EventReceived += (code, data) => received.Add(data);
+		PhotonRoomPeer other = null;
+		System.Action join = () => { other = PhotonRoom.Join(!host); other.EventReceived += (code, data) => received.Add(data); };
+		if (!host) join();
+		Engine.Build("Lobby\n\t+LobbyPanel");
+		Engine.Step();
+		if (host) join();
+		if (mode == GamePlayMode.PVP) {
+			byte[] profile = PVPProfile.SerializePvpFile(new PVPProfile(true, rival));
+			other.RaiseEvent(100, new Hashtable { { -20, host ? 109 : 159 }, { ParamKeyLobby.PVPProfile, profile } });
+			Assert.Equal(host ? 159 : 109, received[0][-20]);
+			Assert.Equal(profile, PVPProfile.SerializePvpFile(Manager.UserProfileManager.EnemyProfile));
+		}
+		Engine.Run(mode == GamePlayMode.PVP ? 1 : 3025);
+		Assert.Equal("PlayGame", Application.loadedLevelName);
+		Assert.Equal(mode, Manager.UserProfileManager.GetSelectedProfile().GameMode);
 		BattleScene.Build();
 		return other;
 	}
@@ -45,7 +57,7 @@ public class PvpTest : GameTest
 	{
 		Battle(false);
 		Tap(2);
-		Hashtable request = received[0];
+		Hashtable request = received[received.Count - 1];
 		Assert.Equal(105, request[-20]);
 		Assert.False(Units().UnitCounter.PlayerSpawnList.ContainsKey("Summon_02_G01"));
 
@@ -106,14 +118,16 @@ public class PvpTest : GameTest
 		Assert.Equal(3, Units().UnitCounter.PlayerSpawnList.Count);
 	}
 
+	// The peer's profile or a random opponent (G04 is not in the player's own army).
 	[Theory]
-	[InlineData(GamePlayMode.FakePVP, false)]
+	[InlineData(GamePlayMode.FakePVP, true)]
 	[InlineData(GamePlayMode.PVP, true)]
 	[InlineData(GamePlayMode.PVP, false)]
-	public void PvpStartsWithTheEnemySideMirrored(GamePlayMode mode, bool host)
+	public void TheLobbyStartsPvpOrFakePvpAgainstARivalWithTheEnemySideMirrored(GamePlayMode mode, bool host)
 	{
-		Battle(host, mode);
+		Battle(host, mode, true);
 		UnitManager units = Units();
+		Assert.Contains("G04", Manager.UserProfileManager.EnemyProfile.SelectedSummonArmy);
 		Character portal = units.UnitCounter.EnemySpawnList["PortalA"];
 		Assert.Equal(26.25f, portal.transform.parent.position.x);
 		Assert.True(portal.InverseDirection);

@@ -2,14 +2,14 @@ using UnityEngine;
 using Xunit;
 
 // J12 the map: the new-dungeon message (the PVP arena first), the dungeon buttons by unlock state, a dungeon's stages,
-// choosing a stage, back, continue, Escape and the daily reward; the rating prompt; a dungeon bought opens on the map.
+// choosing a stage, back, continue, the PVP arena (its lobby's Cancel leads back), Escape and the daily reward; the rating prompt; a dungeon bought opens on the map.
 public class MapPanelTest : GameTest
 {
 	const string MapScene = "Map\n\t+MapPanel backButton=@Back continueButton=@Continue rewardButton=@Reward mapButtons=@D1;@D2 popup=@Popup " +
 		"stageButtonPrefab=$Prefabs/UI/StageButton stageButtonParent=@Stages stageName=@Name stageArrow=@Arrow newLabel=@New pvpAlert=@PVP pvpArrow=@PVP\n" +
 		"\tBack\n" + Tappable + "\tContinue\n" + Tappable + "\tReward\n" + Tappable + "\tD1\n\t\t+UISprite\n\t\t+UIImageButton target=@D1\n" + Tappable +
 		"\tD2\n\t\t+UISprite\n\t\t+UIImageButton target=@D2\n" + Tappable + "\tArrow\n\tPVP\n\t\t+UISprite enabled=false\n\t\t+PVPAlert arrow=@PVP/Arrow\n" +
-		"\t\tArrow active=false\n\tPopup active=false\n\tName\n\t\t+UILabel\n\tStages pos=-220,160\n\t\t+UITable columns=5 cellWidth=110 cellHeight=110\n\tNew";
+		Tappable + "\t\tArrow active=false\n\tPopup active=false\n\tName\n\t\t+UILabel\n\tStages pos=-220,160\n\t\t+UITable columns=5 cellWidth=110 cellHeight=110\n\tNew";
 
 	UserProfile profile;
 
@@ -60,6 +60,7 @@ public class MapPanelTest : GameTest
 	[Theory]
 	[InlineData("Back", "UserProfile")]
 	[InlineData("Continue", "UpgradeMenu")]
+	[InlineData("PVP", "Lobby")]
 	public void BackClosesTheStageListFirstAndTheRewardButtonOpensTheDailyReward(string button, string level)
 	{
 		StartGame();
@@ -82,6 +83,12 @@ public class MapPanelTest : GameTest
 		Click(Part(map, button));
 		Engine.Run(2);
 		Assert.Equal(level, Application.loadedLevelName);
+		if (level == "Lobby") {
+			Engine.Build("Lobby\n\t+LobbyPanel");
+			Engine.Run(12);
+			Click(GameObject.Find("Win/No"));
+			Assert.Equal("MapSelection", Application.loadedLevelName);
+		}
 	}
 
 	[Theory]

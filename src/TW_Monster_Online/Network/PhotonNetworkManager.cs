@@ -12,11 +12,20 @@ public class PhotonNetworkManager : MonoBehaviour
 
 	private PhotonRoomPeer peer;
 
-	// Joins a room as its master (a new room) or as the other player (the room the last master opened); the matchmaking's place.
-	public void JoinRoom(bool asHost)
+	// Leaves the last room and joins the open room as the other player, or opens a new room as its master when none is open.
+	public void JoinRoom()
 	{
-		peer = PhotonRoom.Join(asHost);
+		LeaveRoom();
+		peer = PhotonRoom.Join(!PhotonRoom.IsOpen);
 		peer.EventReceived += OnEvent;
+	}
+
+	public void LeaveRoom()
+	{
+		if (peer != null)
+		{
+			PhotonRoom.Leave(peer);
+		}
 	}
 
 	public bool IsHost()

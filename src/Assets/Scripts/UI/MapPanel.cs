@@ -204,6 +204,11 @@ public class MapPanel : MonoBehaviour
             dispatcher.ClickHandler += HandleRewardButtonClick;
         }
 
+        dispatcher = pvpAlert.GetComponent<UIButtonEventDispatcher>();
+        if (dispatcher != null) {
+            dispatcher.ClickHandler += HandlePVPButtonClick;
+        }
+
         foreach (GameObject mapButton in mapButtons)
         {
             if (mapButton != null)
@@ -243,6 +248,14 @@ public class MapPanel : MonoBehaviour
             }
         }
 
+        if (pvpAlert != null)
+        {
+            UIButtonEventDispatcher dispatcher = pvpAlert.GetComponent<UIButtonEventDispatcher>();
+            if (dispatcher != null) {
+                dispatcher.ClickHandler -= HandlePVPButtonClick;
+            }
+        }
+
         foreach (GameObject mapButton in mapButtons)
         {
             if (mapButton != null)
@@ -278,6 +291,11 @@ public class MapPanel : MonoBehaviour
     {
         Manager.DailyRewardManager.ShowDailyRewardPopup();
         rewardButton.SetActiveRecursively(false);
+    }
+
+    private void HandlePVPButtonClick(GameObject sender)
+    {
+        Manager.SceneManager.LoadSceneWithLoadingScreen(Scene.Lobby);
     }
 
     private void HandleMapButtonClick(GameObject sender)
