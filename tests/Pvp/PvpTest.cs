@@ -118,7 +118,7 @@ public class PvpTest : GameTest
 		Assert.Equal(3, Units().UnitCounter.PlayerSpawnList.Count);
 	}
 
-	// The peer's profile or a random opponent (G04 is not in the player's own army).
+	// The peer's profile or a random opponent (G04 is not in the player's own army), and the PVP music.
 	[Theory]
 	[InlineData(GamePlayMode.FakePVP, true)]
 	[InlineData(GamePlayMode.PVP, true)]
@@ -137,6 +137,7 @@ public class PvpTest : GameTest
 		Assert.Equal(mode == GamePlayMode.PVP && host, units.GetComponent<DataSyncManager>().enabled);
 		Assert.Equal(mode == GamePlayMode.PVP && !host, units.GetComponent<DataSyncManagerClient>() != null);
 		Assert.Equal(mode == GamePlayMode.PVP && !host ? 28.7f : 0f, GameObject.Find("StageBGPVP").transform.position.x);
+		Assert.Equal("GarfieldDefense2_gameplayPVP_v1", Get<AudioSource>(Manager.Audio, "music").clip.name);
 	}
 
 	[Fact]
