@@ -118,14 +118,14 @@ public class PvpTest : GameTest
 		Assert.Equal(3, Units().UnitCounter.PlayerSpawnList.Count);
 	}
 
-	// The peer's profile or a random opponent (G04 is not in the player's own army), and the PVP music.
+	// The peer's profile or a random opponent (G04 is not in the player's own army), the PVP music, and the start handshake.
 	[Theory]
 	[InlineData(GamePlayMode.FakePVP, true)]
 	[InlineData(GamePlayMode.PVP, true)]
 	[InlineData(GamePlayMode.PVP, false)]
-	public void TheLobbyStartsPvpOrFakePvpAgainstARivalWithTheEnemySideMirrored(GamePlayMode mode, bool host)
+	public void TheLobbyStartsPvpOrFakePvpAgainstARivalWithTheEnemySideMirroredAndBothSidesStart(GamePlayMode mode, bool host)
 	{
-		Battle(host, mode, true);
+		PhotonRoomPeer other = Battle(host, mode, true);
 		UnitManager units = Units();
 		Assert.Contains("G04", Manager.UserProfileManager.EnemyProfile.SelectedSummonArmy);
 		Character portal = units.UnitCounter.EnemySpawnList["PortalA"];
@@ -138,6 +138,18 @@ public class PvpTest : GameTest
 		Assert.Equal(mode == GamePlayMode.PVP && !host, units.GetComponent<DataSyncManagerClient>() != null);
 		Assert.Equal(mode == GamePlayMode.PVP && !host ? 28.7f : 0f, GameObject.Find("StageBGPVP").transform.position.x);
 		Assert.Equal("GarfieldDefense2_gameplayPVP_v1", Get<AudioSource>(Manager.Audio, "music").clip.name);
+
+		LevelManager level = units.GetComponent<LevelManager>();
+		Assert.Equal(mode == GamePlayMode.PVP, level.PendingStartGame);
+		if (mode == GamePlayMode.PVP) {
+			object ready = host ? 152 : 102;
+			Assert.Single(received, d => ready.Equals(d[-20]));
+			other.RaiseEvent(100, new Hashtable { { -20, host ? 102 : 152 } });
+			Assert.Equal(2, received.FindAll(d => ready.Equals(d[-20])).Count);
+			Assert.False(level.PendingStartGame);
+		}
+		Engine.Run(280);
+		Assert.Equal("Fight!", GameObject.Find("InGamePanel/Message").GetComponent<UILabel>().text);
 	}
 
 	[Fact]

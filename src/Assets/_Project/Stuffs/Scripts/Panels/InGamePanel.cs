@@ -210,7 +210,7 @@ public class InGamePanel : MonoBehaviour {
 
 			int step = 0;
 			if (this.messageSequence != null) {
-				step = (this.messageSequence.Count + 1);
+				step = this.messageSequence.Count;
 				
 				for(int i = 0; i < this.defaultAnimationSequence.Length; i++) {
 					this.messageSequence.Add(this.defaultAnimationSequence[i]);

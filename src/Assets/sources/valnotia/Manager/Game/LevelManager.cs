@@ -41,6 +41,36 @@ public class LevelManager : MonoBehaviour
 		{
 			StartCoroutine(StartGame());
 		}
+		else
+		{
+			Manager.PhotonNetworkManager.CustomEventHandler += HandleStartGame;
+			SendStartGame();
+		}
+	}
+
+	// PVP: each side says it is ready (the client with SendStartGame, the host with StartGame); the first word heard from
+	// the other side starts the battle and is answered, so that the other side starts too if it still waits.
+	private void HandleStartGame(byte eventCode, Hashtable evData)
+	{
+		if (Manager.RequestManager.CheckCustomRequestCode(CustomRequest.SendStartGame, evData) || Manager.ResponseManager.CheckCustomResponseCode(CustomResponse.StartGame, evData))
+		{
+			Manager.PhotonNetworkManager.CustomEventHandler -= HandleStartGame;
+			PendingStartGame = false;
+			SendStartGame();
+			StartCoroutine(StartGame());
+		}
+	}
+
+	private void SendStartGame()
+	{
+		if (Manager.PhotonNetworkManager.IsHost())
+		{
+			Manager.ResponseManager.SendResponseStartGame(new Hashtable());
+		}
+		else
+		{
+			Manager.RequestManager.SendRequestStartGame(new Hashtable());
+		}
 	}
 
 	// A frame later, when every scene script has started.
