@@ -40,7 +40,7 @@ public class Hero : Character
 	}
 
 	// The other PVP peer's hero used a special attack (this is the PVP enemy hero): its state machine gets the key of the
-	// equipped special attack of that index as the event.
+	// equipped special attack of that index as the event; the host answers the client, whose own hero then uses it.
 	public void HandleRequestSpecialAttack(byte eventCode, Hashtable evData)
 	{
 		if (!Manager.RequestManager.CheckCustomRequestCode(CustomRequest.SpecialAttack, evData))
@@ -49,5 +49,29 @@ public class Hero : Character
 		}
 		int spIndex = (int)evData[(int)ParamKeySPAttack.SPIndex];
 		Fsm.SendEvent(new List<string>(SpecialAttacks.Keys)[spIndex]);
+		Manager.ResponseManager.SendResponseSpecialAttack(evData);
+	}
+
+	// On the PVP host, the client's hero: it moves as the client asked, and the host answers.
+	public void HandleRequestHeroMove(byte eventCode, Hashtable evData)
+	{
+		if (Manager.RequestManager.CheckCustomRequestCode(CustomRequest.HeroMove, evData))
+		{
+			MoveDirection = (Direction)(int)evData[(int)ParamKeyHeroMove.Direction];
+			Manager.ResponseManager.SendResponseHeroMove(evData);
+		}
+	}
+
+	// On the PVP client, its own hero: the host's answers to its special attack and move requests.
+	public void HandleResponse(byte eventCode, Hashtable evData)
+	{
+		if (Manager.ResponseManager.CheckCustomResponseCode(CustomResponse.SpecialAttack, evData))
+		{
+			Fsm.SendEvent(new List<string>(SpecialAttacks.Keys)[(int)evData[(int)ParamKeySPAttack.SPIndex]]);
+		}
+		else if (Manager.ResponseManager.CheckCustomResponseCode(CustomResponse.HeroMove, evData))
+		{
+			MoveDirection = (Direction)(int)evData[(int)ParamKeyHeroMove.Direction];
+		}
 	}
 }

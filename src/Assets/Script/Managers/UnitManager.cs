@@ -279,12 +279,14 @@ public class UnitManager : MonoBehaviour {
         if (Manager.PhotonNetworkManager.IsHost())
         {
             summonedEnemyHero.TargetPos = summonedEnemyHero.transform.position;
+            Manager.PhotonNetworkManager.CustomEventHandler += summonedEnemyHero.HandleRequestHeroMove;
             dataSyncManager = this.GetComponent<DataSyncManager>();
             dataSyncManager.enabled = true;
         }
         else
         {
             summonedHero.SyncPosition = false; 
+            Manager.PhotonNetworkManager.CustomEventHandler += summonedHero.HandleResponse;
             gameObject.AddComponent<DataSyncManagerClient>();
         }
 

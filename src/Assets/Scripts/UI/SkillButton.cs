@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 
 // The hero's special attack button of the battle screen (with its UIFilledButton cool-down): a tap on the enabled button,
-// not cooling down, starts the hero's equipped special attack spIndex (its state machine hears the attack's key) and
-// calls skillActivedHandler.
+// not cooling down, starts the hero's equipped special attack spIndex (its state machine hears the attack's key; a PVP
+// client asks the host) and calls skillActivedHandler.
 public class SkillButton : MonoBehaviour
 {
 	public delegate void SkillActivedHandler(int spIndex);
@@ -42,8 +42,15 @@ public class SkillButton : MonoBehaviour
 			return;
 		}
 		ready = false;
-		Hero hero = unitManager.SummonedHero;
-		hero.Fsm.SendEvent(new List<string>(hero.SpecialAttacks.Keys)[spIndex]);
+		if (Manager.UserProfileManager.GetSelectedProfile().GameMode == GamePlayMode.PVP && !Manager.PhotonNetworkManager.IsHost())
+		{
+			Manager.RequestManager.SendRequestSpecialAttack(Utils.Hash(ParamKeySPAttack.SPIndex, spIndex));
+		}
+		else
+		{
+			Hero hero = unitManager.SummonedHero;
+			hero.Fsm.SendEvent(new List<string>(hero.SpecialAttacks.Keys)[spIndex]);
+		}
 		if (skillActivedHandler != null)
 		{
 			skillActivedHandler(spIndex);

@@ -25,9 +25,17 @@ namespace HutongGames.PlayMaker.Actions
 			}
 		}
 
+		// A PVP client asks the host.
 		public void Move()
 		{
-			unitManager.SummonedHero.MoveDirection = HeroMoveDirection;
+			if (Manager.UserProfileManager.GetSelectedProfile().GameMode == GamePlayMode.PVP && !Manager.PhotonNetworkManager.IsHost())
+			{
+				Manager.RequestManager.SendRequestHeroMove(Utils.Hash(ParamKeyHeroMove.Direction, HeroMoveDirection));
+			}
+			else
+			{
+				unitManager.SummonedHero.MoveDirection = HeroMoveDirection;
+			}
 		}
 	}
 }
