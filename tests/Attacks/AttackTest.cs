@@ -28,8 +28,7 @@ public class AttackTest : GameTest
 	public void TheEnemySideShootsTowardsThePlayerOnItsOwnLayer()
 	{
 		StartGame();
-		Manager.UserProfileManager.GetSelectedProfile().GameMode = GamePlayMode.FakePVP;
-		Manager.UserProfileManager.EnemyProfile = new PVPProfile(true, true);
+		FakePvp();
 		BattleScene.Build();
 		Character ally = Spawn("G01", 12, UnitOwner.Player), enemy = Spawn("G02", 16, UnitOwner.Enemy);
 

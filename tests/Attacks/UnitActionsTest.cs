@@ -55,8 +55,7 @@ public class UnitActionsTest : GameTest
 	public void TheFakeHeroGoesForwardTurnsBackToAUnitBehindAndAttacksInRange()
 	{
 		StartGame();
-		Manager.UserProfileManager.GetSelectedProfile().GameMode = GamePlayMode.FakePVP;
-		Manager.UserProfileManager.EnemyProfile = new PVPProfile(true, true);
+		FakePvp();
 		BattleScene.Build();
 		Hero fake = Units().SummonedEnemyHero;
 		Engine.Run(5);

@@ -83,8 +83,7 @@ public class WinLoseTest : GameTest
 	public void TimeUpIsADraw()
 	{
 		StartGame();
-		Manager.UserProfileManager.GetSelectedProfile().GameMode = GamePlayMode.FakePVP;
-		Manager.UserProfileManager.EnemyProfile = new PVPProfile(true, true);
+		FakePvp();
 		BattleScene.Build();
 		Set(GameObject.Find("Timer").GetComponent<GameTimer>(), "timeLimit", 1f);
 		Engine.Run(60);

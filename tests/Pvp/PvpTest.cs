@@ -152,42 +152,28 @@ public class PvpTest : GameTest
 		Assert.Equal("Fight!", GameObject.Find("InGamePanel/Message").GetComponent<UILabel>().text);
 	}
 
-	// The hero's machine, replaced by one that goes to the state SP11 when it hears SP11.
-	static PlayMakerFSM Watch(Hero hero)
-	{
-		Object.Destroy(hero.Fsm);
-		PlayMakerFSM fsm = hero.gameObject.AddComponent<PlayMakerFSM>();
-		fsm.AddState("Idle").AddTransition("SP11", "SP11");
-		fsm.AddState("SP11");
-		Engine.Step();
-		return fsm;
-	}
-
 	[Fact]
 	public void AClientsSpecialAttackAndMoveGoToTheHostsCopyOfItsHeroAndBackToItOnTheAnswer()
 	{
 		Battle(false);
-		PlayMakerFSM own = Watch(Units().SummonedHero);
 		GameObject skill = Engine.Build("Skill\n\t+BoxCollider\n\t+UIFilledButton\n\t+SkillButton");
 		skill.GetComponent<SkillButton>().unitManager = Units();
 		Click(skill);
 		GameObject.Find("UI/Left").SendMessage("OnPress", true);
-		Assert.Equal("Idle", own.Fsm.ActiveState.Name);
+		Assert.Equal("Idle", State(Units().SummonedHero));
 		Assert.Equal(Character.Direction.None, Units().SummonedHero.MoveDirection);
 		List<Hashtable> requests = received.GetRange(received.Count - 2, 2);
 
 		PhotonRoomPeer client = Battle(true);
 		Hero copy = Units().SummonedEnemyHero;
-		PlayMakerFSM fsm = Watch(copy);
 		foreach (Hashtable request in requests) client.RaiseEvent(100, request);
-		Assert.Equal("SP11", fsm.Fsm.ActiveState.Name);
+		Assert.Equal("SP11", State(copy));
 		Assert.Equal(Character.Direction.Left, copy.MoveDirection);
 		List<Hashtable> answers = received.GetRange(received.Count - 2, 2);
 
 		PhotonRoomPeer host = Battle(false);
-		own = Watch(Units().SummonedHero);
 		foreach (Hashtable answer in answers) host.RaiseEvent(100, answer);
-		Assert.Equal("SP11", own.Fsm.ActiveState.Name);
+		Assert.Equal("SP11", State(Units().SummonedHero));
 		Assert.Equal(Character.Direction.Left, Units().SummonedHero.MoveDirection);
 	}
 
