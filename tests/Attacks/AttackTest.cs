@@ -4,7 +4,8 @@ using UnityEngine;
 using Xunit;
 
 // J28: the attacks of the units that UnitManager spawns from the game's prefabs hit what their machines bring in range or
-// fire ammo, on their clips' events; the combo actions; then the rules: each side's shots, a special attack's damage.
+// fire ammo, on their clips' events; the combo actions; then the rules: melee splits its power, ranged hits the closest,
+// each side's shots, a special attack's damage.
 public class AttackTest : GameTest
 {
 	[Fact]
@@ -21,6 +22,20 @@ public class AttackTest : GameTest
 		Assert.Equal(900 - 2 * 10, boss.Hp);
 		Assert.Equal(120 - 2 * (30 + 30), ally.Hp);
 		Assert.Equal("Walk", State(boss));
+	}
+
+	[Fact]
+	public void MeleeSplitsItsPowerAmongItsTargetsAndRangedHitsTheClosest()
+	{
+		StartGame();
+		BattleScene.Build();
+		Spawn("G01", 10, UnitOwner.Player);
+		Spawn("Hero1", 20, UnitOwner.Player);
+		Character[] enemies = { Spawn("M04", 13, UnitOwner.Enemy), Spawn("M04", 13, UnitOwner.Enemy), Spawn("M04", 22.5f, UnitOwner.Enemy), Spawn("M04", 24.5f, UnitOwner.Enemy) };
+
+		Engine.Run(60);
+
+		Assert.Equal(new float[] { 895, 895, 870, 900 }, new[] { enemies[0].Hp, enemies[1].Hp, enemies[2].Hp, enemies[3].Hp });
 	}
 
 	// (The player's side: AmmoTest.)
