@@ -39,6 +39,12 @@ public class Hero : Character
 		}
 	}
 
+	// Its state machine gets the key of the equipped special attack of that index as the event.
+	public void UseSpecialAttack(int spIndex)
+	{
+		Fsm.SendEvent(new List<string>(SpecialAttacks.Keys)[spIndex]);
+	}
+
 	// The other PVP peer's hero used a special attack (this is the PVP enemy hero): its state machine gets the key of the
 	// equipped special attack of that index as the event; the host answers the client, whose own hero then uses it.
 	public void HandleRequestSpecialAttack(byte eventCode, Hashtable evData)
@@ -47,8 +53,7 @@ public class Hero : Character
 		{
 			return;
 		}
-		int spIndex = (int)evData[(int)ParamKeySPAttack.SPIndex];
-		Fsm.SendEvent(new List<string>(SpecialAttacks.Keys)[spIndex]);
+		UseSpecialAttack((int)evData[(int)ParamKeySPAttack.SPIndex]);
 		Manager.ResponseManager.SendResponseSpecialAttack(evData);
 	}
 
@@ -67,7 +72,7 @@ public class Hero : Character
 	{
 		if (Manager.ResponseManager.CheckCustomResponseCode(CustomResponse.SpecialAttack, evData))
 		{
-			Fsm.SendEvent(new List<string>(SpecialAttacks.Keys)[(int)evData[(int)ParamKeySPAttack.SPIndex]]);
+			UseSpecialAttack((int)evData[(int)ParamKeySPAttack.SPIndex]);
 		}
 		else if (Manager.ResponseManager.CheckCustomResponseCode(CustomResponse.HeroMove, evData))
 		{

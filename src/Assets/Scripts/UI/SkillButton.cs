@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 // The hero's special attack button of the battle screen (with its UIFilledButton cool-down): a tap on the enabled button,
 // not cooling down, starts the hero's equipped special attack spIndex (its state machine hears the attack's key; a PVP
@@ -48,8 +47,7 @@ public class SkillButton : MonoBehaviour
 		}
 		else
 		{
-			Hero hero = unitManager.SummonedHero;
-			hero.Fsm.SendEvent(new List<string>(hero.SpecialAttacks.Keys)[spIndex]);
+			unitManager.SummonedHero.UseSpecialAttack(spIndex);
 		}
 		if (skillActivedHandler != null)
 		{
