@@ -78,6 +78,15 @@ namespace HutongGames.PlayMaker
 			if (States.Count > 0) Enter(States[0]);
 		}
 
+		internal void Stop()
+		{
+			FsmState state = active;
+			active = null;
+			if (state != null) {
+				foreach (FsmStateAction action in state.Actions) action.OnExit();
+			}
+		}
+
 		void Enter(FsmState state)
 		{
 			active = state;

@@ -70,4 +70,10 @@ public class PlayMakerFSM : MonoBehaviour
 	{
 		fsm.Tick(true);
 	}
+
+	// As PlayMaker's Reset On Disable (on by default) does when the machine goes with its object: its state is exited.
+	void OnDestroy()
+	{
+		fsm.Stop();
+	}
 }

@@ -17,8 +17,14 @@ public class PvpTest : GameTest
 	{
 		Assert.Empty(Engine.Errors);
 		Engine.Reset();
-		received.Clear();
 		StartGame();
+		return Match(host, mode, rival);
+	}
+
+	// A battle from the lobby that the game shows now.
+	PhotonRoomPeer Match(bool host, GamePlayMode mode = GamePlayMode.PVP, bool rival = false)
+	{
+		received.Clear();
 		PhotonRoomPeer other = null;
 		System.Action join = () => { other = PhotonRoom.Join(!host); other.EventReceived += (code, data) => received.Add(data); };
 		if (!host) join();
@@ -104,6 +110,35 @@ public class PvpTest : GameTest
 		EnemyMP(10f);
 		Assert.True(Allowed(client, 2, 2));
 		Assert.Equal(4, Units().UnitCounter.EnemySpawnList.Count);
+	}
+
+	// A second match in one game, after the first is left by the pause popup's Exit for the map and its PVP arena: only the
+	// live battle hears the room.
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void InASecondMatchOnlyTheLiveBattleAnswersAndSummons(bool host)
+	{
+		Battle(host);
+		UnitCounter first = Units().UnitCounter;
+		int firstUnits = first.PlayerSpawnList.Count;
+		Engine.PressKey(KeyCode.Escape);
+		Engine.Run(12);
+		Click(Part(Object.FindObjectOfType<PausePopup>().gameObject, "Win/Exit"));
+		Engine.Run(12);
+		Click(Part(Object.FindObjectOfType<MessagePopup>().gameObject, "Win/OK"));
+		Engine.Run(2);
+		Click(Part(Engine.Build(MapPanelTest.MapScene), "PVP"));
+		Engine.Run(2);
+		PhotonRoomPeer other = Match(host);
+		UnitCounter counter = Units().UnitCounter;
+		int units = counter.PlayerSpawnList.Count + counter.EnemySpawnList.Count;
+		EnemyMP(50f);
+		if (host) Assert.True(Allowed(other, 2, 2));
+		else other.RaiseEvent(100, new Hashtable { { 0, true }, { 1, 0 }, { 2, 2 }, { 3, 2 }, { 4, Vector3.zero }, { -20, 155 } });
+		Assert.Equal(host ? 1 : 0, received.FindAll(d => 155.Equals(d[-20])).Count);
+		Assert.Equal(units + 1, counter.PlayerSpawnList.Count + counter.EnemySpawnList.Count);
+		Assert.Equal(firstUnits, first.PlayerSpawnList.Count);
 	}
 
 	[Fact]

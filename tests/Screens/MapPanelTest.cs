@@ -6,7 +6,7 @@ using Xunit;
 // prompt; a dungeon bought opens on the map.
 public class MapPanelTest : GameTest
 {
-	const string MapScene = "Map\n\t+MapPanel backButton=@Back continueButton=@Continue rewardButton=@Reward mapButtons=@D1;@D2 popup=@Popup " +
+	internal const string MapScene = "Map\n\t+MapPanel backButton=@Back continueButton=@Continue rewardButton=@Reward mapButtons=@D1;@D2 popup=@Popup " +
 		"stageButtonPrefab=$Prefabs/UI/StageButton stageButtonParent=@Stages stageName=@Name stageArrow=@Arrow newLabel=@New pvpAlert=@PVP pvpArrow=@PVP\n" +
 		"\tBack\n" + Tappable + "\tContinue\n" + Tappable + "\tReward\n" + Tappable + "\tD1\n\t\t+UISprite\n\t\t+UIImageButton target=@D1\n" + Tappable +
 		"\tD2\n\t\t+UISprite\n\t\t+UIImageButton target=@D2\n" + Tappable + "\tArrow\n\tPVP\n\t\t+UISprite enabled=false\n\t\t+PVPAlert arrow=@PVP/Arrow\n" +

@@ -292,6 +292,18 @@ public class UnitManager : MonoBehaviour {
 
     }
 
+    //The battle's PVP handlers go with it
+    void OnDestroy()
+    {
+        if (userProfile.GameMode == GamePlayMode.PVP)
+        {
+            Manager.PhotonNetworkManager.CustomEventHandler -= HandleRequestSummonUnit;
+            Manager.PhotonNetworkManager.CustomEventHandler -= summonedEnemyHero.HandleRequestSpecialAttack;
+            Manager.PhotonNetworkManager.CustomEventHandler -= summonedEnemyHero.HandleRequestHeroMove;
+            Manager.PhotonNetworkManager.CustomEventHandler -= summonedHero.HandleResponse;
+        }
+    }
+
     public Hero HeroSpawn(string key, Vector3 spawnPosition)
     {
         return HeroSpawn(key, spawnPosition, UnitOwner.Player);

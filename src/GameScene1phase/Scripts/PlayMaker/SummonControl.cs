@@ -158,6 +158,8 @@ namespace HutongGames.PlayMaker.Actions
 
         public override void OnExit()
         {
+            Manager.PhotonNetworkManager.CustomEventHandler -= HandleResponseSummonUnit;
+
             //summonButtons == null mean that
             //summon and hero summon button has never init before
             if (heroSummonButtons != null && summonButtons != null)

@@ -50,6 +50,11 @@ public class LevelManager : MonoBehaviour
 		}
 	}
 
+	private void OnDestroy()
+	{
+		Manager.PhotonNetworkManager.CustomEventHandler -= HandleStartGame;
+	}
+
 	// PVP: each side says it is ready (the client with SendStartGame, the host with StartGame); the first word heard from
 	// the other side starts the battle and is answered, so that the other side starts too if it still waits.
 	private void HandleStartGame(byte eventCode, Hashtable evData)
