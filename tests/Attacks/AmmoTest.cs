@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 // J29: each kind of ammo (Bullet, Bomb, Blast, Combustion, Blowout; DropMissle: AttackTest's special attack), fired by a unit of the game's prefabs at two enemies in a line, flies towards them on the player's
-// layer, hits (single-target ammo only the first) and explodes.
+// layer, hits (single-target ammo only the first) and explodes; the enemy side's bomb and missile blast hurt the player's side, not their own.
 public class AmmoTest : GameTest
 {
 	[Theory]
@@ -30,5 +30,29 @@ public class AmmoTest : GameTest
 		Assert.False(ammo);
 		Assert.True(enemies[0].Hp < 900);
 		Assert.Equal(hitsBoth, enemies[1].Hp < 900);
+	}
+
+	// PVP, the host's copies of the client's G04 and Hero2: the bomb hits the player's unit in front, SP22's blast the one
+	// behind the hero, not the hero.
+	[Fact]
+	public void TheEnemySidesBombAndMissileBlastHurtThePlayersSide()
+	{
+		StartGame();
+		Manager.UserProfileManager.SetSelectedHero("Hero2");
+		UserProfile profile = Manager.UserProfileManager.GetSelectedProfile();
+		profile.SelectedSP.Add("SP22");
+		profile.GameMode = GamePlayMode.PVP;
+		Manager.UserProfileManager.EnemyProfile = new PVPProfile(true);
+		Manager.UserProfileManager.EnemyProfile.SelectedSummonArmyLevel["G04"] = 1;
+		Manager.PhotonNetworkManager.JoinRoom();
+		BattleScene.Build();
+		Hero hero = Units().SummonedEnemyHero;
+		Character[] allies = { Spawn("G01", 8, UnitOwner.Player), Spawn("G01", 28.5f, UnitOwner.Player) };
+		Spawn("G04", 12, UnitOwner.Enemy);
+
+		hero.Fsm.SendEvent("SP22");
+		Engine.Run(70);
+		Manager.PhotonNetworkManager.LeaveRoom();
+		Assert.Equal(new[] { 90f, 0f, 650f }, new[] { allies[0].Hp, allies[1].Hp, hero.Hp });
 	}
 }

@@ -32,6 +32,7 @@ public class PausePopupTest : GameTest
 		Engine.PressKey(KeyCode.Escape);
 		Engine.Run(12);
 		PopupController pause = Object.FindObjectOfType<PausePopup>();
+		Assert.Equal(new[] { "Pause", "Continue", "Restart", "Exit" }, new[] { Text(pause, "Win/Title"), Text(pause, "Win/Continue/L"), Text(pause, "Win/Restart/L"), Text(pause, "Win/Exit/L") });
 		float mp = MPGenerator.PlayerMP;
 		Vector3 at = hero.position;
 		Engine.Run(50);

@@ -10,7 +10,7 @@ public class Bomb : Ammo
 	protected override void Fire()
 	{
 		IsFlying = true;
-		ammoRigidbody.velocity = initialVelocity;
+		ammoRigidbody.velocity = new Vector2(FlyingDirection == Character.Direction.Left ? -initialVelocity.x : initialVelocity.x, initialVelocity.y);
 		ammoRigidbody.WakeUp();
 	}
 

@@ -58,6 +58,7 @@ public class DropMissle : Ammo
 			explosionAmmo.CriticalRate = CriticalRate;
 			explosionAmmo.KnockbackDistance = KnockbackDistance;
 			explosionAmmo.FlyingDirection = FlyingDirection;
+			explosionObject.layer = gameObject.layer;
 		}
 
 		Destroy(gameObject);
