@@ -32,8 +32,8 @@ public class AmmoTest : GameTest
 		Assert.Equal(hitsBoth, enemies[1].Hp < 900);
 	}
 
-	// PVP, the host's copies of the client's G04 and Hero2: the bomb hits the player's unit in front, SP22's blast the one
-	// behind the hero, not the hero.
+	// PVP, the host's copies of the client's G04 and Hero2: the bomb flies left onto the player's hero, SP22's missile lands
+	// in front of the enemy hero and its blast kills the player's unit there, not the G04 it sweeps over.
 	[Fact]
 	public void TheEnemySidesBombAndMissileBlastHurtThePlayersSide()
 	{
@@ -47,12 +47,13 @@ public class AmmoTest : GameTest
 		Manager.PhotonNetworkManager.JoinRoom();
 		BattleScene.Build();
 		Hero hero = Units().SummonedEnemyHero;
-		Character[] allies = { Spawn("G01", 8, UnitOwner.Player), Spawn("G01", 28.5f, UnitOwner.Player) };
-		Spawn("G04", 12, UnitOwner.Enemy);
+		Units().SummonedHero.transform.parent.position = new Vector3(14.5f, 0, 0);
+		Character ally = Spawn("G01", 19.5f, UnitOwner.Player), bomber = Spawn("G04", 18.5f, UnitOwner.Enemy);
 
 		hero.Fsm.SendEvent("SP22");
-		Engine.Run(70);
+		Engine.Run(110);
 		Manager.PhotonNetworkManager.LeaveRoom();
-		Assert.Equal(new[] { 90f, 0f, 650f }, new[] { allies[0].Hp, allies[1].Hp, hero.Hp });
+		Assert.True(Units().SummonedHero.Hp < 650);
+		Assert.Equal(new[] { 0f, 150f, 650f }, new[] { ally.Hp, bomber.Hp, hero.Hp });
 	}
 }

@@ -13,7 +13,7 @@ public class DropMissle : Ammo
 
 		RefreshFlyingDirection();
 		
-		worldTargetLocation = new Vector2(ammoTransform.position.x + targetLocation.x, 
+		worldTargetLocation = new Vector2(ammoTransform.position.x + (FlyingDirection == Character.Direction.Left ? -targetLocation.x : targetLocation.x), 
 		                                  FloorHeight + targetLocation.y);
 
 		iTween.ValueTo(gameObject, iTween.Hash("from", ammoTransform.position.x, 
