@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 // J29: each kind of ammo (Bullet, Bomb, Blast, Combustion, Blowout; DropMissle: AttackTest's special attack), fired by a unit of the game's prefabs at two enemies in a line, flies towards them on the player's
-// layer, hits (single-target ammo only the first) and explodes.
+// layer, hits (single-target ammo only the first) and explodes; the enemy side's bomb and missile blast hurt the player's side, not their own.
 public class AmmoTest : GameTest
 {
 	[Theory]
@@ -30,5 +30,30 @@ public class AmmoTest : GameTest
 		Assert.False(ammo);
 		Assert.True(enemies[0].Hp < 900);
 		Assert.Equal(hitsBoth, enemies[1].Hp < 900);
+	}
+
+	// PVP, the host's copies of the client's G04 and Hero2: the bomb flies left onto the player's hero, SP22's missile lands
+	// in front of the enemy hero and its blast kills the player's unit there, not the G04 it sweeps over.
+	[Fact]
+	public void TheEnemySidesBombAndMissileBlastHurtThePlayersSide()
+	{
+		StartGame();
+		Manager.UserProfileManager.SetSelectedHero("Hero2");
+		UserProfile profile = Manager.UserProfileManager.GetSelectedProfile();
+		profile.SelectedSP.Add("SP22");
+		profile.GameMode = GamePlayMode.PVP;
+		Manager.UserProfileManager.EnemyProfile = new PVPProfile(true);
+		Manager.UserProfileManager.EnemyProfile.SelectedSummonArmyLevel["G04"] = 1;
+		Manager.PhotonNetworkManager.JoinRoom();
+		BattleScene.Build();
+		Hero hero = Units().SummonedEnemyHero;
+		Units().SummonedHero.transform.parent.position = new Vector3(14.5f, 0, 0);
+		Character ally = Spawn("G01", 19.5f, UnitOwner.Player), bomber = Spawn("G04", 18.5f, UnitOwner.Enemy);
+
+		hero.Fsm.SendEvent("SP22");
+		Engine.Run(110);
+		Manager.PhotonNetworkManager.LeaveRoom();
+		Assert.True(Units().SummonedHero.Hp < 650);
+		Assert.Equal(new[] { 0f, 150f, 650f }, new[] { ally.Hp, bomber.Hp, hero.Hp });
 	}
 }
