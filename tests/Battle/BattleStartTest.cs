@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -21,5 +22,28 @@ public class BattleStartTest : GameTest
 		Assert.Equal("BG01(Clone)", GameObject.Find("StageBG").transform.GetChild(0).name);
 		Assert.Equal("Battle01", Get<AudioSource>(Manager.Audio, "music").clip.name);
 		Assert.Equal(30f, units.UnitSpawn("M01", new Vector3(40, 0, 0), UnitOwner.Enemy).transform.position.x);
+	}
+
+	[Fact]
+	public void ADeviceWithCommaDecimalsReadsTheDataAsWritten()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		comma.NumberFormat.NumberGroupSeparator = ".";
+		CultureInfo.CurrentCulture = comma;
+		try
+		{
+			StartGame();
+			UnitManager units = BattleScene.Build().GetComponentInChildren<UnitManager>();
+			Assert.Equal(4.5f, GameObject.Find("Summon_03_W01").transform.position.x);
+			Assert.Equal(1.5f, units.UnitSpawn("G01", Vector3.zero, UnitOwner.Player).GetComponentInChildren<Character>().MoveSpeed);
+			PopupController pause = ShowPopup(((int)PopupType.Pause).ToString(), r => { }, "PopupPosition", "0,40.5");
+			Assert.Equal(40.5f, pause.transform.Find("Win").localPosition.y);
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
 	}
 }

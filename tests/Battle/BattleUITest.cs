@@ -1,4 +1,5 @@
 using UnityEngine;
+using HutongGames.PlayMaker.Actions;
 using Xunit;
 
 // J31: the battle screen's InGamePanel, HeroControlButton, HomeAlert and ResultPanel (its SetupResult is run at the game end).
@@ -21,6 +22,15 @@ public class BattleUITest : GameTest
 		KillEnemies();
 		Engine.Run(220);
 		Assert.Equal("A big wave is coming!", message.text);
+	}
+
+	[Fact]
+	public void TheStartEffectRunsOnAMessageLabelThatHoldsItsTweens()
+	{
+		StartGame();
+		BattleScene.Play(Engine.Build(BattleScene.Text().Replace("\t\t\tMessage\n", "\t\t\tMessage\n\t\t\t\t+TweenPosition enabled=false\n\t\t\t\t+TweenColor enabled=false\n")), new SummonControl());
+		Engine.Run(110);
+		Assert.Equal("Fight!", GameObject.Find("InGamePanel/Message").GetComponent<UILabel>().text);
 	}
 
 	[Fact]

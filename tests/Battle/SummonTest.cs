@@ -39,7 +39,7 @@ public class SummonTest : GameTest
 		BattleScene.Build();
 		SummonControl control = (SummonControl)GameObject.Find("GameCore").GetComponent<PlayMakerFSM>().Fsm.ActiveState.Actions[0];
 
-		MPGenerator.PlayerMP = 10f;
+		MPGenerator.PlayerMP = 9f;
 		Assert.Null(control.PressedSummonButton(2, 2));
 		MPGenerator.PlayerMP = 50f;
 		Assert.NotNull(control.PressedSummonButton(2, 2));

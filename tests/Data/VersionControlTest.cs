@@ -28,5 +28,7 @@ public class VersionControlTest : GameTest
 		StartGame();
 		Assert.Equal("v1.0.0 (a)", Manager.UserProfileManager.LastVersion);
 		Assert.False(control.IsVersionUpdate(Manager.UserProfileManager.LastVersion, Manager.Version));
+		Assert.False(control.IsVersionUpdate("v2.0.0 (a)", "v1.5.0 (a)"));
+		Assert.False(control.IsVersionUpdate("v1.2.0 (a)", "v1.1.5 (a)"));
 	}
 }

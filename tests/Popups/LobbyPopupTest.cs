@@ -23,10 +23,10 @@ public class LobbyPopupTest : GameTest
 		Assert.Equal("Leave", Get<UILabel>(popup, "cancelButtonLabel").text);
 		Assert.False(popup.transform.Find("Win/OK").gameObject.active);
 		Assert.False(popup.transform.Find("Win/X").gameObject.active);
-		Assert.Equal("60", Get<UILabel>(popup, "countDownMessage").text);
+		Assert.Equal("2", Get<UILabel>(popup, "countDownMessage").text);
 
 		Engine.Run(50);
-		Assert.Equal("59", Get<UILabel>(popup, "countDownMessage").text);
+		Assert.Equal("1", Get<UILabel>(popup, "countDownMessage").text);
 		Engine.Run(62);
 		Assert.Equal(new[] { PopupResponse.FinishShow, PopupResponse.FinishHide, PopupResponse.Timesup }, answers);
 		Assert.False(Manager.PopupManager.IsShowing);

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using HutongGames.PlayMaker;
+using System.Globalization;
 
 // The in-game tutorial. The opening and the options enable it before they load the battle: from then on it is kept over
 // scene loads until it finds a TutorialObjectCollector, and it takes that scene's tutorial state machine (the
@@ -86,7 +87,7 @@ public class TutorialManager : MonoBehaviour
 		if (lastStep.AttributeMap["arrowPosition"] != null)
 		{
 			string[] xy = lastStep.GetAttributeValue("arrowPosition").Split(':')[1].Split(',');
-			arrow.transform.localPosition = new Vector3(float.Parse(xy[0]), float.Parse(xy[1]), 0f);
+			arrow.transform.localPosition = new Vector3(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture), 0f);
 			setArrowPoint(true);
 		}
 		fsm.SendEvent(EVENT_NEXT);

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 
 // An item. Dropped in battle it is a pickup: it falls to its floor, goes away after its appear time, and is picked when
 // tapped or, sent to auto-collect, when it has flown to the hero; an MP pickup gives its MP. On ActivitedItem it is an
@@ -23,7 +24,7 @@ public class Item : MonoBehaviour
 			itemDef = value;
 			if (value.AttributeMap["affectedValue"] != null)
 			{
-				affectedValue = float.Parse(value.GetAttributeValue("affectedValue"));
+				affectedValue = float.Parse(value.GetAttributeValue("affectedValue"), CultureInfo.InvariantCulture);
 			}
 		}
 	}

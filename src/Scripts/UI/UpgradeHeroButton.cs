@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 public class UpgradeHeroButton : UpgradeButton 
 {
@@ -68,7 +69,7 @@ public class UpgradeHeroButton : UpgradeButton
             {
                 if (lvDef.HasAttribute(Manager.SpConfig.KEY_ATTACK_DAMAGE[i]))
                 {
-                    temp += float.Parse(lvDef.GetAttributeValue(Manager.SpConfig.KEY_ATTACK_DAMAGE[i])) * float.Parse(def.GetAttributeValue(Manager.SpConfig.KEY_ATTACK_HIT_COUNT[i]));
+                    temp += float.Parse(lvDef.GetAttributeValue(Manager.SpConfig.KEY_ATTACK_DAMAGE[i]), CultureInfo.InvariantCulture) * float.Parse(def.GetAttributeValue(Manager.SpConfig.KEY_ATTACK_HIT_COUNT[i]), CultureInfo.InvariantCulture);
                 }
             }
             atkText.text = temp.ToString();

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 // The upgrade menu's button for a special attack: it also shows the attack's total damage at its level (level 1 when
 // not owned), hidden while locked.
@@ -18,7 +19,7 @@ public class UpgradeSPButton : UpgradeButton
 		{
 			if (levelDef.HasAttribute(sp.KEY_ATTACK_DAMAGE[i]))
 			{
-				damage += float.Parse(levelDef.GetAttributeValue(sp.KEY_ATTACK_DAMAGE[i])) * float.Parse(def.GetAttributeValue(sp.KEY_ATTACK_HIT_COUNT[i]));
+				damage += float.Parse(levelDef.GetAttributeValue(sp.KEY_ATTACK_DAMAGE[i]), CultureInfo.InvariantCulture) * float.Parse(def.GetAttributeValue(sp.KEY_ATTACK_HIT_COUNT[i]), CultureInfo.InvariantCulture);
 			}
 		}
 		atkText.text = damage.ToString();

@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 
 // Heroes, auto-heroes, summon units and enemies; fills a spawned Character with its unit's stats at a level.
 public class ArmyUnitConfiguration : Configuration, IConfiguration
@@ -49,7 +50,7 @@ public class ArmyUnitConfiguration : Configuration, IConfiguration
 	public Character SetupConfig(Definition unitDef, Character paramChar, int level)
 	{
 		ObjectLevelDefinition levelDef = GetSpecificLevel(unitDef.Key, level);
-		paramChar.MaxHp = float.Parse(Stat(unitDef, levelDef, "maxLife"));
+		paramChar.MaxHp = float.Parse(Stat(unitDef, levelDef, "maxLife"), CultureInfo.InvariantCulture);
 		paramChar.Hp = paramChar.MaxHp;
 		string attackKey = null;
 		for (int i = 0; attackKey == null && i < ATTACK_KEYS.Length; i++)
@@ -59,10 +60,10 @@ public class ArmyUnitConfiguration : Configuration, IConfiguration
 				attackKey = ATTACK_KEYS[i];
 			}
 		}
-		paramChar.AttackDamage = attackKey == null ? 0 : float.Parse(Stat(unitDef, levelDef, attackKey));
+		paramChar.AttackDamage = attackKey == null ? 0 : float.Parse(Stat(unitDef, levelDef, attackKey), CultureInfo.InvariantCulture);
 		if (unitDef.GetAttributeValue("moveSpeed") != null)
 		{
-			paramChar.MoveSpeed = float.Parse(unitDef.GetAttributeValue("moveSpeed"));
+			paramChar.MoveSpeed = float.Parse(unitDef.GetAttributeValue("moveSpeed"), CultureInfo.InvariantCulture);
 		}
 
 		// drops: <basicItem><Coins prob=".." quantity=".."/></basicItem> and <dropItem CI07_MPPotion="prob"/>
@@ -86,7 +87,7 @@ public class ArmyUnitConfiguration : Configuration, IConfiguration
 		{
 			foreach (DictionaryEntry attribute in dropItems.AttributeMap)
 			{
-				paramChar.ItemList[(string)attribute.Key] = float.Parse((string)attribute.Value);
+				paramChar.ItemList[(string)attribute.Key] = float.Parse((string)attribute.Value, CultureInfo.InvariantCulture);
 			}
 		}
 		return paramChar;

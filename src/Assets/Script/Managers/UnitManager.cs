@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class UnitManager : MonoBehaviour {
     public const string RESOURCE_ENEMY_DIR = "Prefabs/Creatures/Enemies/Units/";
@@ -214,8 +215,8 @@ public class UnitManager : MonoBehaviour {
                                 for (int j = 0; j < summonCount; j++)
                                 {
                                     string[] xy = ((string)summonPositionDef.AttributeMap["spawnPosXY" + (j + 1).ToString("00")]).Split(',');
-                                    float x = float.Parse(xy[0]);
-                                    float y = float.Parse(xy[1]);
+                                    float x = float.Parse(xy[0], CultureInfo.InvariantCulture);
+                                    float y = float.Parse(xy[1], CultureInfo.InvariantCulture);
                                     float z = 8000 + (index * 10) + j;
 
                                     Vector3 position = new Vector3(x, y, z);
@@ -510,13 +511,13 @@ public class UnitManager : MonoBehaviour {
         if (unitOwner == UnitOwner.Player)
         {
             currentMP = MPGenerator.PlayerMP;
-            return currentMP > float.Parse((string)unitDef.AttributeMap["requireMP"])
+            return currentMP >= float.Parse((string)unitDef.AttributeMap["requireMP"], CultureInfo.InvariantCulture)
                 && unitCounter.IsValidSpwan(unitDef.Key);
         }
         else
         {
             currentMP = Manager.UserProfileManager.EnemyProfile.MpData.CurrentMP;
-            return currentMP >= float.Parse((string)unitDef.AttributeMap["requireMP"]);
+            return currentMP >= float.Parse((string)unitDef.AttributeMap["requireMP"], CultureInfo.InvariantCulture);
         }
 
     }
@@ -898,7 +899,7 @@ public class UnitManager : MonoBehaviour {
 
             UnitSpawn(spawnName, unitDef, localPosition, UnitOwner.Enemy);
 
-            enemyProfile.CoolDownTimer[cdIndex] = float.Parse((string)unitDef.GetAttributeValue("coolDownTime"));
+            enemyProfile.CoolDownTimer[cdIndex] = float.Parse((string)unitDef.GetAttributeValue("coolDownTime"), CultureInfo.InvariantCulture);
             Manager.UserProfileManager.EnemyProfile = enemyProfile;
 
             responseObj[ParamKeySummonEvent.AllowSummon] = true;

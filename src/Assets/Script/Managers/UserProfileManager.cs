@@ -99,6 +99,10 @@ public class UserProfileManager : MonoBehaviour
 	public string GetKeyPairConfig(string key)
 	{
 		int split = key.IndexOf('_');
+		if (split < 0)
+		{
+			return null;
+		}
 		ObjectLevelDefinition level = GetProfile(key.Substring(0, split)).GetCurrectLevel(Manager.ArmyUnitConfig, key.Substring(split + 1));
 		return level == null ? null : level.LevelNum;
 	}

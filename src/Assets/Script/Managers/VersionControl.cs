@@ -69,12 +69,12 @@ public class VersionControl :  MonoBehaviour
         {
             return true;
         }
-        else if (toVersionNumberObjects[1] > fromVersionNumberObjects[1])
+        else if (toVersionNumberObjects[0] == fromVersionNumberObjects[0] && toVersionNumberObjects[1] > fromVersionNumberObjects[1])
         {
             Debug.Log("1");
             return true;
         }
-        else if (toVersionNumberObjects[2] > fromVersionNumberObjects[2])
+        else if (toVersionNumberObjects[0] == fromVersionNumberObjects[0] && toVersionNumberObjects[1] == fromVersionNumberObjects[1] && toVersionNumberObjects[2] > fromVersionNumberObjects[2])
         {
             Debug.Log("2");
             return true;

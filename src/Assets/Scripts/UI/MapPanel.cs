@@ -103,7 +103,7 @@ public class MapPanel : MonoBehaviour
     {
         Manager.UserProfileManager.GetSelectedProfile().GameMode = GamePlayMode.PVE;
 
-        currentDungeon = userProfile.CurrentStage;
+        currentDungeon = userProfile.CurrentDungeon;
         lastDungeon = userProfile.GetLastDungeon();
         lastStage = userProfile.GetLastStage(lastDungeon);
         if (lastStage > 20) {

@@ -1,5 +1,6 @@
 using UnityEngine;
 using HutongGames.PlayMaker.Actions;
+using System.Globalization;
 
 // One summon slot of the battle screen (under SummonControl): its unit's icon, its MP price on the label and its
 // cool-down on the UIFilledButton on it. A disabled slot takes no tap; a tap on a slot with a unit asks SummonControl
@@ -34,7 +35,7 @@ public class SummonButton : MonoBehaviour
 		icon.enabled = true;
 		icon.spriteName = def.GetAttributeValue("icon");
 		FilledButton.Label.text = def.GetAttributeValue("requireMP");
-		coolDownTime = float.Parse(def.GetAttributeValue("coolDownTime"));
+		coolDownTime = float.Parse(def.GetAttributeValue("coolDownTime"), CultureInfo.InvariantCulture);
 	}
 
 	public void EmptyButton()

@@ -10,6 +10,6 @@ public class TweenScaleWithBounce : UITweener
 	protected override void OnUpdate(float factor)
 	{
 		float f = reverseTween ? 1f - factor : factor;
-		transform.localScale = from + (to - from) * (f + 0.1f * Mathf.Sin(f * Mathf.PI));
+		transform.localScale = from + (to - from) * (f + 0.5f * Mathf.Sin(f * Mathf.PI));
 	}
 }

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// Upgrade popup.
@@ -161,7 +162,7 @@ public class UpgradePopup : PopupController {
 		buyUnitIcon.spriteName = ((int)bu == 0) ? "cookie_big" : "icon_gems";
 		int currency = ((int)bu == 0) ? Manager.UserProfileManager.GetSelectedProfile().Coins : Manager.UserProfileManager.GetSelectedProfile().Gems;
 		if(currency < float.Parse(infoLabels[(int)InfoLabel.Price].text)) {
-			warningIcon.enabled = false;
+			warningIcon.enabled = true;
 			infoLabels[(int)InfoLabel.Price].color = Color.red;
 		}
 		else {
@@ -177,7 +178,7 @@ public class UpgradePopup : PopupController {
 			float totalDmg = 0f;
 			for(int i = 0; i < Manager.SpConfig.KEY_ATTACK_DAMAGE.Length; i++) {
 				if(levelDef.HasAttribute(Manager.SpConfig.KEY_ATTACK_DAMAGE[i])) {
-					totalDmg += float.Parse(levelDef.GetAttributeValue(Manager.SpConfig.KEY_ATTACK_DAMAGE[i])) * float.Parse(def.GetAttributeValue(Manager.SpConfig.KEY_ATTACK_HIT_COUNT[i]));
+					totalDmg += float.Parse(levelDef.GetAttributeValue(Manager.SpConfig.KEY_ATTACK_DAMAGE[i]), CultureInfo.InvariantCulture) * float.Parse(def.GetAttributeValue(Manager.SpConfig.KEY_ATTACK_HIT_COUNT[i]), CultureInfo.InvariantCulture);
 				}
 			}
 			infoLabels[(int)labelIndex].text = totalDmg.ToString();	

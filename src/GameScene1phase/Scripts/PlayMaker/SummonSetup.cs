@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace HutongGames.PlayMaker.Actions
 {
@@ -29,7 +30,7 @@ namespace HutongGames.PlayMaker.Actions
 
             Definition gameDef = Manager.GameConfig.GetDefinitionByInternalKey("game");
             FsmFloat f = Fsm.GetFsmFloat("summonInterval");
-            f.Value = float.Parse((string) gameDef.AttributeMap["summonCoolDownTime"]);
+            f.Value = float.Parse((string) gameDef.AttributeMap["summonCoolDownTime"], CultureInfo.InvariantCulture);
             
 
             List<string> summonList = _userProfile.SelectedSummonArmy;

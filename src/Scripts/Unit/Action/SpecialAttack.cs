@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 public class SpecialAttack : Action {
 	
@@ -19,7 +20,7 @@ public class SpecialAttack : Action {
 				hit -= int.Parse(def.GetAttributeValue(config.KEY_ATTACK_HIT_COUNT[i]));
 				i++;
 			}
-			return float.Parse(((Hero)OwnerCharacter).SpecialAttacks[name].GetAttributeValue(config.KEY_ATTACK_DAMAGE[i]));
+			return float.Parse(((Hero)OwnerCharacter).SpecialAttacks[name].GetAttributeValue(config.KEY_ATTACK_DAMAGE[i]), CultureInfo.InvariantCulture);
 		}
 	}
 	

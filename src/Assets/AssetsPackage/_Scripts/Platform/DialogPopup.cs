@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using UnityEngine;
+using System.Globalization;
 
 public class DialogPopup : PopupController
 {
@@ -105,13 +106,13 @@ public class DialogPopup : PopupController
 				{
 					if (this.tutorialIndex == 0)
 					{
-						this.dialogBox.from = new Vector3(1280f, float.Parse(array[1]), 0f);
+						this.dialogBox.from = new Vector3(1280f, float.Parse(array[1], CultureInfo.InvariantCulture), 0f);
 					}
 					else
 					{
 						this.dialogBox.from = this.dialogBox.transform.localPosition;
 					}
-					this.dialogBox.to = new Vector3(float.Parse(array[0]), float.Parse(array[1]), 0f);
+					this.dialogBox.to = new Vector3(float.Parse(array[0], CultureInfo.InvariantCulture), float.Parse(array[1], CultureInfo.InvariantCulture), 0f);
 				}
 				else
 				{

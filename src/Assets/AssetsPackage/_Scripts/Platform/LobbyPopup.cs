@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using System.Globalization;
 
 public class LobbyPopup : PopupController
 {
@@ -78,7 +79,7 @@ public class LobbyPopup : PopupController
 			});
 			if (array.Length == 2)
 			{
-				this.message.transform.localPosition = new Vector3(float.Parse(array[0]), float.Parse(array[1]), -1f);
+				this.message.transform.localPosition = new Vector3(float.Parse(array[0], CultureInfo.InvariantCulture), float.Parse(array[1], CultureInfo.InvariantCulture), -1f);
 			}
 		}
 		if (pDef.AttributeMap["MessageLineWidth"] != null)
@@ -94,7 +95,7 @@ public class LobbyPopup : PopupController
 		if (pDef.AttributeMap["CountDownSecond"] != null)
 		{
 			this.countDownLimit = (float)int.Parse(pDef.GetAttributeValue("CountDownSecond"));
-			this.countDownMessage.text = 60f.ToString();
+			this.countDownMessage.text = this.countDownLimit.ToString();
 		}
 		else
 		{
@@ -243,13 +244,13 @@ public class LobbyPopup : PopupController
 
 	private void UpdateCountDown(float value)
 	{
-		this.countDownMessage.text = Math.Max(0f, 60f - value).ToString("0");
+		this.countDownMessage.text = Math.Max(0f, this.countDownLimit - value).ToString("0");
 	}
 
 	public void CompleteCountDown()
 	{
-		this.Hide();
 		this.isCompleteCountDown = true;
+		this.Hide();
 	}
 
 	public delegate void TimesUpHandler();

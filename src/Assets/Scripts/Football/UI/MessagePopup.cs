@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 // The message popup (Massage, Loading, Language): shows what its definition's keys give; a prefab needs only the parts its
 // keys reach. An OK label shows OK and the close button; a Cancel label shows Cancel (beside OK) instead of the close button.
@@ -67,7 +68,7 @@ public class MessagePopup : PopupController
 		if (def.AttributeMap["MessageScale"] != null)
 		{
 			string[] scale = def.GetAttributeValue("MessageScale").Split(',');
-			message.transform.localScale = new Vector3(float.Parse(scale[0]), float.Parse(scale[1]), 1);
+			message.transform.localScale = new Vector3(float.Parse(scale[0], CultureInfo.InvariantCulture), float.Parse(scale[1], CultureInfo.InvariantCulture), 1);
 		}
 		if (def.AttributeMap[KEY_OK_BTN_LABEL] != null)
 		{
@@ -108,7 +109,7 @@ public class MessagePopup : PopupController
 		if (def.AttributeMap[key] != null)
 		{
 			string[] position = def.GetAttributeValue(key).Split(',');
-			part.transform.localPosition = new Vector3(float.Parse(position[0]), float.Parse(position[1]), -1);
+			part.transform.localPosition = new Vector3(float.Parse(position[0], CultureInfo.InvariantCulture), float.Parse(position[1], CultureInfo.InvariantCulture), -1);
 		}
 	}
 

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Xml.XPath;
 using System;
+using System.Globalization;
 
 public class PausePopup : PopupController
 {
@@ -63,7 +64,7 @@ public class PausePopup : PopupController
             string[] position = pDef.GetAttributeValue("PopupPosition").Split(',');
             if (position.Length == 2) {
                 this.animationObject.transform.localPosition = new Vector3(
-                    float.Parse(position[0]), float.Parse(position[1]), -1);
+                    float.Parse(position[0], CultureInfo.InvariantCulture), float.Parse(position[1], CultureInfo.InvariantCulture), -1);
             }
 		}
 		

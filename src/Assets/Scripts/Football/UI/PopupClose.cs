@@ -4,7 +4,7 @@ public class PopupClose : MonoBehaviour
 {
 	public PopupController popController;
 
-	public void Onclick()
+	public void OnClick()
 	{
 			popController.ClosePressed();
 	}

@@ -248,7 +248,8 @@ public class InGamePanel : MonoBehaviour {
 		this.messageLabelStep = 0;
 		
 		this.messageLabel.gameObject.active = true;
-		if (this.messageLabel.gameObject.GetComponent<TweenPosition>() == null) {
+		this.msgLabelTweenPos = this.messageLabel.gameObject.GetComponent<TweenPosition>();
+		if (this.msgLabelTweenPos == null) {
 			this.msgLabelTweenPos = this.messageLabel.gameObject.AddComponent<TweenPosition>();
 		} 
 		
@@ -260,7 +261,8 @@ public class InGamePanel : MonoBehaviour {
 		tweenScale.from = Vector3.one * 100;
 		tweenScale.to = Vector3.one * 100;
 
-		if (this.messageLabel.gameObject.GetComponent<TweenColor>() == null) {
+		this.msgLabelTweenColor = this.messageLabel.gameObject.GetComponent<TweenColor>();
+		if (this.msgLabelTweenColor == null) {
 			this.msgLabelTweenColor = this.messageLabel.gameObject.AddComponent<TweenColor>();
 		}
 		this.msgLabelTweenPos.style = UITweener.Style.Once;

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class DropItemsManager : MonoBehaviour
 {
@@ -49,7 +50,7 @@ public class DropItemsManager : MonoBehaviour
 		LevelDefinition levelDefinition=Manager.LevelConfig.GetLevel(LevelManager.CurrentLevel);
 		if(levelDefinition.LevelSetting.ContainsKey("bonusRate"))
 		{
-			bonusRate=float.Parse(levelDefinition.LevelSetting["bonusRate"]);
+			bonusRate=float.Parse(levelDefinition.LevelSetting["bonusRate"], CultureInfo.InvariantCulture);
 		}
 		
 		if(hero==null)
@@ -72,10 +73,10 @@ public class DropItemsManager : MonoBehaviour
 		Definition game = Manager.GameConfig.GetDefinitionByInternalKey("game");
 		if( Manager.UserProfileManager.GetSelectedProfile().IsReplay() )
 		{
-			coinsFactor = float.Parse((string)game.AttributeMap["coinsLimitReplayFactor"]) ;
-			gemsFactor = float.Parse((string)game.AttributeMap["gemsLimitReplayFactor"]) ;
-			mpFactor = float.Parse((string)game.AttributeMap["mpLimitReplayFactor"]) ;
-			itemsFactor = float.Parse((string)game.AttributeMap["itemsLimitReplayFactor"]) ;
+			coinsFactor = float.Parse((string)game.AttributeMap["coinsLimitReplayFactor"], CultureInfo.InvariantCulture) ;
+			gemsFactor = float.Parse((string)game.AttributeMap["gemsLimitReplayFactor"], CultureInfo.InvariantCulture) ;
+			mpFactor = float.Parse((string)game.AttributeMap["mpLimitReplayFactor"], CultureInfo.InvariantCulture) ;
+			itemsFactor = float.Parse((string)game.AttributeMap["itemsLimitReplayFactor"], CultureInfo.InvariantCulture) ;
 		}								
 		
 		dropLimit.Add( "Coins", (int)( int.Parse(levelDef.LevelSetting[KEY_COINS_LIMIT]) * coinsFactor ) );
@@ -308,7 +309,7 @@ public class DropItemsManager : MonoBehaviour
 						
 			string keyword="appearDuration";
 			if(itemDef.AttributeMap.ContainsKey(keyword)) {
-				itemScript.SetAppearTime(float.Parse((string)itemDef.AttributeMap[keyword]));
+				itemScript.SetAppearTime(float.Parse((string)itemDef.AttributeMap[keyword], CultureInfo.InvariantCulture));
 			}
 			
 			itemScript.itemPickEvent +=  ItemPicked;
@@ -339,10 +340,11 @@ public class DropItemsManager : MonoBehaviour
 		
 		foreach (KeyValuePair<string, Dictionary<string, string>> entry in deadChar.BasicItemDict)
     	{
-			if(float.Parse(entry.Value[KEY_ITEM_PROB])>=1f)
+			if(float.Parse(entry.Value[KEY_ITEM_PROB], CultureInfo.InvariantCulture)>=1f)
 				forceDropItemList.Add(entry.Key);
     	}
 		
+		if(deadChar.ItemList != null)
 		foreach (KeyValuePair<string, float> entry in deadChar.ItemList)
     	{
 			if(entry.Value>=1f)
@@ -369,12 +371,12 @@ public class DropItemsManager : MonoBehaviour
 		
 		foreach (KeyValuePair<string, Dictionary<string, string>> entry in deadCharacter.BasicItemDict)
 		{
-			float temp = probs + float.Parse( entry.Value[KEY_ITEM_PROB] );
+			float temp = probs + float.Parse( entry.Value[KEY_ITEM_PROB], CultureInfo.InvariantCulture );
 			if(seed < temp) {
 				return entry.Key;
 			}
 			else {
-				probs += float.Parse( entry.Value[KEY_ITEM_PROB] );
+				probs += float.Parse( entry.Value[KEY_ITEM_PROB], CultureInfo.InvariantCulture );
 			}
 		}
 		
@@ -383,11 +385,11 @@ public class DropItemsManager : MonoBehaviour
 	
 	private string RandomItem(Dictionary<string, float> droppableItem){
 		Utils.SeedRandomizer();
-		float seed = UnityEngine.Random.Range(0.0f, 1.0f);
-		float probs = 0.0f;
 		
 		for(int i=0; i<DROP_ROUND+bonusRound; i++)
 		{
+			float seed = UnityEngine.Random.Range(0.0f, 1.0f);
+			float probs = 0.0f;
 			foreach (string key in droppableItem.Keys)
 			{
 				
