@@ -1,3 +1,4 @@
+using System.Globalization;
 using Xunit;
 
 // J35 the PVP profile: the player's own, a random opponent, and the profile as the other player reads it.
@@ -21,5 +22,19 @@ public class PVPProfileTest : GameTest
 		PVPProfile sent = (PVPProfile)PVPProfile.DeserializePvpFile(PVPProfile.SerializePvpFile(rival));
 		Assert.Equal(rival.SelectedSP, sent.SelectedSP);
 		Assert.Equal(rival.SelectedSummonArmyLevel, sent.SelectedSummonArmyLevel);
+	}
+
+	// The game config writes its decimals with a dot, whatever the device's locale.
+	[Fact]
+	public void TheSummonIntervalIsReadOnACommaLocale()
+	{
+		StartGame();
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try {
+			Assert.Equal(1.5f, new PVPProfile(true).SummonInterval);
+		} finally {
+			CultureInfo.CurrentCulture = culture;
+		}
 	}
 }

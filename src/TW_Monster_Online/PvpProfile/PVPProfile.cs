@@ -51,7 +51,7 @@ public class PVPProfile {
         }
 
         // Setup Immediate
-        summonInterval = float.Parse((string)Manager.GameConfig.GetDefinitionByInternalKey("game").AttributeMap["summonCoolDownTime"]);
+        summonInterval = float.Parse((string)Manager.GameConfig.GetDefinitionByInternalKey("game").AttributeMap["summonCoolDownTime"], System.Globalization.CultureInfo.InvariantCulture);
         UserProfile selectedProfile = Manager.UserProfileManager.GetSelectedProfile();
 
         if (random)

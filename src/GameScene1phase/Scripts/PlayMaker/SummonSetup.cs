@@ -29,7 +29,7 @@ namespace HutongGames.PlayMaker.Actions
 
             Definition gameDef = Manager.GameConfig.GetDefinitionByInternalKey("game");
             FsmFloat f = Fsm.GetFsmFloat("summonInterval");
-            f.Value = float.Parse((string) gameDef.AttributeMap["summonCoolDownTime"]);
+            f.Value = float.Parse((string) gameDef.AttributeMap["summonCoolDownTime"], System.Globalization.CultureInfo.InvariantCulture);
             
 
             List<string> summonList = _userProfile.SelectedSummonArmy;
