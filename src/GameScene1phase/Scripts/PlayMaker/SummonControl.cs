@@ -52,7 +52,7 @@ namespace HutongGames.PlayMaker.Actions
             Definition gameDef = Manager.GameConfig.GetDefinitionByInternalKey("game");
 
             summonInterval = Fsm.GetFsmFloat("summonInterval");
-            summonInterval.Value = float.Parse((string) gameDef.AttributeMap["summonCoolDownTime"]);
+            summonInterval.Value = float.Parse((string) gameDef.AttributeMap["summonCoolDownTime"], System.Globalization.CultureInfo.InvariantCulture);
 
             heroSummonButtons = GameObject.Find("AutoHeroControl").GetComponentsInChildren<AutoHeroSummonButton>();
             summonButtons = GameObject.Find("SummonControl").GetComponentsInChildren<SummonButton>();
@@ -110,10 +110,10 @@ namespace HutongGames.PlayMaker.Actions
                 {
                     string key = summonList[i];
                     Definition def = Manager.ArmyUnitConfig.GetDefinitionByInternalKey(key);
-                    float price = float.Parse((string) def.AttributeMap["requireMP"]);
+                    float price = float.Parse((string) def.AttributeMap["requireMP"], System.Globalization.CultureInfo.InvariantCulture);
 
                     enemyCoolDownTimer.Add(0f);
-                    enemyCoolDownTime.Add(float.Parse(def.GetAttributeValue("coolDownTime")));
+                    enemyCoolDownTime.Add(float.Parse(def.GetAttributeValue("coolDownTime"), System.Globalization.CultureInfo.InvariantCulture));
 
                     if (price > strongestPrice)
                     {
