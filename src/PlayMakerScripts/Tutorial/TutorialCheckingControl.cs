@@ -179,7 +179,7 @@ namespace HutongGames.PlayMaker.Actions
 		private void PortaDestroyHandler(object sender){
 			Character character =  (Character)sender;
 			enemyPosX = character.transform.parent.localPosition.x;
-			character.beforeDeadEvent-=EnemyDeadHandler;
+			character.unitDeadEvent-=PortaDestroyHandler;
 			Fsm.Event(sendEvent);
 		}
 		
