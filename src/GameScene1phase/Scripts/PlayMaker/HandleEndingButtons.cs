@@ -23,6 +23,14 @@ namespace HutongGames.PlayMaker.Actions
             }
         }
 
+        public override void OnExit()
+        {
+            foreach (UIButtonEventDispatcher veb in buttonEventDispatchers)
+            {
+                veb.ClickHandler -= HandleButtonClick;
+            }
+        }
+
         void HandleButtonClick(GameObject sender)
         {
             if (sender == buttonEventDispatchers[0].gameObject)
