@@ -66,7 +66,8 @@ public class AttackTest : GameTest
 		PlayMakerFSM fsm = unit.gameObject.AddComponent<PlayMakerFSM>();
 		fsm.AddState("A", new AccumulateMeleeCombo(), new AccumulateRangedCombo()).AddTransition("HIT", "B").AddTransition("RESET", "Reset");
 		fsm.AddState("B", new AccumulateMeleeCombo()).AddTransition("HIT", "A");
-		fsm.AddState("Reset", new ResetMeleeCombo(), new ResetRangedCombo());
+		fsm.AddState("Reset", new ResetMeleeCombo(), new ResetRangedCombo()).AddTransition("FINISHED", "Done");
+		fsm.AddState("Done");
 		Engine.Step();
 
 		fsm.SendEvent("HIT");
@@ -75,6 +76,7 @@ public class AttackTest : GameTest
 		Assert.Equal(1, Get<int>(melee, "currentCombo"));
 		fsm.SendEvent("RESET");
 		Assert.Equal(0, Get<int>(melee, "currentCombo"));
+		Assert.Equal("Done", fsm.Fsm.ActiveState.Name);
 	}
 
 	// SP22 of Hero2, at level 2: two hits of damage1 (60), then the missile whose explosion deals damage2 (140).

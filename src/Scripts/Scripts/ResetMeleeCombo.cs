@@ -23,6 +23,8 @@ namespace HutongGames.PlayMaker.Actions
 			{
 				meleeAttack.ResetCombo();
 			}
+
+			Finish();
 		}
 	}
 }

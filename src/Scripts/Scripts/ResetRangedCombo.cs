@@ -23,6 +23,8 @@ namespace HutongGames.PlayMaker.Actions
 			{
 				rangedAttack.ResetCombo();
 			}
+
+			Finish();
 		}
 	}
 }
