@@ -51,6 +51,19 @@ public class UnitActionsTest : GameTest
 		Assert.False(half.renderer.enabled);
 	}
 
+	// A state that waits for the portal's explosion and hiding to finish: on leaving it, the portal shows again.
+	[Fact]
+	public void ThePortalsDestroyedActionsFinishAndTheHidingEndsWithTheState()
+	{
+		StartGame();
+		BattleScene.Build();
+		Character portal = Units().EnemyPortal;
+		portal.Fsm.Fsm.States[1].AddTransition("FINISHED", "Alive");
+		Engine.Step();
+		portal.Fsm.SendEvent("GO_TO_HELL");
+		Assert.Equal(new object[] { "Alive", true }, new object[] { State(portal), portal.IsVisible });
+	}
+
 	[Fact]
 	public void TheFakeHeroGoesForwardTurnsBackToAUnitBehindAndAttacksInRange()
 	{

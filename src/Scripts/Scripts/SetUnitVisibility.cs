@@ -36,6 +36,14 @@ namespace HutongGames.PlayMaker.Actions
 			Finish();
 		}
 
+		public override void OnExit()
+		{
+			if (resetOnExit && unit != null)
+			{
+				unit.IsVisible = initialVisibility;
+			}
+		}
+
 		void DoSetVisibility(GameObject go)
 		{
 			if (go == null) return;

@@ -28,6 +28,8 @@ namespace HutongGames.PlayMaker.Actions
 			unit = go.GetComponent<Unit>();
 
 			DoShowEffect();
+
+			Finish();
 		}
 
 		void DoShowEffect()
