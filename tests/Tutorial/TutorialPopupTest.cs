@@ -110,4 +110,19 @@ public class TutorialPopupTest : GameTest
 		Next(popup, "Skip");
 		Assert.Equal(new[] { PopupResponse.Confirm, PopupResponse.Confirm, PopupResponse.Confirm, PopupResponse.Close, PopupResponse.Cancel }, answers);
 	}
+
+	// A first step whose pointer moves to its anchor, in a popup away from the world's origin.
+	[Fact]
+	public void TheOldTutorialPopupsPointerMovesToItsAnchorThenAnimates()
+	{
+		StartGame();
+		Engine.Build(OldScreen.Replace("\tP\n", "\tP pos=100,0,0\n"));
+		Definition welcome = (Definition)Manager.TutorialConfig.GetTutorialListBySection(TutorialType.InGame, "1")[0];
+		welcome.AttributeMap["pointerPosition"] = "UI:Right";
+		welcome.AttributeMap["pointerMovement"] = "1";
+		PopupController popup = Show();
+		Engine.Run(30);
+		Assert.Equal(new Vector3(300, -250, 0), popup.transform.Find("Pointer").position);
+		Assert.True(popup.transform.Find("Pointer").GetComponent<UISpriteAnimationAdvanced>().enabled);
+	}
 }

@@ -247,12 +247,12 @@ public class TutorialPopup : PopupController {
 			Vector3 pos = GetTargetPointFromString(tDef.GetAttributeValue("pointerPosition"), pointer.cachedTransform.position);
 			if(tDef.AttributeMap["pointerMovement"] != null) {
 				pointerTweener.from = pointerTweener.cachedTransform.localPosition;
-				pointerTweener.to = pos;
+				pointerTweener.to = pointer.cachedTransform.parent.InverseTransformPoint(pos);
 				if(pointerTweener.to == pointerTweener.from) {
 					pointerMoveEnd();
 				}
 				else {
-					pointerTweener.callWhenFinished = "dialogBoxMoveEnd";
+					pointerTweener.callWhenFinished = "pointerMoveEnd";
 					pointerTweener.Reset();
 					pointerTweener.enabled = true;
 				}
