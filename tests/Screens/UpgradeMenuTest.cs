@@ -99,6 +99,20 @@ public class UpgradeMenuTest : GameTest
 		Assert.Equal(PopupType.Transfer, Object.FindObjectOfType<PopupController>().GetPopupType());
 	}
 
+	// The progress reaches G03's unlock level while the menu is open; its tab refreshes the button.
+	[Fact]
+	public void AButtonLockedWhenTheMenuOpensShowsItsStatsOnceUnlocked()
+	{
+		StartGame();
+		OpenMenu(0, 0, 1);
+		Assert.Equal("Locked", Text("CreatureList/Unit_G03", "Price"));
+		profile.LevelProgress[1] = 7;
+		Click(menu.transform.Find("Creature").gameObject);
+		foreach (string part in new[] { "Level", "HpIcon", "Atk" }) {
+			Assert.True(menu.transform.Find("CreatureList/Unit_G03/Button/" + part).GetComponent<UIWidget>().enabled, part);
+		}
+	}
+
 	[Fact]
 	public void ItemsAreBoughtOneMoreAtATimeAndAnUpgradeThePurseNoLongerAllowsIsRefused()
 	{

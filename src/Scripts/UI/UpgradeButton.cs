@@ -118,6 +118,8 @@ public class UpgradeButton : MonoBehaviour
         else
         {
             unlockMsg.enabled = false;
+            this.levelLabel.enabled = true;
+            this.buttonLabel.enabled = true;
             int key = profile.UnlockNotificationLevel;
             if (level != 1 && def.AttributeMap[KEY_UNLOCK_LEVEL] != null && int.Parse(def.GetAttributeValue(KEY_UNLOCK_LEVEL)) == level)
             {

@@ -28,6 +28,10 @@ public class UpgradeCreatureButton : UpgradeButton
         }
         else
         {
+            healthIcon.enabled = true;
+            healthText.enabled = true;
+            atkIcon.enabled = true;
+            atkText.enabled = true;
             if (currentLevel != -1)
             {
                 ObjectLevelDefinition temp = config.GetSpecificLevel(def.Key, currentLevel);
