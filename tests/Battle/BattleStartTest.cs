@@ -38,6 +38,7 @@ public class BattleStartTest : GameTest
 			UnitManager units = BattleScene.Build().GetComponentInChildren<UnitManager>();
 			Assert.Equal(4.5f, GameObject.Find("Summon_03_W01").transform.position.x);
 			Assert.Equal(1.5f, units.UnitSpawn("G01", Vector3.zero, UnitOwner.Player).GetComponentInChildren<Character>().MoveSpeed);
+			Assert.Equal(1.5f, new PVPProfile(true).SummonInterval);
 			PopupController pause = ShowPopup(((int)PopupType.Pause).ToString(), r => { }, "PopupPosition", "0,40.5");
 			Assert.Equal(40.5f, pause.transform.Find("Win").localPosition.y);
 		}

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.IO;
+using System.Globalization;
 
 [System.Serializable]
 public class PVPProfile {
@@ -51,7 +52,7 @@ public class PVPProfile {
         }
 
         // Setup Immediate
-        summonInterval = float.Parse((string)Manager.GameConfig.GetDefinitionByInternalKey("game").AttributeMap["summonCoolDownTime"]);
+        summonInterval = float.Parse((string)Manager.GameConfig.GetDefinitionByInternalKey("game").AttributeMap["summonCoolDownTime"], CultureInfo.InvariantCulture);
         UserProfile selectedProfile = Manager.UserProfileManager.GetSelectedProfile();
 
         if (random)

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 
 using ExitGames.Client.Photon.LoadBalancing;
 
@@ -52,7 +53,7 @@ namespace HutongGames.PlayMaker.Actions
             Definition gameDef = Manager.GameConfig.GetDefinitionByInternalKey("game");
 
             summonInterval = Fsm.GetFsmFloat("summonInterval");
-            summonInterval.Value = float.Parse((string) gameDef.AttributeMap["summonCoolDownTime"]);
+            summonInterval.Value = float.Parse((string) gameDef.AttributeMap["summonCoolDownTime"], CultureInfo.InvariantCulture);
 
             heroSummonButtons = GameObject.Find("AutoHeroControl").GetComponentsInChildren<AutoHeroSummonButton>();
             summonButtons = GameObject.Find("SummonControl").GetComponentsInChildren<SummonButton>();
@@ -110,10 +111,10 @@ namespace HutongGames.PlayMaker.Actions
                 {
                     string key = summonList[i];
                     Definition def = Manager.ArmyUnitConfig.GetDefinitionByInternalKey(key);
-                    float price = float.Parse((string) def.AttributeMap["requireMP"]);
+                    float price = float.Parse((string) def.AttributeMap["requireMP"], CultureInfo.InvariantCulture);
 
                     enemyCoolDownTimer.Add(0f);
-                    enemyCoolDownTime.Add(float.Parse(def.GetAttributeValue("coolDownTime")));
+                    enemyCoolDownTime.Add(float.Parse(def.GetAttributeValue("coolDownTime"), CultureInfo.InvariantCulture));
 
                     if (price > strongestPrice)
                     {

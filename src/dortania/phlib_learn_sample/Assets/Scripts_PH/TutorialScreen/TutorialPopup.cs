@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using UnityEngine;
+using System.Globalization;
 
 public class TutorialPopup : PopupController {
 
@@ -131,7 +132,7 @@ public class TutorialPopup : PopupController {
 			
 			if(tDef.AttributeMap["cameraXPosition"] != null) {
 				cameraTweener.from = cameraTweener.transform.localPosition;
-				float dest = float.Parse(tDef.GetAttributeValue("cameraXPosition"));
+				float dest = float.Parse(tDef.GetAttributeValue("cameraXPosition"), CultureInfo.InvariantCulture);
 				cameraTweener.to = new Vector3(dest, cameraTweener.transform.localPosition.y, cameraTweener.transform.localPosition.z);
 				
 				if(cameraTweener.to == cameraTweener.from) {
@@ -188,12 +189,12 @@ public class TutorialPopup : PopupController {
 			if(pos.Length == 2) {
 				
 				if(tutorialIndex == 0) {
-					dialogBox.from = new Vector3(1280, float.Parse(pos[1]), 0);
+					dialogBox.from = new Vector3(1280, float.Parse(pos[1], CultureInfo.InvariantCulture), 0);
 				}
 				else {
 					dialogBox.from = dialogBox.transform.localPosition;
 				}
-				dialogBox.to = new Vector3(float.Parse(pos[0]), float.Parse(pos[1]), 0);
+				dialogBox.to = new Vector3(float.Parse(pos[0], CultureInfo.InvariantCulture), float.Parse(pos[1], CultureInfo.InvariantCulture), 0);
 			}
 			else {
 				dialogBox.from = dialogBox.transform.localPosition;
@@ -247,12 +248,12 @@ public class TutorialPopup : PopupController {
 			Vector3 pos = GetTargetPointFromString(tDef.GetAttributeValue("pointerPosition"), pointer.cachedTransform.position);
 			if(tDef.AttributeMap["pointerMovement"] != null) {
 				pointerTweener.from = pointerTweener.cachedTransform.localPosition;
-				pointerTweener.to = pos;
+				pointerTweener.to = pointer.cachedTransform.parent.InverseTransformPoint(pos);
 				if(pointerTweener.to == pointerTweener.from) {
 					pointerMoveEnd();
 				}
 				else {
-					pointerTweener.callWhenFinished = "dialogBoxMoveEnd";
+					pointerTweener.callWhenFinished = "pointerMoveEnd";
 					pointerTweener.Reset();
 					pointerTweener.enabled = true;
 				}
@@ -270,7 +271,7 @@ public class TutorialPopup : PopupController {
 			arrow.enabled = true;
 			arrow.transform.position = GetTargetPointFromString(tDef.GetAttributeValue("arrowPosition"), arrow.cachedTransform.position);
 			if(tDef.AttributeMap["arrowDirection"] != null) {
-				float angle = float.Parse(tDef.GetAttributeValue("arrowDirection"));
+				float angle = float.Parse(tDef.GetAttributeValue("arrowDirection"), CultureInfo.InvariantCulture);
 				arrow.transform.eulerAngles = new Vector3(0, 0, angle);
 			}
 		}
@@ -297,7 +298,7 @@ public class TutorialPopup : PopupController {
 			}
 			else if(posSetting[0] == "Point") {
 				string [] pos = posSetting[1].Split(',');
-				return new Vector3(float.Parse(pos[0]), float.Parse(pos[1]), 0);
+				return new Vector3(float.Parse(pos[0], CultureInfo.InvariantCulture), float.Parse(pos[1], CultureInfo.InvariantCulture), 0);
 			}
 			return def;
 		}
