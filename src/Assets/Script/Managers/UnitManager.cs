@@ -449,10 +449,10 @@ public class UnitManager : MonoBehaviour {
                             Collider[] cols = character.GetComponentsInChildren<Collider>();
                             foreach (Collider c in cols)
                             {
-                                c.gameObject.layer = 15;
+                                c.gameObject.layer = (int)CustomLayer.EnemyPortalSight;
                             }
 
-                            character.BodyCollider.gameObject.layer = 14;
+                            character.BodyCollider.gameObject.layer = (int)CustomLayer.EnemyPortal;
 
                         }
                         else
@@ -461,11 +461,11 @@ public class UnitManager : MonoBehaviour {
                             Collider[] cols = character.GetComponentsInChildren<Collider>();
                             foreach (Collider c in cols)
                             {
-                                c.gameObject.layer = 11;
+                                c.gameObject.layer = (int)CustomLayer.EnemySight;
                             }
                             if (character.BodyCollider != null)
                             {
-                                character.BodyCollider.gameObject.layer = 10;
+                                character.BodyCollider.gameObject.layer = (int)CustomLayer.EnemyBody;
                             }
                             envManager.BoundInMap(character.transform.parent.gameObject);
 
