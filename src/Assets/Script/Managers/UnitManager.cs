@@ -402,7 +402,7 @@ public class UnitManager : MonoBehaviour {
 
                     int summonLevel = summonLevelNum == null ? 1 : int.Parse(summonLevelNum);
 
-                    character = (Character)config.SetupConfig(unitDef, character, summonLevel);
+                    character = config.SetupConfig(unitDef, character, summonLevel);
                     spawnedObj.transform.parent = playerObjectParent.transform;
                 
 
@@ -424,20 +424,20 @@ public class UnitManager : MonoBehaviour {
                         if (spawnName == KEY_PORTALB)
                         {
                             level = userProfile.CurrentDungeon;
-                            character = (Character)config.SetupConfig(unitDef, character, level);
+                            character = config.SetupConfig(unitDef, character, level);
                         }
                         else
                         {
-                            character = (Character)config.SetupConfig(unitDef, character);
+                            character = config.SetupConfig(unitDef, character);
                         }
 
                         envManager.BoundInMap(character.transform.parent.gameObject, 0f, -1f);
                     }
                     else
                     {
-                        PVPProfile enemyProfile = (PVPProfile)Manager.UserProfileManager.EnemyProfile;
+                        PVPProfile enemyProfile = Manager.UserProfileManager.EnemyProfile;
                         summonLevel = enemyProfile.SelectedSummonArmyLevel[unitDef.Key];
-                        character = (Character)config.SetupConfig(unitDef, character, summonLevel);
+                        character = config.SetupConfig(unitDef, character, summonLevel);
                         character.InverseDirection = true;
                         Vector3 scaleValue = character.transform.localScale;
                         scaleValue.x *= -1;
@@ -525,7 +525,7 @@ public class UnitManager : MonoBehaviour {
     public Vector3 GetNextSpawnPosition(Definition unitDef, UnitOwner unitOwner)
     {
         float x, y, z = 0;
-        string laneSt = ((string)unitDef.GetAttributeValue("lanes")).ToUpper();
+        string laneSt = unitDef.GetAttributeValue("lanes").ToUpper();
 
         //Summon 3 rows
         x = UnitManager.ARMY_SPAWN_X_POINT;
@@ -621,7 +621,7 @@ public class UnitManager : MonoBehaviour {
                 break;
             case UnitType.Base:
                 levelSetting = Manager.LevelConfig.GetLevelSetting(LevelManager.CurrentLevel);
-                resourcePath = RESOURCE_ARMY_DIR + (string)levelSetting.GetAttributeValue("portalResourceName");
+                resourcePath = RESOURCE_ARMY_DIR + levelSetting.GetAttributeValue("portalResourceName");
                 break;
             case UnitType.SummonUnit:
                 resourcePath = RESOURCE_ARMY_DIR + style + "/" + summonKey;
@@ -899,7 +899,7 @@ public class UnitManager : MonoBehaviour {
 
             UnitSpawn(spawnName, unitDef, localPosition, UnitOwner.Enemy);
 
-            enemyProfile.CoolDownTimer[cdIndex] = float.Parse((string)unitDef.GetAttributeValue("coolDownTime"), CultureInfo.InvariantCulture);
+            enemyProfile.CoolDownTimer[cdIndex] = float.Parse(unitDef.GetAttributeValue("coolDownTime"), CultureInfo.InvariantCulture);
             Manager.UserProfileManager.EnemyProfile = enemyProfile;
 
             responseObj[ParamKeySummonEvent.AllowSummon] = true;
