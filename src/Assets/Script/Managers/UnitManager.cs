@@ -554,16 +554,16 @@ public class UnitManager : MonoBehaviour {
     {
         Dictionary<string, Character> unitSpawnList = (owner == UnitOwner.Player) ? unitCounter.PlayerSpawnList : unitCounter.EnemySpawnList;
         int summonCounter = (owner == UnitOwner.Player) ? unitCounter.PlayerSummonCount : unitCounter.EnemySummonCount;
-        string nextSummonCounter = "Summon_" + summonCounter.ToString("00") + "_" + summonKey;
+        string nextSummonName = "Summon_" + summonCounter.ToString("00") + "_" + summonKey;
 
         int index = 0;
-        while (unitSpawnList.ContainsKey(nextSummonCounter))
+        while (unitSpawnList.ContainsKey(nextSummonName))
         {
             index++;
-            nextSummonCounter = ("Summon_" + (summonCounter + index).ToString("00")) + "_" + summonKey;
+            nextSummonName = ("Summon_" + (summonCounter + index).ToString("00")) + "_" + summonKey;
         }
 
-        return nextSummonCounter;
+        return nextSummonName;
     }
 
     private string GetResourcePath(Definition unitDef, GamePlayMode playMode, UnitOwner owner)
