@@ -420,11 +420,9 @@ public class UnitManager : MonoBehaviour {
                         character.unitDeadEvent += progressBar.UnitDead;
                         character.unitDestroyEvent += waveResolver.UnitDead;
 
-                        int level;
                         if (spawnName == KEY_PORTALB)
                         {
-                            level = userProfile.CurrentDungeon;
-                            character = config.SetupConfig(unitDef, character, level);
+                            character = config.SetupConfig(unitDef, character, userProfile.CurrentDungeon);
                         }
                         else
                         {
