@@ -64,21 +64,21 @@ public class EnvManager : MonoBehaviour
 	{
 		Definition levelSetting=levelConfig.GetLevelSetting(currentLevel);
 		
-		string itemVFX=null;
+		string bgPath=null;
 		string stageBG=levelSetting.GetAttributeValue(KEY_STAGE_BG);
 		try 
 		{
 			for(int i=0;i<bgComponent.Length;i++)
 			{
-				itemVFX=RESOURCE_STAGE_BG_DIR;
-				itemVFX=itemVFX+stageBG+bgComponent[i];
+				bgPath=RESOURCE_STAGE_BG_DIR;
+				bgPath=bgPath+stageBG+bgComponent[i];
 								
-				GameObject newItem=(GameObject)GameObject.Instantiate( Resources.Load(itemVFX, typeof(GameObject)) );
-				newItem.transform.parent=bgParent.transform;
+				GameObject newBG=(GameObject)GameObject.Instantiate( Resources.Load(bgPath, typeof(GameObject)) );
+				newBG.transform.parent=bgParent.transform;
 				
-				Vector3 temp=newItem.transform.localPosition;
+				Vector3 temp=newBG.transform.localPosition;
 				temp.z=0;
-				newItem.transform.localPosition=temp;
+				newBG.transform.localPosition=temp;
 			}
 			
 			if( Manager.UserProfileManager.GetSelectedProfile().GameMode == GamePlayMode.PVP && !Manager.PhotonNetworkManager.IsHost() ) {
@@ -92,7 +92,7 @@ public class EnvManager : MonoBehaviour
 		}
 		catch (System.ArgumentException e)
 		{
-			Debug.LogWarning("** EXCEPTION "+e.Message+" "+itemVFX);
+			Debug.LogWarning("** EXCEPTION "+e.Message+" "+bgPath);
 		}
 	}
 	
