@@ -125,10 +125,10 @@ public class EnvManager : MonoBehaviour
 	
 		Vector3 converted = position;
 		if( owner==UnitOwner.Player ) {
-			converted.x = 26.5f - ( position.x - 1.5f);
+			converted.x = UnitManager.ENEMY_SPAWN_X_POINT - ( position.x - UnitManager.ARMY_SPAWN_X_POINT);
 		}
 		else {
-			converted.x = 1.5f + ( 26.5f - position.x);
+			converted.x = UnitManager.ARMY_SPAWN_X_POINT + ( UnitManager.ENEMY_SPAWN_X_POINT - position.x);
 		}
 		
 		return converted;
