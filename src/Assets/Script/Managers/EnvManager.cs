@@ -47,7 +47,7 @@ public class EnvManager : MonoBehaviour
 		
 		bgBound.width=collider.size.x;
 		bgBound.height=collider.size.y;
-		bgBound.center=(Vector2)collider.center;
+		bgBound.center=collider.center;
 	}
 
 	public bool IsFinishLoad{
@@ -157,6 +157,6 @@ public class EnvManager : MonoBehaviour
 
 		bgBound.width=collider.size.x;
 		bgBound.height=collider.size.y;
-		bgBound.center=(Vector2)collider.center;
+		bgBound.center=collider.center;
 	}
 }
