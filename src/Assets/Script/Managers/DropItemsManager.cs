@@ -275,26 +275,26 @@ public class DropItemsManager : MonoBehaviour
 	public GameObject LoadItemResource(GameObject sourceObject, Definition itemDef)
 	{
 		GameObject newItem=sourceObject;
-		string itemVFX=null;
+		string itemPath=null;
 		
 		try {
 			
 			if( newItem == null ){
-				itemVFX = "Prefabs/Item//" + itemDef.Key;
+				itemPath = "Prefabs/Item//" + itemDef.Key;
 				
 				if( itemDef.AttributeMap.ContainsKey("hidden") && (string)itemDef.AttributeMap["hidden"] != "0" ) {
-					itemVFX = "Prefabs/Item/Present";
+					itemPath = "Prefabs/Item/Present";
 				}
 				else if(itemDef.AttributeMap.ContainsKey("resourceName")) {
-					itemVFX = RESOURCE_ITEM_DIR + itemDef.AttributeMap["resourceName"];
+					itemPath = RESOURCE_ITEM_DIR + itemDef.AttributeMap["resourceName"];
 				}
 				else {
-					string[] temp = itemDef.Key.Split('_');
-					if(temp.Length > 1) {
-						itemVFX = RESOURCE_ITEM_DIR + temp[0];
+					string[] keyParts = itemDef.Key.Split('_');
+					if(keyParts.Length > 1) {
+						itemPath = RESOURCE_ITEM_DIR + keyParts[0];
 					}
 				}	
-				newItem = (GameObject)GameObject.Instantiate( Resources.Load(itemVFX, typeof(GameObject)) );
+				newItem = (GameObject)GameObject.Instantiate( Resources.Load(itemPath, typeof(GameObject)) );
 			} else {
 				newItem = (GameObject)GameObject.Instantiate( sourceObject );
 			}
@@ -327,7 +327,7 @@ public class DropItemsManager : MonoBehaviour
 		}
 		catch (System.Exception e)
 		{
-			Debug.Log(itemVFX);
+			Debug.Log(itemPath);
 			Debug.Log("** EXCEPTION "+e.Message);
 		}
 		
