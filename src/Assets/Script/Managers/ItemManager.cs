@@ -56,8 +56,8 @@ public class ItemManager : MonoBehaviour {
 
 				if( itemEnum == ItemType.BeforeGame ) {
 					
-					string[] temp=activatedList[i].Split('_');
-					string itemClass=temp[1];
+					string[] keyParts=activatedList[i].Split('_');
+					string itemClass=keyParts[1];
 					if(itemDef.AttributeMap.ContainsKey("itemClass")) {
 						itemClass=(string)itemDef.AttributeMap["itemClass"];
 					}
@@ -157,8 +157,8 @@ public class ItemManager : MonoBehaviour {
 			return false;
 		}
 			
-		string[] temp=key.Split('_');
-		string itemClass=temp[1];
+		string[] keyParts=key.Split('_');
+		string itemClass=keyParts[1];
 		if(itemDef.AttributeMap.ContainsKey("itemClass")) {
 			itemClass=(string)itemDef.AttributeMap["itemClass"];
 		}
@@ -181,8 +181,8 @@ public class ItemManager : MonoBehaviour {
 		
 		Item item = null;
 		
-		string[] temp=key.Split('_');
-		string itemClass=temp[1];
+		string[] keyParts=key.Split('_');
+		string itemClass=keyParts[1];
 		if(itemDef.AttributeMap.ContainsKey("itemClass")) {
 			itemClass=(string)itemDef.AttributeMap["itemClass"];
 		}
