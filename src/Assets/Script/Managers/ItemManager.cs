@@ -96,29 +96,29 @@ public class ItemManager : MonoBehaviour {
 		}
 		
 	
-		Item[] item=itemParentObject.GetComponents<Item>();
+		Item[] items=itemParentObject.GetComponents<Item>();
 	
-		for(int i=0; i<item.Length;i++)
+		for(int i=0; i<items.Length;i++)
 		{
-			GameEventType itemEvent=(GameEventType) System.Enum.Parse(typeof(GameEventType), item[i].ItemDef.GetAttributeValue("eventTime"));
+			GameEventType itemEvent=(GameEventType) System.Enum.Parse(typeof(GameEventType), items[i].ItemDef.GetAttributeValue("eventTime"));
 
 			List<Item> itemList=null;
 
 			if (!activitedItemDict.TryGetValue(itemEvent, out itemList))
 			{
 			    itemList = new List<Item>();
-			    itemList.Add(item[i]);
+			    itemList.Add(items[i]);
 			    activitedItemDict.Add(itemEvent, itemList);
 			}
 			else
 			{
-			    itemList.Add(item[i]);
+			    itemList.Add(items[i]);
 			    activitedItemDict[itemEvent] = itemList;
 			}
 			
-			activitedBuffKeys.Add(item[i].ItemDef.Key);
+			activitedBuffKeys.Add(items[i].ItemDef.Key);
 			
-			userProfile.ActivatedItem.Remove(item[i].ItemDef.Key);
+			userProfile.ActivatedItem.Remove(items[i].ItemDef.Key);
 		}		
 	}
 	
