@@ -216,15 +216,14 @@ public class DropItemsManager : MonoBehaviour
 	private IEnumerator CloneItem(GameObject itemInstance, Definition itemDef, Vector3 startPos, int times){
 		
 		string itemName=itemInstance.name;
-		GameObject sourceItem=itemInstance;
 		
-		sourceItem.gameObject.transform.position=startPos;
-		sourceItem.gameObject.SetActiveRecursively(false);
+		itemInstance.gameObject.transform.position=startPos;
+		itemInstance.gameObject.SetActiveRecursively(false);
 		
 		for(int i=0; i<times; i++)
 		{
 			yield return new WaitForSeconds(.5f/times);
-			GameObject cloneItem=LoadItemResource(sourceItem, itemDef);
+			GameObject cloneItem=LoadItemResource(itemInstance, itemDef);
 			cloneItem.name=itemName+i.ToString("000");
 			
 			Vector3 randomPos=startPos;
@@ -243,7 +242,7 @@ public class DropItemsManager : MonoBehaviour
 			}
 		}
 		
-		Destroy(sourceItem);
+		Destroy(itemInstance);
 	}
 	
 	private void ItemPicked(Item sender){
