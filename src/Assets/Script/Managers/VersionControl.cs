@@ -38,9 +38,7 @@ public class VersionControl :  MonoBehaviour
         string pattern = "(v\\d+.\\d+.\\d+ \\([a-z]\\))";
         Regex reg = new Regex(pattern, RegexOptions.IgnoreCase);
 
-        bool isSuccess = reg.IsMatch(version);
-
-        return isSuccess;
+        return reg.IsMatch(version);
     }
 
     //v1.0.1 (a)
