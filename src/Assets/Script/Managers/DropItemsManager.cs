@@ -370,8 +370,8 @@ public class DropItemsManager : MonoBehaviour
 		
 		foreach (KeyValuePair<string, Dictionary<string, string>> entry in deadCharacter.BasicItemDict)
 		{
-			float temp = probs + float.Parse( entry.Value[KEY_ITEM_PROB], CultureInfo.InvariantCulture );
-			if(seed < temp) {
+			float threshold = probs + float.Parse( entry.Value[KEY_ITEM_PROB], CultureInfo.InvariantCulture );
+			if(seed < threshold) {
 				return entry.Key;
 			}
 			else {
@@ -392,8 +392,8 @@ public class DropItemsManager : MonoBehaviour
 			foreach (string key in droppableItem.Keys)
 			{
 				
-				float temp = probs + droppableItem[key];
-				if(seed < temp)
+				float threshold = probs + droppableItem[key];
+				if(seed < threshold)
 				{
 					if(ValidToDrop(key))
 						return key;

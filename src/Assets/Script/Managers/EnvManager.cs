@@ -76,9 +76,9 @@ public class EnvManager : MonoBehaviour
 				GameObject newBG=(GameObject)GameObject.Instantiate( Resources.Load(bgPath, typeof(GameObject)) );
 				newBG.transform.parent=bgParent.transform;
 				
-				Vector3 temp=newBG.transform.localPosition;
-				temp.z=0;
-				newBG.transform.localPosition=temp;
+				Vector3 localPos=newBG.transform.localPosition;
+				localPos.z=0;
+				newBG.transform.localPosition=localPos;
 			}
 			
 			if( Manager.UserProfileManager.GetSelectedProfile().GameMode == GamePlayMode.PVP && !Manager.PhotonNetworkManager.IsHost() ) {
