@@ -504,18 +504,14 @@ public class UnitManager : MonoBehaviour {
     {
         Definition unitDef = Manager.ArmyUnitConfig.GetDefinitionByInternalKey(key);
 
-        float currentMP = 0;
-
         if (unitOwner == UnitOwner.Player)
         {
-            currentMP = MPGenerator.PlayerMP;
-            return currentMP >= float.Parse((string)unitDef.AttributeMap["requireMP"], CultureInfo.InvariantCulture)
+            return MPGenerator.PlayerMP >= float.Parse((string)unitDef.AttributeMap["requireMP"], CultureInfo.InvariantCulture)
                 && unitCounter.IsValidSpwan(unitDef.Key);
         }
         else
         {
-            currentMP = Manager.UserProfileManager.EnemyProfile.MpData.CurrentMP;
-            return currentMP >= float.Parse((string)unitDef.AttributeMap["requireMP"], CultureInfo.InvariantCulture);
+            return Manager.UserProfileManager.EnemyProfile.MpData.CurrentMP >= float.Parse((string)unitDef.AttributeMap["requireMP"], CultureInfo.InvariantCulture);
         }
 
     }
