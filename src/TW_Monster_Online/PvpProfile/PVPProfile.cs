@@ -130,25 +130,25 @@ public class PVPProfile {
 
             selectedSummonArmy = selectedProfile.SelectedSummonArmy;
             selectedSummonArmyLevel = new Dictionary<string,int> ();
-            string combination = Manager.UserProfileManager.GetKeyPairConfig(heroKey + '_' + heroKey);
-            selectedSummonArmyLevel.Add(heroKey, int.Parse(combination));
+            string levelNum = Manager.UserProfileManager.GetKeyPairConfig(heroKey + '_' + heroKey);
+            selectedSummonArmyLevel.Add(heroKey, int.Parse(levelNum));
 
             List<Definition> envUnitList = Extensions.ArrayToList<Definition>(Manager.EnvUnitConfig.EnvUnitList);
             for (int i = 0; i < envUnitList.Count; i++)
             {
-                combination = Manager.UserProfileManager.GetKeyPairConfig(heroKey + '_' + envUnitList[i].Key);
-                selectedSummonArmyLevel.Add(envUnitList[i].Key, int.Parse(combination));
+                levelNum = Manager.UserProfileManager.GetKeyPairConfig(heroKey + '_' + envUnitList[i].Key);
+                selectedSummonArmyLevel.Add(envUnitList[i].Key, int.Parse(levelNum));
             }
 
-            combination = Manager.UserProfileManager.GetKeyPairConfig(heroKey + "_PortalA");
-            selectedSummonArmyLevel.Add("PortalA", int.Parse(combination));
+            levelNum = Manager.UserProfileManager.GetKeyPairConfig(heroKey + "_PortalA");
+            selectedSummonArmyLevel.Add("PortalA", int.Parse(levelNum));
 
             foreach (string unit in selectedSummonArmy)
             {
-                combination = Manager.UserProfileManager.GetKeyPairConfig(heroKey + '_' + unit);
-                if (combination != null)
+                levelNum = Manager.UserProfileManager.GetKeyPairConfig(heroKey + '_' + unit);
+                if (levelNum != null)
                 {
-                    selectedSummonArmyLevel.Add(unit, int.Parse(combination));
+                    selectedSummonArmyLevel.Add(unit, int.Parse(levelNum));
                 }
                 else
                 {
