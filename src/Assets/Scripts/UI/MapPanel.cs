@@ -444,7 +444,7 @@ public class MapPanel : MonoBehaviour
         attMap.Add("Title", loc.Get("txt_Unlock"));
         attMap.Add("OKButtonPosition", "318,5");
 
-        Definition msgDef = new Definition("1");
+        Definition msgDef = new Definition(((int)PopupType.Massage).ToString());
         msgDef.AttributeMap = attMap;
 
         Manager.PopupManager.ShowPopup(ConfirmUnlockDungeon, msgDef);
@@ -561,7 +561,7 @@ public class MapPanel : MonoBehaviour
                 attMap.Add("CancelButtonLabel", loc.Get("txt_askMeLater"));
                 attMap.Add("CloseButtonVisible", "false");
                 attMap.Add("PopupIcon", "icon_caution");
-                Definition msgDef = new Definition("1");
+                Definition msgDef = new Definition(((int)PopupType.Massage).ToString());
                 msgDef.AttributeMap = attMap;
                 Manager.PopupManager.ShowPopup(PressRatingPopup, msgDef);
             }

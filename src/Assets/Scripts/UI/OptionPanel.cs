@@ -234,7 +234,7 @@ public class OptionPanel : MonoBehaviour
         attMap.Add("OKButtonLabel", Localization.instance.Get("txt_OK"));
         attMap.Add("CancelButtonLabel", Localization.instance.Get("txt_Cancel"));
         attMap.Add("CloseButtonVisible", "False");
-        Definition msgDef = new Definition("14");
+        Definition msgDef = new Definition(((int)PopupType.Language).ToString());
         msgDef.AttributeMap = attMap;
 
         Manager.PopupManager.ShowPopup(LanguageResponse, msgDef);

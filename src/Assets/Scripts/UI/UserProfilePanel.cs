@@ -95,8 +95,7 @@ public class UserProfilePanel : MonoBehaviour
             at.Add("CancelButtonVisible", "False");
             at.Add("CloseButtonVisible", "False");
 
-            string txt = 1.ToString();
-            Definition def = new Definition(txt);
+            Definition def = new Definition(((int)PopupType.Massage).ToString());
             def.AttributeMap = at;
             Manager.PopupManager.ShowPopup(null, def);
         }
@@ -249,8 +248,7 @@ public class UserProfilePanel : MonoBehaviour
 		at.Add("CloseButtonVisible", "False");
         at.Add("PopupIcon", "caution_title");
 
-        string txt = 1.ToString();
-        Definition def = new Definition(txt);
+        Definition def = new Definition(((int)PopupType.Massage).ToString());
 		def.AttributeMap = at;
 		
 		Manager.PopupManager.ShowPopup(new PopupController.PopupHandler(PressResetMessage), def);		
