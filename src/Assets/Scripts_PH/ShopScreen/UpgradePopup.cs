@@ -159,8 +159,8 @@ public class UpgradePopup : PopupController {
 		}
 		
 		BuyUnit bu = (BuyUnit)Enum.Parse(typeof(BuyUnit), buyUnitContent);
-		buyUnitIcon.spriteName = ((int)bu == 0) ? "cookie_big" : "icon_gems";
-		int currency = ((int)bu == 0) ? Manager.UserProfileManager.GetSelectedProfile().Coins : Manager.UserProfileManager.GetSelectedProfile().Gems;
+		buyUnitIcon.spriteName = (bu == BuyUnit.Coins) ? "cookie_big" : "icon_gems";
+		int currency = (bu == BuyUnit.Coins) ? Manager.UserProfileManager.GetSelectedProfile().Coins : Manager.UserProfileManager.GetSelectedProfile().Gems;
 		if(currency < float.Parse(infoLabels[(int)InfoLabel.Price].text)) {
 			warningIcon.enabled = true;
 			infoLabels[(int)InfoLabel.Price].color = Color.red;
