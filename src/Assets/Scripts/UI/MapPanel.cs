@@ -382,7 +382,7 @@ public class MapPanel : MonoBehaviour
     {
         int stageNumber = stageButtons[sender];
         userProfile.CurrentDungeon = currentDungeon;
-        userProfile.CurrentStage = stageButtons[sender] + 1;
+        userProfile.CurrentStage = stageNumber + 1;
         userProfile.GameMode = GamePlayMode.PVE;
         Manager.SceneManager.LoadSceneWithLoadingScreen(Scene.UpgradeMenu);
     }
@@ -583,7 +583,6 @@ public class MapPanel : MonoBehaviour
             break;
         case PopupResponse.Cancel:
         case PopupResponse.Close:
-            UserProfile selectedProfile = userProfileMgr.GetSelectedProfile();
             userProfileMgr.RatingPopupPercentage *= 0.5f;
             if (userProfileMgr.RatingPopupPercentage < 0.25f) {
                 userProfileMgr.RatingPopupPercentage = 0;

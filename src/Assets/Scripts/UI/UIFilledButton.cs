@@ -124,8 +124,7 @@ public class UIFilledButton : MonoBehaviour
     {
         if (this.filling)
         {
-            float deltaTime = Time.deltaTime;
-            this.fillTarget.fillAmount = ((this.fillTarget.fillAmount * this.fillDuration) - deltaTime) / this.fillDuration;
+            this.fillTarget.fillAmount = ((this.fillTarget.fillAmount * this.fillDuration) - Time.deltaTime) / this.fillDuration;
             this.fillTarget.fillAmount = Mathf.Max(this.fillTarget.fillAmount, 0f);
             if (this.fillTarget.fillAmount == 0f)
             {

@@ -113,10 +113,7 @@ public class InfoPanel : MonoBehaviour {
 	}
 	
 	private string GetEnemyResourcePath(Definition unitDef) {
-		string unitPath = null;
-
-		unitPath = "Prefabs/Creatures/Enemies/Units/"+unitDef.Key;
-		return unitPath;
+		return "Prefabs/Creatures/Enemies/Units/"+unitDef.Key;
 	}
 
 	public GameObject EnemySpawn(string spawnName, Definition unitDef, Vector3 position) {
