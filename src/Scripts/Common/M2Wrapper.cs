@@ -10,7 +10,7 @@ using System.Collections;
 public class M2Wrapper : MonoBehaviour {
 	public const string KEY_BANNER_URL = "url";
 	public const string KEY_BANNER_IMG_URL = "imgUrl";
-	public static bool isShowedTackover = false;
+	public static bool isShowedTakeover = false;
 	private List<Dictionary<string, string>> advBanner;
 	public Muneris munerisInstance;
 	private MessagePopup loadingPopup;
@@ -385,9 +385,9 @@ public class M2Wrapper : MonoBehaviour {
 		
 		public bool ShouldShowTakeover ()
 		{						
-			if(!M2Wrapper.isShowedTackover)
+			if(!M2Wrapper.isShowedTakeover)
 			{
-				M2Wrapper.isShowedTackover = true;
+				M2Wrapper.isShowedTakeover = true;
 				return true;
 			}
 			return false;
