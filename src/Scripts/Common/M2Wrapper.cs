@@ -149,7 +149,7 @@ public class M2Wrapper : MonoBehaviour {
 								bannerDic.Add(KEY_BANNER_URL, (string)banner[KEY_BANNER_URL]);
 								bannerDic.Add(KEY_BANNER_IMG_URL, (string)banner[KEY_BANNER_IMG_URL]);
 								advBanner.Add(bannerDic);
-								Debug.Log("add banner id " + bannerKey + " : " + (string)banner[KEY_BANNER_URL] + " : " + (string)banner[KEY_BANNER_IMG_URL]);
+								Debug.Log("add banner id " + bannerKey + " : " + banner[KEY_BANNER_URL] + " : " + banner[KEY_BANNER_IMG_URL]);
 							}
 							else {
 								Debug.Log("Banner id(" + bannerKey + ") url or imgUrl is missing, check envar setting");
