@@ -125,8 +125,8 @@ public class MapPanel : MonoBehaviour
             {
                 if (userProfile.IsDungeonUnlocked(i + 1))
                 {
-                    var sprite = button.GetComponent<UIImageButton>();
-                    sprite.target.color = Color.white;
+                    var btn = button.GetComponent<UIImageButton>();
+                    btn.target.color = Color.white;
                     button.active = true;
                 }
                 else
