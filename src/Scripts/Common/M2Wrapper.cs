@@ -10,7 +10,7 @@ using System.Collections;
 public class M2Wrapper : MonoBehaviour {
 	public const string KEY_BANNER_URL = "url";
 	public const string KEY_BANNER_IMG_URL = "imgUrl";
-	public static bool isShowedTackover = false;
+	public static bool isShowedTakeover = false;
 	private List<Dictionary<string, string>> advBanner;
 	public Muneris munerisInstance;
 	private MessagePopup loadingPopup;
@@ -149,7 +149,7 @@ public class M2Wrapper : MonoBehaviour {
 								bannerDic.Add(KEY_BANNER_URL, (string)banner[KEY_BANNER_URL]);
 								bannerDic.Add(KEY_BANNER_IMG_URL, (string)banner[KEY_BANNER_IMG_URL]);
 								advBanner.Add(bannerDic);
-								Debug.Log("add banner id " + bannerKey + " : " + (string)banner[KEY_BANNER_URL] + " : " + (string)banner[KEY_BANNER_IMG_URL]);
+								Debug.Log("add banner id " + bannerKey + " : " + banner[KEY_BANNER_URL] + " : " + banner[KEY_BANNER_IMG_URL]);
 							}
 							else {
 								Debug.Log("Banner id(" + bannerKey + ") url or imgUrl is missing, check envar setting");
@@ -385,9 +385,9 @@ public class M2Wrapper : MonoBehaviour {
 		
 		public bool ShouldShowTakeover ()
 		{						
-			if(!M2Wrapper.isShowedTackover)
+			if(!M2Wrapper.isShowedTakeover)
 			{
-				M2Wrapper.isShowedTackover = true;
+				M2Wrapper.isShowedTakeover = true;
 				return true;
 			}
 			return false;

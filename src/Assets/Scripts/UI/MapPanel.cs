@@ -125,8 +125,8 @@ public class MapPanel : MonoBehaviour
             {
                 if (userProfile.IsDungeonUnlocked(i + 1))
                 {
-                    var sprite = button.GetComponent<UIImageButton>();
-                    sprite.target.color = Color.white;
+                    var btn = button.GetComponent<UIImageButton>();
+                    btn.target.color = Color.white;
                     button.active = true;
                 }
                 else
@@ -382,7 +382,7 @@ public class MapPanel : MonoBehaviour
     {
         int stageNumber = stageButtons[sender];
         userProfile.CurrentDungeon = currentDungeon;
-        userProfile.CurrentStage = stageButtons[sender] + 1;
+        userProfile.CurrentStage = stageNumber + 1;
         userProfile.GameMode = GamePlayMode.PVE;
         Manager.SceneManager.LoadSceneWithLoadingScreen(Scene.UpgradeMenu);
     }
@@ -444,7 +444,7 @@ public class MapPanel : MonoBehaviour
         attMap.Add("Title", loc.Get("txt_Unlock"));
         attMap.Add("OKButtonPosition", "318,5");
 
-        Definition msgDef = new Definition("1");
+        Definition msgDef = new Definition(((int)PopupType.Massage).ToString());
         msgDef.AttributeMap = attMap;
 
         Manager.PopupManager.ShowPopup(ConfirmUnlockDungeon, msgDef);
@@ -561,7 +561,7 @@ public class MapPanel : MonoBehaviour
                 attMap.Add("CancelButtonLabel", loc.Get("txt_askMeLater"));
                 attMap.Add("CloseButtonVisible", "false");
                 attMap.Add("PopupIcon", "icon_caution");
-                Definition msgDef = new Definition("1");
+                Definition msgDef = new Definition(((int)PopupType.Massage).ToString());
                 msgDef.AttributeMap = attMap;
                 Manager.PopupManager.ShowPopup(PressRatingPopup, msgDef);
             }
@@ -583,7 +583,6 @@ public class MapPanel : MonoBehaviour
             break;
         case PopupResponse.Cancel:
         case PopupResponse.Close:
-            UserProfile selectedProfile = userProfileMgr.GetSelectedProfile();
             userProfileMgr.RatingPopupPercentage *= 0.5f;
             if (userProfileMgr.RatingPopupPercentage < 0.25f) {
                 userProfileMgr.RatingPopupPercentage = 0;
