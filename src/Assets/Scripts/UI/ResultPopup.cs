@@ -64,7 +64,7 @@ public class ResultPopup : PopupController
 	{
 		GetComponent<UIPanel>().enabled = false;
 		
-		for (int i = 0; i < (int) bgGroup.Length; ++i) {
+		for (int i = 0; i < bgGroup.Length; ++i) {
 			bgGroup[i].gameObject.active = false;
 		}
 	}
@@ -155,7 +155,7 @@ public class ResultPopup : PopupController
 						Transform t = icon.transform;
 						t.parent = itemPanel;
 						//rescale
-						t.localScale = new Vector3(iconScale, t.localScale.y * (((float)iconScale) / t.localScale.x), 1);
+						t.localScale = new Vector3(iconScale, t.localScale.y * (iconScale / t.localScale.x), 1);
 						t.localPosition = new Vector3(localX, 11.5f, -1);
 						localX += 95;
 					}
@@ -209,7 +209,7 @@ public class ResultPopup : PopupController
 	void FadeInFinished()
 	{	
 		GetComponent<UIPanel>().enabled = true;//fixed flicker
-		for (int i = 0; i < (int) bgGroup.Length; ++i) {
+		for (int i = 0; i < bgGroup.Length; ++i) {
 			bgGroup[i].gameObject.active = true;
 		}
 		isShowing = true; 

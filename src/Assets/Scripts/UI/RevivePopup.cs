@@ -95,7 +95,7 @@ public class RevivePopup : PopupController
 				Transform t = icon.transform;
 				t.parent = itemPanel;
 				//rescale
-				t.localScale = new Vector3(iconScale, t.localScale.y * (((float)iconScale) / t.localScale.x), 1);
+				t.localScale = new Vector3(iconScale, t.localScale.y * (iconScale / t.localScale.x), 1);
 				t.localPosition = new Vector3(localX, 0, 1);
 				localX += 64;
 			}

@@ -89,7 +89,7 @@ public class DailyRewardPopup : PopupController
 			transform.parent = this.dayContent.transform;
 			transform.localScale = Vector3.one;
 			Vector3 zero = Vector3.zero;
-			zero.x = ((float)i - Mathf.Ceil(3.5f)) * 120f;
+			zero.x = (i - Mathf.Ceil(3.5f)) * 120f;
 			transform.localPosition = zero;
 			bool isComplete = (Manager.DailyRewardManager.AwardGift == i) ? true : false;
 			Definition definitionByInternalKey = Manager.GiftConfig.GetDefinitionByInternalKey(i.ToString());

@@ -77,7 +77,7 @@ public class DialogPopup : PopupController
 	public void LoadPopUpDef(Definition pDef)
 	{
 		this.def = pDef;
-		this.tType = (TutorialType)((int)Enum.ToObject(typeof(TutorialType), int.Parse((string)this.def.AttributeMap["tutorialType"])));
+		this.tType = (TutorialType)Enum.ToObject(typeof(TutorialType), int.Parse((string)this.def.AttributeMap["tutorialType"]));
 		this.tutorialList = this.config.GetTutorialListBySection(this.tType, (string)this.def.AttributeMap["Section"]);
 		this.tutorialIndex = 0;
 		this.LoadNextDialog();

@@ -94,7 +94,7 @@ public class LobbyPopup : PopupController
 		}
 		if (pDef.AttributeMap["CountDownSecond"] != null)
 		{
-			this.countDownLimit = (float)int.Parse(pDef.GetAttributeValue("CountDownSecond"));
+			this.countDownLimit = int.Parse(pDef.GetAttributeValue("CountDownSecond"));
 			this.countDownMessage.text = this.countDownLimit.ToString();
 		}
 		else
