@@ -144,7 +144,7 @@ public class ResultPopup : PopupController
 		}
 		
 		if (pDef.AttributeMap[KEY_BATTLE_RESULT] != null) {
-			if ((int)pDef.AttributeMap[KEY_BATTLE_RESULT] == 1) { //victory(win)
+			if ((int)pDef.AttributeMap[KEY_BATTLE_RESULT] == (int)PlayerWinLose.Win) { //victory(win)
 				if (pDef.AttributeMap[KEY_PICKED_ITEM_ICONS] != null) {
 					string[] icons = pDef.GetAttributeValue(KEY_PICKED_ITEM_ICONS).Split(',');
 					int localX = -213;
@@ -164,13 +164,13 @@ public class ResultPopup : PopupController
 				itemPanel.gameObject.SetActiveRecursively(false);
 			}
 
-			if ((int)pDef.AttributeMap[KEY_BATTLE_RESULT] == 1 || 
-				(int)pDef.AttributeMap[KEY_BATTLE_RESULT] == 2) {
+			if ((int)pDef.AttributeMap[KEY_BATTLE_RESULT] == (int)PlayerWinLose.Win || 
+				(int)pDef.AttributeMap[KEY_BATTLE_RESULT] == (int)PlayerWinLose.Draw) {
 				bgGroup[0].SwitchCollectionAndSprite(bgData[0], bgGroup[0].GetSpriteIdByName("BG 1"));
 				bgGroup[1].SwitchCollectionAndSprite(bgGroup[1].Collection, bgGroup[1].GetSpriteIdByName("Win_chara_garfield 1"));
 				bgGroup[2].SwitchCollectionAndSprite(bgGroup[2].Collection, bgGroup[2].GetSpriteIdByName("WinBoard"));
 				
-			} else if ((int)pDef.AttributeMap[KEY_BATTLE_RESULT] == 3) { // fail(lose)
+			} else if ((int)pDef.AttributeMap[KEY_BATTLE_RESULT] == (int)PlayerWinLose.Lose) { // fail(lose)
 				bgGroup[0].SwitchCollectionAndSprite(bgData[1], bgGroup[0].GetSpriteIdByName("BG"));
 				bgGroup[1].SwitchCollectionAndSprite(bgGroup[1].Collection, bgGroup[1].GetSpriteIdByName("Lose_chara_garfield"));
 				bgGroup[2].SwitchCollectionAndSprite(bgGroup[2].Collection, bgGroup[2].GetSpriteIdByName("LoseBoard"));
