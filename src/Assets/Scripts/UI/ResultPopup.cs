@@ -107,14 +107,14 @@ public class ResultPopup : PopupController
 		if (pDef.AttributeMap[KEY_AWARD_COIN_NUM] != null)
 		{			
 			this.coinLabels[0].text = pDef.GetAttributeValue(KEY_AWARD_COIN_NUM);
-			totalCoin += int.Parse(pDef.GetAttributeValue(KEY_AWARD_COIN_NUM).ToString());
+			totalCoin += int.Parse(pDef.GetAttributeValue(KEY_AWARD_COIN_NUM));
 		}
 		else { this.coinLabels[0].text = "0"; }
 		
 		if (pDef.AttributeMap[KEY_PICKED_COIN_NUM] != null)
 		{			
 			this.coinLabels[1].text = pDef.GetAttributeValue(KEY_PICKED_COIN_NUM);
-			totalCoin += int.Parse(pDef.GetAttributeValue(KEY_PICKED_COIN_NUM).ToString());
+			totalCoin += int.Parse(pDef.GetAttributeValue(KEY_PICKED_COIN_NUM));
 		}
 		else { this.coinLabels[1].text = "0"; }
 		
@@ -124,14 +124,14 @@ public class ResultPopup : PopupController
 		if (pDef.AttributeMap[KEY_AWARD_GEM_NUM] != null)
 		{			
 			this.coinLabels[3].text = pDef.GetAttributeValue(KEY_AWARD_GEM_NUM);
-			totalGem += int.Parse(pDef.GetAttributeValue(KEY_AWARD_GEM_NUM).ToString());
+			totalGem += int.Parse(pDef.GetAttributeValue(KEY_AWARD_GEM_NUM));
 		}
 		else { this.coinLabels[3].text = "0"; }
 		
 		if (pDef.AttributeMap[KEY_PICKED_GEM_NUM] != null)
 		{			
 			this.coinLabels[4].text = pDef.GetAttributeValue(KEY_PICKED_GEM_NUM);
-			totalGem += int.Parse(pDef.GetAttributeValue(KEY_PICKED_GEM_NUM).ToString());
+			totalGem += int.Parse(pDef.GetAttributeValue(KEY_PICKED_GEM_NUM));
 		}
 		else { this.coinLabels[4].text = "0"; }
 		
