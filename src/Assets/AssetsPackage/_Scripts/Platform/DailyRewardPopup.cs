@@ -92,8 +92,7 @@ public class DailyRewardPopup : PopupController
 			zero.x = (i - Mathf.Ceil(3.5f)) * 120f;
 			transform.localPosition = zero;
 			bool isComplete = (Manager.DailyRewardManager.AwardGift == i) ? true : false;
-			Definition definitionByInternalKey = Manager.GiftConfig.GetDefinitionByInternalKey(i.ToString());
-			content.SetupContent(definitionByInternalKey, isComplete);
+			content.SetupContent(Manager.GiftConfig.GetDefinitionByInternalKey(i.ToString()), isComplete);
 		}
 		this.isReady = true;
 	}

@@ -84,13 +84,11 @@ public class LobbyPopup : PopupController
 		}
 		if (pDef.AttributeMap["MessageLineWidth"] != null)
 		{
-			int num = int.Parse(pDef.GetAttributeValue("MessageLineWidth"));
-			this.message.lineWidth = num;
+			this.message.lineWidth = int.Parse(pDef.GetAttributeValue("MessageLineWidth"));
 		}
 		if (pDef.AttributeMap["MessagePivot"] != null)
 		{
-			UIWidget.Pivot pivot = (UIWidget.Pivot)Enum.Parse(typeof(UIWidget.Pivot), pDef.GetAttributeValue("MessagePivot"), true);
-			this.message.pivot = pivot;
+			this.message.pivot = (UIWidget.Pivot)Enum.Parse(typeof(UIWidget.Pivot), pDef.GetAttributeValue("MessagePivot"), true);
 		}
 		if (pDef.AttributeMap["CountDownSecond"] != null)
 		{
