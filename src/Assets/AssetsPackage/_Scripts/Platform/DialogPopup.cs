@@ -152,21 +152,21 @@ public class DialogPopup : PopupController
 		{
 			if (definition.AttributeMap["messageTag"] != null)
 			{
-				string empty = string.Empty;
-				string text = Manager.UserProfileManager.GetSelectedHero();
-				if (text == "Hero1")
+				string heroNameKey = string.Empty;
+				string selectedHero = Manager.UserProfileManager.GetSelectedHero();
+				if (selectedHero == "Hero1")
 				{
-					empty = "txt_Hero01Name";
+					heroNameKey = "txt_Hero01Name";
 				}
-				if (text == "Hero2")
+				if (selectedHero == "Hero2")
 				{
-					empty = "txt_Hero02Name";
+					heroNameKey = "txt_Hero02Name";
 				}
-				if (text == "Hero3")
+				if (selectedHero == "Hero3")
 				{
-					empty = "txt_Hero03Name";
+					heroNameKey = "txt_Hero03Name";
 				}
-				this.message.text = string.Format(Localization.instance.Get(definition.GetAttributeValue("message")), Localization.instance.Get(empty));
+				this.message.text = string.Format(Localization.instance.Get(definition.GetAttributeValue("message")), Localization.instance.Get(heroNameKey));
 			}
 			else
 			{
