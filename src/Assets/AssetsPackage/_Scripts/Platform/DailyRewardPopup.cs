@@ -78,9 +78,9 @@ public class DailyRewardPopup : PopupController
 		}
 		if (this.closeButton != null && pDef.AttributeMap["CloseButtonVisible"] != null)
 		{
-			bool flag = bool.Parse((string)pDef.AttributeMap["CloseButtonVisible"]);
-			this.closeButton.target.enabled = flag;
-			this.closeButton.gameObject.active = flag;
+			bool closeVisible = bool.Parse((string)pDef.AttributeMap["CloseButtonVisible"]);
+			this.closeButton.target.enabled = closeVisible;
+			this.closeButton.gameObject.active = closeVisible;
 		}
 		for (int i = 1; i <= 7; i++)
 		{

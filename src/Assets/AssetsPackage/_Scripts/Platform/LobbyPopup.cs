@@ -138,26 +138,26 @@ public class LobbyPopup : PopupController
 		}
 		if (pDef.AttributeMap["CloseButtonVisible"] != null)
 		{
-			bool flag = bool.Parse((string)pDef.AttributeMap["CloseButtonVisible"]);
-			this.closeButton.target.enabled = flag;
-			this.closeButton.gameObject.active = flag;
+			bool closeVisible = bool.Parse((string)pDef.AttributeMap["CloseButtonVisible"]);
+			this.closeButton.target.enabled = closeVisible;
+			this.closeButton.gameObject.active = closeVisible;
 		}
 		if (pDef.AttributeMap["CancelButtonVisible"] != null)
 		{
-			bool flag2 = bool.Parse((string)pDef.AttributeMap["CancelButtonVisible"]);
-			this.cancelButton.target.enabled = flag2;
-			this.cancelButton.gameObject.active = flag2;
-			if (!flag2)
+			bool cancelVisible = bool.Parse((string)pDef.AttributeMap["CancelButtonVisible"]);
+			this.cancelButton.target.enabled = cancelVisible;
+			this.cancelButton.gameObject.active = cancelVisible;
+			if (!cancelVisible)
 			{
 				this.cancelButtonLabel.text = " ";
 			}
 		}
 		if (pDef.AttributeMap["OKButtonVisible"] != null)
 		{
-			bool flag3 = bool.Parse((string)pDef.AttributeMap["OKButtonVisible"]);
-			this.okButton.target.enabled = flag3;
-			this.okButton.gameObject.active = flag3;
-			if (!flag3)
+			bool okVisible = bool.Parse((string)pDef.AttributeMap["OKButtonVisible"]);
+			this.okButton.target.enabled = okVisible;
+			this.okButton.gameObject.active = okVisible;
+			if (!okVisible)
 			{
 				this.okButtonLabel.text = " ";
 			}
