@@ -88,9 +88,9 @@ public class DailyRewardPopup : PopupController
 			Transform transform = content.gameObject.transform;
 			transform.parent = this.dayContent.transform;
 			transform.localScale = Vector3.one;
-			Vector3 zero = Vector3.zero;
-			zero.x = (i - Mathf.Ceil(3.5f)) * 120f;
-			transform.localPosition = zero;
+			Vector3 position = Vector3.zero;
+			position.x = (i - Mathf.Ceil(3.5f)) * 120f;
+			transform.localPosition = position;
 			bool isComplete = (Manager.DailyRewardManager.AwardGift == i) ? true : false;
 			content.SetupContent(Manager.GiftConfig.GetDefinitionByInternalKey(i.ToString()), isComplete);
 		}
