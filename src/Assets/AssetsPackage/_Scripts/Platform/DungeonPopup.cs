@@ -4,7 +4,7 @@ using UnityEngine;
 public class DungeonPopup : PopupController
 {
 	private const string KEY_BUY_UNIT = "buyUnit";
-	private const string KEY_UPGRADE_PRICE = "unlockPrice";
+	private const string KEY_UNLOCK_PRICE = "unlockPrice";
 	[SerializeField]
 	private TweenScaleWithBounce animationObject;
 	[SerializeField]
@@ -54,7 +54,7 @@ public class DungeonPopup : PopupController
 		this.nameLabel.text = Localization.instance.Get(this.def.GetAttributeValue("DisplayName"));
 		if (!Manager.UserProfileManager.GetSelectedProfile().IsDungeonUnlocked(pDef.Id))
 		{
-			this.unlockPrice = int.Parse(this.def.GetAttributeValue(KEY_UPGRADE_PRICE));
+			this.unlockPrice = int.Parse(this.def.GetAttributeValue(KEY_UNLOCK_PRICE));
 			if (this.buyUnit == BuyUnit.Coins)
 			{
 				this.isLocked = (this.unlockPrice > Manager.UserProfileManager.GetSelectedProfile().Coins);
