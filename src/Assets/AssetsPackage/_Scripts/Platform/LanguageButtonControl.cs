@@ -33,8 +33,8 @@ public class LanguageButtonControl : MonoBehaviour
 	{
 		Manager.UserProfileManager.CurrentLanguage = (GameLanguage)langIndex;
 		this.selectedLanguage = Localization.instance.languages[langIndex].name;
-		GameObject gameObject = (GameObject)Resources.Load(Localization.instance.Get("GarfieldTxt_Small", langIndex));
-		this.titleLabel.font = gameObject.GetComponent<UIFont>();
+		GameObject fontPrefab = (GameObject)Resources.Load(Localization.instance.Get("GarfieldTxt_Small", langIndex));
+		this.titleLabel.font = fontPrefab.GetComponent<UIFont>();
 		this.titleLabel.text = Localization.instance.Get("txt_Language", langIndex) + " - [00FFFF]" + Localization.instance.Get("txt_Eng", langIndex);
 	}
 }
