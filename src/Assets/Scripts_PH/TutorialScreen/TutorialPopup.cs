@@ -290,7 +290,7 @@ public class TutorialPopup : PopupController {
 		Debug.Log(this.name + "- pointerMoveEnd");
 	}
 	
-	private Vector3 GetTargetPointFromString(string src, Vector3 def) {
+	private Vector3 GetTargetPointFromString(string src, Vector3 fallback) {
 		string[] posSetting = src.Split(':');	
 		if(posSetting.Length == 2) {
 			if(posSetting[0] == "UI" && manager != null) {
@@ -300,10 +300,10 @@ public class TutorialPopup : PopupController {
 				string [] pos = posSetting[1].Split(',');
 				return new Vector3(float.Parse(pos[0], CultureInfo.InvariantCulture), float.Parse(pos[1], CultureInfo.InvariantCulture), 0);
 			}
-			return def;
+			return fallback;
 		}
 		else {
-			return def;
+			return fallback;
 		}
 	}
 }
