@@ -44,7 +44,7 @@ public class DungeonPopup : PopupController
 		this.userProfileMgr = Manager.UserProfileManager;
 		this.def = pDef;
 		this.responseHandler = pHandler;
-		Localization instance = Localization.instance;
+		Localization locale = Localization.instance;
 		if (this.def.AttributeMap["ComingSoon"] != null)
 		{
 			this.comingSoon = bool.Parse(this.def.GetAttributeValue("ComingSoon"));
@@ -74,7 +74,7 @@ public class DungeonPopup : PopupController
 		if (this.isLocked)
 		{
 			this.buyButton.enabled = false;
-			this.messageLabel.text = string.Format(instance.Get("txt_DungeonNotEnoughCoins"), instance.Get("txt_" + Enum.GetName(typeof(BuyUnit), this.buyUnit)));
+			this.messageLabel.text = string.Format(locale.Get("txt_DungeonNotEnoughCoins"), locale.Get("txt_" + Enum.GetName(typeof(BuyUnit), this.buyUnit)));
 		}
 		else
 		{
@@ -87,16 +87,16 @@ public class DungeonPopup : PopupController
 				}
 				else
 				{
-					this.messageLabel.text = instance.Get("txt_DungeonUnlocked1");
+					this.messageLabel.text = locale.Get("txt_DungeonUnlocked1");
 				}
-				this.buyButtonLabel.text = instance.Get("txt_OK");
+				this.buyButtonLabel.text = locale.Get("txt_OK");
 				this.priceLabel.enabled = false;
 				this.unitIcon.enabled = false;
 			}
 			else
 			{
 				this.priceLabel.text = this.unlockPrice.ToString();
-				this.messageLabel.text = instance.Get("txt_DungeonUnlocked2");
+				this.messageLabel.text = locale.Get("txt_DungeonUnlocked2");
 			}
 		}
 		this.isReady = true;
