@@ -98,21 +98,21 @@ public class DialogPopup : PopupController
 			if (definition.AttributeMap["dialogPosition"] != null)
 			{
 				this.dialogBox.from = this.dialogBox.transform.localPosition;
-				string[] array = definition.GetAttributeValue("dialogPosition").Split(new char[]
+				string[] position = definition.GetAttributeValue("dialogPosition").Split(new char[]
 				{
 					','
 				});
-				if (array.Length == 2)
+				if (position.Length == 2)
 				{
 					if (this.tutorialIndex == 0)
 					{
-						this.dialogBox.from = new Vector3(1280f, float.Parse(array[1], CultureInfo.InvariantCulture), 0f);
+						this.dialogBox.from = new Vector3(1280f, float.Parse(position[1], CultureInfo.InvariantCulture), 0f);
 					}
 					else
 					{
 						this.dialogBox.from = this.dialogBox.transform.localPosition;
 					}
-					this.dialogBox.to = new Vector3(float.Parse(array[0], CultureInfo.InvariantCulture), float.Parse(array[1], CultureInfo.InvariantCulture), 0f);
+					this.dialogBox.to = new Vector3(float.Parse(position[0], CultureInfo.InvariantCulture), float.Parse(position[1], CultureInfo.InvariantCulture), 0f);
 				}
 				else
 				{

@@ -73,13 +73,13 @@ public class LobbyPopup : PopupController
 		}
 		if (pDef.AttributeMap["MessagePosition"] != null)
 		{
-			string[] array = pDef.GetAttributeValue("MessagePosition").Split(new char[]
+			string[] position = pDef.GetAttributeValue("MessagePosition").Split(new char[]
 			{
 				','
 			});
-			if (array.Length == 2)
+			if (position.Length == 2)
 			{
-				this.message.transform.localPosition = new Vector3(float.Parse(array[0], CultureInfo.InvariantCulture), float.Parse(array[1], CultureInfo.InvariantCulture), -1f);
+				this.message.transform.localPosition = new Vector3(float.Parse(position[0], CultureInfo.InvariantCulture), float.Parse(position[1], CultureInfo.InvariantCulture), -1f);
 			}
 		}
 		if (pDef.AttributeMap["MessageLineWidth"] != null)
