@@ -85,12 +85,12 @@ public class DailyRewardPopup : PopupController
 		for (int i = 1; i <= 7; i++)
 		{
 			DailyRewardContent content = (DailyRewardContent)UnityEngine.Object.Instantiate(this.dailyRewardContent);
-			Transform transform = content.gameObject.transform;
-			transform.parent = this.dayContent.transform;
-			transform.localScale = Vector3.one;
+			Transform dayTransform = content.gameObject.transform;
+			dayTransform.parent = this.dayContent.transform;
+			dayTransform.localScale = Vector3.one;
 			Vector3 position = Vector3.zero;
 			position.x = (i - Mathf.Ceil(3.5f)) * 120f;
-			transform.localPosition = position;
+			dayTransform.localPosition = position;
 			bool isComplete = (Manager.DailyRewardManager.AwardGift == i) ? true : false;
 			content.SetupContent(Manager.GiftConfig.GetDefinitionByInternalKey(i.ToString()), isComplete);
 		}
