@@ -64,7 +64,7 @@ public class ResultPopup : PopupController
 	{
 		GetComponent<UIPanel>().enabled = false;
 		
-		for (int i = 0; i < (int) bgGroup.Length; ++i) {
+		for (int i = 0; i < bgGroup.Length; ++i) {
 			bgGroup[i].gameObject.active = false;
 		}
 	}
@@ -107,14 +107,14 @@ public class ResultPopup : PopupController
 		if (pDef.AttributeMap[KEY_AWARD_COIN_NUM] != null)
 		{			
 			this.coinLabels[0].text = pDef.GetAttributeValue(KEY_AWARD_COIN_NUM);
-			totalCoin += int.Parse(pDef.GetAttributeValue(KEY_AWARD_COIN_NUM).ToString());
+			totalCoin += int.Parse(pDef.GetAttributeValue(KEY_AWARD_COIN_NUM));
 		}
 		else { this.coinLabels[0].text = "0"; }
 		
 		if (pDef.AttributeMap[KEY_PICKED_COIN_NUM] != null)
 		{			
 			this.coinLabels[1].text = pDef.GetAttributeValue(KEY_PICKED_COIN_NUM);
-			totalCoin += int.Parse(pDef.GetAttributeValue(KEY_PICKED_COIN_NUM).ToString());
+			totalCoin += int.Parse(pDef.GetAttributeValue(KEY_PICKED_COIN_NUM));
 		}
 		else { this.coinLabels[1].text = "0"; }
 		
@@ -124,14 +124,14 @@ public class ResultPopup : PopupController
 		if (pDef.AttributeMap[KEY_AWARD_GEM_NUM] != null)
 		{			
 			this.coinLabels[3].text = pDef.GetAttributeValue(KEY_AWARD_GEM_NUM);
-			totalGem += int.Parse(pDef.GetAttributeValue(KEY_AWARD_GEM_NUM).ToString());
+			totalGem += int.Parse(pDef.GetAttributeValue(KEY_AWARD_GEM_NUM));
 		}
 		else { this.coinLabels[3].text = "0"; }
 		
 		if (pDef.AttributeMap[KEY_PICKED_GEM_NUM] != null)
 		{			
 			this.coinLabels[4].text = pDef.GetAttributeValue(KEY_PICKED_GEM_NUM);
-			totalGem += int.Parse(pDef.GetAttributeValue(KEY_PICKED_GEM_NUM).ToString());
+			totalGem += int.Parse(pDef.GetAttributeValue(KEY_PICKED_GEM_NUM));
 		}
 		else { this.coinLabels[4].text = "0"; }
 		
@@ -144,7 +144,7 @@ public class ResultPopup : PopupController
 		}
 		
 		if (pDef.AttributeMap[KEY_BATTLE_RESULT] != null) {
-			if ((int)pDef.AttributeMap[KEY_BATTLE_RESULT] == 1) { //victory(win)
+			if ((int)pDef.AttributeMap[KEY_BATTLE_RESULT] == (int)PlayerWinLose.Win) { //victory(win)
 				if (pDef.AttributeMap[KEY_PICKED_ITEM_ICONS] != null) {
 					string[] icons = pDef.GetAttributeValue(KEY_PICKED_ITEM_ICONS).Split(',');
 					int localX = -213;
@@ -155,7 +155,7 @@ public class ResultPopup : PopupController
 						Transform t = icon.transform;
 						t.parent = itemPanel;
 						//rescale
-						t.localScale = new Vector3(iconScale, t.localScale.y * (((float)iconScale) / t.localScale.x), 1);
+						t.localScale = new Vector3(iconScale, t.localScale.y * (iconScale / t.localScale.x), 1);
 						t.localPosition = new Vector3(localX, 11.5f, -1);
 						localX += 95;
 					}
@@ -164,13 +164,13 @@ public class ResultPopup : PopupController
 				itemPanel.gameObject.SetActiveRecursively(false);
 			}
 
-			if ((int)pDef.AttributeMap[KEY_BATTLE_RESULT] == 1 || 
-				(int)pDef.AttributeMap[KEY_BATTLE_RESULT] == 2) {
+			if ((int)pDef.AttributeMap[KEY_BATTLE_RESULT] == (int)PlayerWinLose.Win || 
+				(int)pDef.AttributeMap[KEY_BATTLE_RESULT] == (int)PlayerWinLose.Draw) {
 				bgGroup[0].SwitchCollectionAndSprite(bgData[0], bgGroup[0].GetSpriteIdByName("BG 1"));
 				bgGroup[1].SwitchCollectionAndSprite(bgGroup[1].Collection, bgGroup[1].GetSpriteIdByName("Win_chara_garfield 1"));
 				bgGroup[2].SwitchCollectionAndSprite(bgGroup[2].Collection, bgGroup[2].GetSpriteIdByName("WinBoard"));
 				
-			} else if ((int)pDef.AttributeMap[KEY_BATTLE_RESULT] == 3) { // fail(lose)
+			} else if ((int)pDef.AttributeMap[KEY_BATTLE_RESULT] == (int)PlayerWinLose.Lose) { // fail(lose)
 				bgGroup[0].SwitchCollectionAndSprite(bgData[1], bgGroup[0].GetSpriteIdByName("BG"));
 				bgGroup[1].SwitchCollectionAndSprite(bgGroup[1].Collection, bgGroup[1].GetSpriteIdByName("Lose_chara_garfield"));
 				bgGroup[2].SwitchCollectionAndSprite(bgGroup[2].Collection, bgGroup[2].GetSpriteIdByName("LoseBoard"));
@@ -209,7 +209,7 @@ public class ResultPopup : PopupController
 	void FadeInFinished()
 	{	
 		GetComponent<UIPanel>().enabled = true;//fixed flicker
-		for (int i = 0; i < (int) bgGroup.Length; ++i) {
+		for (int i = 0; i < bgGroup.Length; ++i) {
 			bgGroup[i].gameObject.active = true;
 		}
 		isShowing = true; 

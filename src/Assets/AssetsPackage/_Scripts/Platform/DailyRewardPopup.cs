@@ -78,22 +78,21 @@ public class DailyRewardPopup : PopupController
 		}
 		if (this.closeButton != null && pDef.AttributeMap["CloseButtonVisible"] != null)
 		{
-			bool flag = bool.Parse((string)pDef.AttributeMap["CloseButtonVisible"]);
-			this.closeButton.target.enabled = flag;
-			this.closeButton.gameObject.active = flag;
+			bool closeVisible = bool.Parse((string)pDef.AttributeMap["CloseButtonVisible"]);
+			this.closeButton.target.enabled = closeVisible;
+			this.closeButton.gameObject.active = closeVisible;
 		}
 		for (int i = 1; i <= 7; i++)
 		{
 			DailyRewardContent content = (DailyRewardContent)UnityEngine.Object.Instantiate(this.dailyRewardContent);
-			Transform transform = content.gameObject.transform;
-			transform.parent = this.dayContent.transform;
-			transform.localScale = Vector3.one;
-			Vector3 zero = Vector3.zero;
-			zero.x = ((float)i - Mathf.Ceil(3.5f)) * 120f;
-			transform.localPosition = zero;
+			Transform dayTransform = content.gameObject.transform;
+			dayTransform.parent = this.dayContent.transform;
+			dayTransform.localScale = Vector3.one;
+			Vector3 position = Vector3.zero;
+			position.x = (i - Mathf.Ceil(3.5f)) * 120f;
+			dayTransform.localPosition = position;
 			bool isComplete = (Manager.DailyRewardManager.AwardGift == i) ? true : false;
-			Definition definitionByInternalKey = Manager.GiftConfig.GetDefinitionByInternalKey(i.ToString());
-			content.SetupContent(definitionByInternalKey, isComplete);
+			content.SetupContent(Manager.GiftConfig.GetDefinitionByInternalKey(i.ToString()), isComplete);
 		}
 		this.isReady = true;
 	}

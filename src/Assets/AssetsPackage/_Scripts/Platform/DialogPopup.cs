@@ -77,7 +77,7 @@ public class DialogPopup : PopupController
 	public void LoadPopUpDef(Definition pDef)
 	{
 		this.def = pDef;
-		this.tType = (TutorialType)((int)Enum.ToObject(typeof(TutorialType), int.Parse((string)this.def.AttributeMap["tutorialType"])));
+		this.tType = (TutorialType)Enum.ToObject(typeof(TutorialType), int.Parse((string)this.def.AttributeMap["tutorialType"]));
 		this.tutorialList = this.config.GetTutorialListBySection(this.tType, (string)this.def.AttributeMap["Section"]);
 		this.tutorialIndex = 0;
 		this.LoadNextDialog();
@@ -98,21 +98,21 @@ public class DialogPopup : PopupController
 			if (definition.AttributeMap["dialogPosition"] != null)
 			{
 				this.dialogBox.from = this.dialogBox.transform.localPosition;
-				string[] array = definition.GetAttributeValue("dialogPosition").Split(new char[]
+				string[] position = definition.GetAttributeValue("dialogPosition").Split(new char[]
 				{
 					','
 				});
-				if (array.Length == 2)
+				if (position.Length == 2)
 				{
 					if (this.tutorialIndex == 0)
 					{
-						this.dialogBox.from = new Vector3(1280f, float.Parse(array[1], CultureInfo.InvariantCulture), 0f);
+						this.dialogBox.from = new Vector3(1280f, float.Parse(position[1], CultureInfo.InvariantCulture), 0f);
 					}
 					else
 					{
 						this.dialogBox.from = this.dialogBox.transform.localPosition;
 					}
-					this.dialogBox.to = new Vector3(float.Parse(array[0], CultureInfo.InvariantCulture), float.Parse(array[1], CultureInfo.InvariantCulture), 0f);
+					this.dialogBox.to = new Vector3(float.Parse(position[0], CultureInfo.InvariantCulture), float.Parse(position[1], CultureInfo.InvariantCulture), 0f);
 				}
 				else
 				{
@@ -152,21 +152,21 @@ public class DialogPopup : PopupController
 		{
 			if (definition.AttributeMap["messageTag"] != null)
 			{
-				string empty = string.Empty;
-				string text = Manager.UserProfileManager.GetSelectedHero();
-				if (text == "Hero1")
+				string heroNameKey = string.Empty;
+				string selectedHero = Manager.UserProfileManager.GetSelectedHero();
+				if (selectedHero == "Hero1")
 				{
-					empty = "txt_Hero01Name";
+					heroNameKey = "txt_Hero01Name";
 				}
-				if (text == "Hero2")
+				if (selectedHero == "Hero2")
 				{
-					empty = "txt_Hero02Name";
+					heroNameKey = "txt_Hero02Name";
 				}
-				if (text == "Hero3")
+				if (selectedHero == "Hero3")
 				{
-					empty = "txt_Hero03Name";
+					heroNameKey = "txt_Hero03Name";
 				}
-				this.message.text = string.Format(Localization.instance.Get(definition.GetAttributeValue("message")), Localization.instance.Get(empty));
+				this.message.text = string.Format(Localization.instance.Get(definition.GetAttributeValue("message")), Localization.instance.Get(heroNameKey));
 			}
 			else
 			{

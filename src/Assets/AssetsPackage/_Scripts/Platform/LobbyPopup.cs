@@ -73,28 +73,26 @@ public class LobbyPopup : PopupController
 		}
 		if (pDef.AttributeMap["MessagePosition"] != null)
 		{
-			string[] array = pDef.GetAttributeValue("MessagePosition").Split(new char[]
+			string[] position = pDef.GetAttributeValue("MessagePosition").Split(new char[]
 			{
 				','
 			});
-			if (array.Length == 2)
+			if (position.Length == 2)
 			{
-				this.message.transform.localPosition = new Vector3(float.Parse(array[0], CultureInfo.InvariantCulture), float.Parse(array[1], CultureInfo.InvariantCulture), -1f);
+				this.message.transform.localPosition = new Vector3(float.Parse(position[0], CultureInfo.InvariantCulture), float.Parse(position[1], CultureInfo.InvariantCulture), -1f);
 			}
 		}
 		if (pDef.AttributeMap["MessageLineWidth"] != null)
 		{
-			int num = int.Parse(pDef.GetAttributeValue("MessageLineWidth"));
-			this.message.lineWidth = num;
+			this.message.lineWidth = int.Parse(pDef.GetAttributeValue("MessageLineWidth"));
 		}
 		if (pDef.AttributeMap["MessagePivot"] != null)
 		{
-			UIWidget.Pivot pivot = (UIWidget.Pivot)Enum.Parse(typeof(UIWidget.Pivot), pDef.GetAttributeValue("MessagePivot"), true);
-			this.message.pivot = pivot;
+			this.message.pivot = (UIWidget.Pivot)Enum.Parse(typeof(UIWidget.Pivot), pDef.GetAttributeValue("MessagePivot"), true);
 		}
 		if (pDef.AttributeMap["CountDownSecond"] != null)
 		{
-			this.countDownLimit = (float)int.Parse(pDef.GetAttributeValue("CountDownSecond"));
+			this.countDownLimit = int.Parse(pDef.GetAttributeValue("CountDownSecond"));
 			this.countDownMessage.text = this.countDownLimit.ToString();
 		}
 		else
@@ -140,26 +138,26 @@ public class LobbyPopup : PopupController
 		}
 		if (pDef.AttributeMap["CloseButtonVisible"] != null)
 		{
-			bool flag = bool.Parse((string)pDef.AttributeMap["CloseButtonVisible"]);
-			this.closeButton.target.enabled = flag;
-			this.closeButton.gameObject.active = flag;
+			bool closeVisible = bool.Parse((string)pDef.AttributeMap["CloseButtonVisible"]);
+			this.closeButton.target.enabled = closeVisible;
+			this.closeButton.gameObject.active = closeVisible;
 		}
 		if (pDef.AttributeMap["CancelButtonVisible"] != null)
 		{
-			bool flag2 = bool.Parse((string)pDef.AttributeMap["CancelButtonVisible"]);
-			this.cancelButton.target.enabled = flag2;
-			this.cancelButton.gameObject.active = flag2;
-			if (!flag2)
+			bool cancelVisible = bool.Parse((string)pDef.AttributeMap["CancelButtonVisible"]);
+			this.cancelButton.target.enabled = cancelVisible;
+			this.cancelButton.gameObject.active = cancelVisible;
+			if (!cancelVisible)
 			{
 				this.cancelButtonLabel.text = " ";
 			}
 		}
 		if (pDef.AttributeMap["OKButtonVisible"] != null)
 		{
-			bool flag3 = bool.Parse((string)pDef.AttributeMap["OKButtonVisible"]);
-			this.okButton.target.enabled = flag3;
-			this.okButton.gameObject.active = flag3;
-			if (!flag3)
+			bool okVisible = bool.Parse((string)pDef.AttributeMap["OKButtonVisible"]);
+			this.okButton.target.enabled = okVisible;
+			this.okButton.gameObject.active = okVisible;
+			if (!okVisible)
 			{
 				this.okButtonLabel.text = " ";
 			}
