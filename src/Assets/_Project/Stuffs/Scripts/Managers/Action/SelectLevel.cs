@@ -42,7 +42,7 @@ namespace HutongGames.PlayMaker.Actions {
 		// Code that runs on entering the state.
 		public override void OnEnter() {
 			LevelConfiguration lvConfig = Manager.LevelConfig;
-			totalLevel = (int)lvConfig.DefParser.GetTotalChildren();
+			totalLevel = lvConfig.DefParser.GetTotalChildren();
 			
 			userProfileMgr = Manager.UserProfileManager;
 			
@@ -82,7 +82,7 @@ namespace HutongGames.PlayMaker.Actions {
 			int levelCountInCurrentDungeon = totalLevel - (currentDungeon * 10);
 			for(int i = 0; i < levelCountInCurrentDungeon; i++) {
 				int level = (currentDungeon * 10) + i + 1;
-				if(GUI.Button( new Rect(start.x + 45 * (int)(i % 10), start.y + 45 * (int)(i / 10), 40, 40), "Lv " + level)) {
+				if(GUI.Button( new Rect(start.x + 45 * (i % 10), start.y + 45 * (i / 10), 40, 40), "Lv " + level)) {
 										
 					this.LoadNextDungeon(level);
 					
