@@ -22,6 +22,6 @@ public class LevelSelectionTest : GameTest
 
 		Assert.Equal(20, Get<int>(select, "totalLevel"));
 		Assert.Equal(-1, Get<int>(select, "lastTouchLevel"));
-		Assert.Same(Manager.UserProfileManager, Get<UserProfileManager>(load, "userProfile"));
+		Assert.Same(Manager.UserProfileManager, Get<UserProfileManager>(load, "userProfileMgr"));
 	}
 }

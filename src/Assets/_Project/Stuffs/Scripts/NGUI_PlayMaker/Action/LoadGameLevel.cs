@@ -13,7 +13,7 @@ namespace HutongGames.PlayMaker.Actions {
 		[Tooltip("UserProfileManager")]
 		public FsmOwnerDefault userProfileMgrObject;
 
-		UserProfileManager userProfile;
+		UserProfileManager userProfileMgr;
 
 		int currentDungeon;
 
@@ -23,9 +23,9 @@ namespace HutongGames.PlayMaker.Actions {
 
 		// Code that runs on entering the state.
 		public override void OnEnter() {
-			GameObject userProfileMgr = Fsm.GetOwnerDefaultTarget(userProfileMgrObject);
+			GameObject go = Fsm.GetOwnerDefaultTarget(userProfileMgrObject);
 			
-			userProfile = userProfileMgr.GetComponent<UserProfileManager>();
+			userProfileMgr = go.GetComponent<UserProfileManager>();
 		}
 	}
 }
