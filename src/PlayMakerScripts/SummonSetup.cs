@@ -29,8 +29,8 @@ namespace HutongGames.PlayMaker.Actions
             buttons.AddRange(summonButtons);
 
             Definition gameDef = Manager.GameConfig.GetDefinitionByInternalKey("game");
-            FsmFloat f = Fsm.GetFsmFloat("summonInterval");
-            f.Value = float.Parse((string) gameDef.AttributeMap["summonCoolDownTime"], CultureInfo.InvariantCulture);
+            FsmFloat summonInterval = Fsm.GetFsmFloat("summonInterval");
+            summonInterval.Value = float.Parse((string) gameDef.AttributeMap["summonCoolDownTime"], CultureInfo.InvariantCulture);
             
 
             List<string> summonList = _userProfile.SelectedSummonArmy;
@@ -49,7 +49,7 @@ namespace HutongGames.PlayMaker.Actions
 
                 if (i<heroSummonButtons.Length)
 				{
-					((AutoHeroSummonButton)buttons[i]).CoolDownTimerLimit = f.Value;
+					((AutoHeroSummonButton)buttons[i]).CoolDownTimerLimit = summonInterval.Value;
 				}
 
                 if (summonList[i].Equals("Lock"))
