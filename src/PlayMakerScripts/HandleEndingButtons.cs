@@ -17,17 +17,17 @@ namespace HutongGames.PlayMaker.Actions
 
         public override void OnEnter()
         {
-            foreach (UIButtonEventDispatcher veb in buttonEventDispatchers)
+            foreach (UIButtonEventDispatcher dispatcher in buttonEventDispatchers)
             {
-                veb.ClickHandler += HandleButtonClick;
+                dispatcher.ClickHandler += HandleButtonClick;
             }
         }
 
         public override void OnExit()
         {
-            foreach (UIButtonEventDispatcher veb in buttonEventDispatchers)
+            foreach (UIButtonEventDispatcher dispatcher in buttonEventDispatchers)
             {
-                veb.ClickHandler -= HandleButtonClick;
+                dispatcher.ClickHandler -= HandleButtonClick;
             }
         }
 
