@@ -77,9 +77,9 @@ namespace HutongGames.PlayMaker.Actions {
 		
 			this.rangedAttack = go.GetComponent<RangedAttack>();
 
-			GameObject vlOwner = Fsm.GetOwnerDefaultTarget(visionObject);
+			GameObject visionOwner = Fsm.GetOwnerDefaultTarget(visionObject);
 			
-			this.vision = vlOwner.GetComponent<Vision>();
+			this.vision = visionOwner.GetComponent<Vision>();
 
 
 			if(envManager == null) {
