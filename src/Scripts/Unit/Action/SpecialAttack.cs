@@ -77,11 +77,11 @@ public class SpecialAttack : Action {
 			ammo.KnockbackDistance = knockbackDistance;
 			if(OwnerCharacter.UnitOwner == UnitOwner.Player) {
 				ammo.FlyingDirection = Character.Direction.Right;
-				ammo.gameObject.layer = 9;
+				ammo.gameObject.layer = (int)CustomLayer.AllySight;
 			}
 			else {
 				ammo.FlyingDirection = Character.Direction.Left;
-				ammo.gameObject.layer = 11;		
+				ammo.gameObject.layer = (int)CustomLayer.EnemySight;		
 			}			
 			if(OwnerCharacter.InverseDirection) {			
 				ammo.transform.localScale = Vector3.Scale(ammo.transform.localScale, new Vector3(-1, 1, 1));
