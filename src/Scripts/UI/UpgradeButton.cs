@@ -188,7 +188,7 @@ public class UpgradeButton : MonoBehaviour
 		ht.Add("Message", localization.Get((string)this.def.AttributeMap["Description"]));
 		ht.Add("MessagePosition", "0,-134");
 		ht.Add("MessageLineWidth", "460");
-        if (Localization.instance.currentLanguage == Localization.instance.languages[6].name)
+        if (Localization.instance.currentLanguage == Localization.instance.languages[(int)GameLanguage.German].name)
         {
             ht.Add("MessageScale", "18,18");	
         }
