@@ -199,7 +199,7 @@ public class UpgradeButton : MonoBehaviour
 		ht.Add("Title", localization.Get((string)this.def.AttributeMap["name"]));
 		ht.Add("TitlePosition", "5,75");
         ht.Add("OKButtonLabel", localization.Get("txt_OK"));
-		string key = 1.ToString();
+		string key = ((int)PopupType.Massage).ToString();
         Definition d = new Definition(key);
 		d.AttributeMap = ht;
         Manager.PopupManager.ShowPopup(null, d);
@@ -275,7 +275,7 @@ public class UpgradeButton : MonoBehaviour
         }
         ht.Add("PopupIcon", "caution_title");
         ht.Add("OKButtonLabel", localization.Get("txt_OK"));
-        string key = 1.ToString();
+        string key = ((int)PopupType.Massage).ToString();
         Definition d = new Definition(key);
         d.AttributeMap = ht;
         Manager.PopupManager.ShowPopup(OnWarningPopupClose, d);
