@@ -120,7 +120,6 @@ public class UpgradeButton : MonoBehaviour
             unlockMsg.enabled = false;
             this.levelLabel.enabled = true;
             this.buttonLabel.enabled = true;
-            int key = profile.UnlockNotificationLevel;
             if (level != 1 && def.AttributeMap[KEY_UNLOCK_LEVEL] != null && int.Parse(def.GetAttributeValue(KEY_UNLOCK_LEVEL)) == level)
             {
                 newLabel.enabled = true;
@@ -199,8 +198,7 @@ public class UpgradeButton : MonoBehaviour
 		ht.Add("Title", localization.Get((string)this.def.AttributeMap["name"]));
 		ht.Add("TitlePosition", "5,75");
         ht.Add("OKButtonLabel", localization.Get("txt_OK"));
-		string key = ((int)PopupType.Massage).ToString();
-        Definition d = new Definition(key);
+        Definition d = new Definition(((int)PopupType.Massage).ToString());
 		d.AttributeMap = ht;
         Manager.PopupManager.ShowPopup(null, d);
 
@@ -275,8 +273,7 @@ public class UpgradeButton : MonoBehaviour
         }
         ht.Add("PopupIcon", "caution_title");
         ht.Add("OKButtonLabel", localization.Get("txt_OK"));
-        string key = ((int)PopupType.Massage).ToString();
-        Definition d = new Definition(key);
+        Definition d = new Definition(((int)PopupType.Massage).ToString());
         d.AttributeMap = ht;
         Manager.PopupManager.ShowPopup(OnWarningPopupClose, d);
     }
