@@ -50,9 +50,9 @@ public class UpgradeCreatureButton : UpgradeButton
                 {
                     healthText.text = temp.GetAttributeValue("maxLife");
                 }
-                if (def.AttributeMap["upgradeAttribute"] != null && ((ObjectLevelDefinition)temp).GetAttributeValue((string)def.AttributeMap["upgradeAttribute"]) != null)
+                if (def.AttributeMap["upgradeAttribute"] != null && temp.GetAttributeValue((string)def.AttributeMap["upgradeAttribute"]) != null)
                 {
-                    atkText.text = ((ObjectLevelDefinition)temp).GetAttributeValue((string)def.AttributeMap["upgradeAttribute"]);
+                    atkText.text = temp.GetAttributeValue((string)def.AttributeMap["upgradeAttribute"]);
                 }
                 else if (temp.GetAttributeValue("attackDamage") != null)
                 {

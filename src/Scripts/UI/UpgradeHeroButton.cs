@@ -35,9 +35,9 @@ public class UpgradeHeroButton : UpgradeButton
             {
                 ObjectLevelDefinition temp = config.GetSpecificLevel(def.Key, currentLevel);
                 healthText.text = temp.GetAttributeValue("maxLife");
-                if (def.AttributeMap["upgradeAttribute"] != null && ((ObjectLevelDefinition)temp).GetAttributeValue((string)def.AttributeMap["upgradeAttribute"]) != null)
+                if (def.AttributeMap["upgradeAttribute"] != null && temp.GetAttributeValue((string)def.AttributeMap["upgradeAttribute"]) != null)
                 {
-                    atkText.text = ((ObjectLevelDefinition)temp).GetAttributeValue((string)def.AttributeMap["upgradeAttribute"]);
+                    atkText.text = temp.GetAttributeValue((string)def.AttributeMap["upgradeAttribute"]);
                 }
                 else
                 {
