@@ -34,8 +34,8 @@ public class UpgradeCreatureButton : UpgradeButton
             atkText.enabled = true;
             if (currentLevel != -1)
             {
-                ObjectLevelDefinition temp = config.GetSpecificLevel(def.Key, currentLevel);
-                if (temp.GetAttributeValue("maxLife") == null)
+                ObjectLevelDefinition levelDef = config.GetSpecificLevel(def.Key, currentLevel);
+                if (levelDef.GetAttributeValue("maxLife") == null)
                 {
                     healthIcon.enabled = false;
                     healthText.enabled = false;
@@ -48,25 +48,25 @@ public class UpgradeCreatureButton : UpgradeButton
                 }
                 else
                 {
-                    healthText.text = temp.GetAttributeValue("maxLife");
+                    healthText.text = levelDef.GetAttributeValue("maxLife");
                 }
-                if (def.AttributeMap["upgradeAttribute"] != null && temp.GetAttributeValue((string)def.AttributeMap["upgradeAttribute"]) != null)
+                if (def.AttributeMap["upgradeAttribute"] != null && levelDef.GetAttributeValue((string)def.AttributeMap["upgradeAttribute"]) != null)
                 {
-                    atkText.text = temp.GetAttributeValue((string)def.AttributeMap["upgradeAttribute"]);
+                    atkText.text = levelDef.GetAttributeValue((string)def.AttributeMap["upgradeAttribute"]);
                 }
-                else if (temp.GetAttributeValue("attackDamage") != null)
+                else if (levelDef.GetAttributeValue("attackDamage") != null)
                 {
-                    atkText.text = temp.GetAttributeValue("attackDamage");
+                    atkText.text = levelDef.GetAttributeValue("attackDamage");
                 }
-                else if (temp.GetAttributeValue("rangeAtkDamage") != null)
+                else if (levelDef.GetAttributeValue("rangeAtkDamage") != null)
                 {
-                    atkText.text = temp.GetAttributeValue("rangeAtkDamage");
+                    atkText.text = levelDef.GetAttributeValue("rangeAtkDamage");
                 }
-                else if (temp.GetAttributeValue("rangeHeal") != null)
+                else if (levelDef.GetAttributeValue("rangeHeal") != null)
                 {
                     atkIcon.spriteName = "icon_heal";
                     atkIcon.MakePixelPerfect();
-                    atkText.text = temp.GetAttributeValue("rangeHeal");
+                    atkText.text = levelDef.GetAttributeValue("rangeHeal");
                 }
                 else
                 {

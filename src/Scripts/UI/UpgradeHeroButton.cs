@@ -33,11 +33,11 @@ public class UpgradeHeroButton : UpgradeButton
             atkIcon.enabled = true;
             if (currentLevel != -1)
             {
-                ObjectLevelDefinition temp = config.GetSpecificLevel(def.Key, currentLevel);
-                healthText.text = temp.GetAttributeValue("maxLife");
-                if (def.AttributeMap["upgradeAttribute"] != null && temp.GetAttributeValue((string)def.AttributeMap["upgradeAttribute"]) != null)
+                ObjectLevelDefinition levelDef = config.GetSpecificLevel(def.Key, currentLevel);
+                healthText.text = levelDef.GetAttributeValue("maxLife");
+                if (def.AttributeMap["upgradeAttribute"] != null && levelDef.GetAttributeValue((string)def.AttributeMap["upgradeAttribute"]) != null)
                 {
-                    atkText.text = temp.GetAttributeValue((string)def.AttributeMap["upgradeAttribute"]);
+                    atkText.text = levelDef.GetAttributeValue((string)def.AttributeMap["upgradeAttribute"]);
                 }
                 else
                 {
@@ -64,15 +64,15 @@ public class UpgradeHeroButton : UpgradeButton
         ObjectLevelDefinition lvDef = (ObjectLevelDefinition)def.LevelArray[Mathf.Max(level - 1, 0)];
         if (config is SpecialAttackConfiguration)
         {
-            float temp = 0.0f;
+            float damage = 0.0f;
             for (int i = 0; i < Manager.SpConfig.KEY_ATTACK_DAMAGE.Length; i++)
             {
                 if (lvDef.HasAttribute(Manager.SpConfig.KEY_ATTACK_DAMAGE[i]))
                 {
-                    temp += float.Parse(lvDef.GetAttributeValue(Manager.SpConfig.KEY_ATTACK_DAMAGE[i]), CultureInfo.InvariantCulture) * float.Parse(def.GetAttributeValue(Manager.SpConfig.KEY_ATTACK_HIT_COUNT[i]), CultureInfo.InvariantCulture);
+                    damage += float.Parse(lvDef.GetAttributeValue(Manager.SpConfig.KEY_ATTACK_DAMAGE[i]), CultureInfo.InvariantCulture) * float.Parse(def.GetAttributeValue(Manager.SpConfig.KEY_ATTACK_HIT_COUNT[i]), CultureInfo.InvariantCulture);
                 }
             }
-            atkText.text = temp.ToString();
+            atkText.text = damage.ToString();
         }
         else if (def.AttributeMap["attackDamage"] != null)
         {
