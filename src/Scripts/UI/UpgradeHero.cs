@@ -28,7 +28,6 @@ public class UpgradeHero : UITabController
         btn.OnNotEnoughCash = OnNotEnoughCash;
         upgradeButtonList.Add(btn);
 
-        int count = 0;
         Dictionary<string, ObjectLevelDefinition> allAutoHeroLevel = new Dictionary<string, ObjectLevelDefinition>(upMgr.GetSelectedProfile().AllAutoHeroLevel);
         foreach (KeyValuePair<string, ObjectLevelDefinition> level in allAutoHeroLevel)
         {
@@ -43,9 +42,7 @@ public class UpgradeHero : UITabController
             btn.SetupButton(buttonHolder, PurchaseType.AutoHero, autoCf, autoHeroDef, int.Parse(level.Value.LevelNum));
             btn.OnNotEnoughCash = OnNotEnoughCash;
             upgradeButtonList.Add(btn);
-            count++;
         }
-        count = 0;
         Dictionary<string, ObjectLevelDefinition> sPLevel = new Dictionary<string, ObjectLevelDefinition>(upMgr.GetSelectedProfile().SPLevel);
         foreach (KeyValuePair<string, ObjectLevelDefinition> level in sPLevel)
         {
@@ -59,7 +56,6 @@ public class UpgradeHero : UITabController
             btn.SetupButton(buttonHolder, PurchaseType.SpecialSkill, sPCf, def, int.Parse(level.Value.LevelNum));
             btn.OnNotEnoughCash = OnNotEnoughCash;
             upgradeButtonList.Add(btn);
-            count++;
         }
         addTarget.Reposition();
 		GetComponent<UIButton> ().UpdateColor (false, true);
