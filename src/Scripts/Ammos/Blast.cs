@@ -61,12 +61,12 @@ public class Blast : Ammo
 		if (target != null)
 		{
 			float preDamageHp = target.Hp;
-			float postDamageHp = target.Hp;
+			float damageDealt;
 			base.OnTriggerEnter(other);
 			if (damageTideOut)
 			{
-				postDamageHp = preDamageHp - Mathf.Max(target.Hp, 0);
-				AttackPower -= postDamageHp;
+				damageDealt = preDamageHp - Mathf.Max(target.Hp, 0);
+				AttackPower -= damageDealt;
 			}
 		}
 	}
