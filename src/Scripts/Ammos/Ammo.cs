@@ -68,13 +68,13 @@ public abstract class Ammo : MonoBehaviour
 						);
 					
 					Transform parentTransform = target.transform.parent;
-					Vector2 positionI = bodyCollider.transform.localPosition;
-					Vector2 position2 = bodyCollider.center;
-					position2 = new Vector2(positionI.x + position2.x, positionI.y + position2.y);
-					position2 = parentTransform.TransformPoint(position2);
+					Vector2 localPosition = bodyCollider.transform.localPosition;
+					Vector2 bodyCenter = bodyCollider.center;
+					bodyCenter = new Vector2(localPosition.x + bodyCenter.x, localPosition.y + bodyCenter.y);
+					bodyCenter = parentTransform.TransformPoint(bodyCenter);
 	
 					Vector3 instantiatePosition = 
-						new Vector3(position2.x + position.x, position2.y + position.y, -8);
+						new Vector3(bodyCenter.x + position.x, bodyCenter.y + position.y, -8);
 					Instantiate(hitEffectPrefab, instantiatePosition, Quaternion.identity);
 				}
 				
