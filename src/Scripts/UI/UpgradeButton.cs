@@ -109,8 +109,8 @@ public class UpgradeButton : MonoBehaviour
             this.isLocked = true;
             buyAmountLabel.text = localization.Get("txt_Lock");
             unlockMsg.enabled = true;
-            int[] temp = Manager.DungeonConfig.GetDungeonStageFromLevel(Manager.UpgradeManager.NextUnlockLevel(purType, def));
-            unlockMsg.text = string.Format(localization.Get("txt_LockMsg"), temp[0] + "-" + temp[1]);
+            int[] unlockStage = Manager.DungeonConfig.GetDungeonStageFromLevel(Manager.UpgradeManager.NextUnlockLevel(purType, def));
+            unlockMsg.text = string.Format(localization.Get("txt_LockMsg"), unlockStage[0] + "-" + unlockStage[1]);
             this.levelLabel.enabled = false;
             this.buttonLabel.enabled = false;
             this.buyUnitSprite.enabled = false;

@@ -10,9 +10,9 @@ public class RangedAttack : Action {
 		Unit closestUnit = null;
 		float distance = int.MaxValue;
 		foreach(Unit unit in targets) {
-			float temp = Vector3.Distance(unit.transform.position, transform.position);
-			if(temp < distance) {
-				distance = temp;
+			float unitDistance = Vector3.Distance(unit.transform.position, transform.position);
+			if(unitDistance < distance) {
+				distance = unitDistance;
 				closestUnit = unit;
 			}
 		}
