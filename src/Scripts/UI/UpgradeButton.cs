@@ -109,8 +109,8 @@ public class UpgradeButton : MonoBehaviour
             this.isLocked = true;
             buyAmountLabel.text = localization.Get("txt_Lock");
             unlockMsg.enabled = true;
-            int[] temp = Manager.DungeonConfig.GetDungeonStageFromLevel(Manager.UpgradeManager.NextUnlockLevel(purType, def));
-            unlockMsg.text = string.Format(localization.Get("txt_LockMsg"), temp[0] + "-" + temp[1]);
+            int[] unlockStage = Manager.DungeonConfig.GetDungeonStageFromLevel(Manager.UpgradeManager.NextUnlockLevel(purType, def));
+            unlockMsg.text = string.Format(localization.Get("txt_LockMsg"), unlockStage[0] + "-" + unlockStage[1]);
             this.levelLabel.enabled = false;
             this.buttonLabel.enabled = false;
             this.buyUnitSprite.enabled = false;
@@ -120,7 +120,6 @@ public class UpgradeButton : MonoBehaviour
             unlockMsg.enabled = false;
             this.levelLabel.enabled = true;
             this.buttonLabel.enabled = true;
-            int key = profile.UnlockNotificationLevel;
             if (level != 1 && def.AttributeMap[KEY_UNLOCK_LEVEL] != null && int.Parse(def.GetAttributeValue(KEY_UNLOCK_LEVEL)) == level)
             {
                 newLabel.enabled = true;
@@ -188,7 +187,7 @@ public class UpgradeButton : MonoBehaviour
 		ht.Add("Message", localization.Get((string)this.def.AttributeMap["Description"]));
 		ht.Add("MessagePosition", "0,-134");
 		ht.Add("MessageLineWidth", "460");
-        if (Localization.instance.currentLanguage == Localization.instance.languages[6].name)
+        if (Localization.instance.currentLanguage == Localization.instance.languages[(int)GameLanguage.German].name)
         {
             ht.Add("MessageScale", "18,18");	
         }
@@ -199,8 +198,7 @@ public class UpgradeButton : MonoBehaviour
 		ht.Add("Title", localization.Get((string)this.def.AttributeMap["name"]));
 		ht.Add("TitlePosition", "5,75");
         ht.Add("OKButtonLabel", localization.Get("txt_OK"));
-		string key = 1.ToString();
-        Definition d = new Definition(key);
+        Definition d = new Definition(((int)PopupType.Massage).ToString());
 		d.AttributeMap = ht;
         Manager.PopupManager.ShowPopup(null, d);
 
@@ -275,8 +273,7 @@ public class UpgradeButton : MonoBehaviour
         }
         ht.Add("PopupIcon", "caution_title");
         ht.Add("OKButtonLabel", localization.Get("txt_OK"));
-        string key = 1.ToString();
-        Definition d = new Definition(key);
+        Definition d = new Definition(((int)PopupType.Massage).ToString());
         d.AttributeMap = ht;
         Manager.PopupManager.ShowPopup(OnWarningPopupClose, d);
     }
