@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using Xunit;
 
-// J0: the start runs the PVE battle: the units and the first wave spawn, the player's tap summons, the units fight, the
+// The start runs the PVE battle: the units and the first wave spawn, the player's tap summons, the units fight, the
 // second wave follows the first, and the battle ends in a result.
 public class StartTest : GameTest
 {

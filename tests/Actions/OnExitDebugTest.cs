@@ -2,7 +2,7 @@ using HutongGames.PlayMaker.Actions;
 using UnityEngine;
 using Xunit;
 
-// J30: OnExitDebug sends its event when its state is left; the state entered next takes it.
+// OnExitDebug sends its event when its state is left; the state entered next takes it.
 public class OnExitDebugTest : GameTest
 {
 	[Fact]

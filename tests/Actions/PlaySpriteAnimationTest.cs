@@ -2,7 +2,7 @@ using HutongGames.PlayMaker.Actions;
 using UnityEngine;
 using Xunit;
 
-// J30: PlaySpriteAnimation in a unit's FSM plays its sprite clip and sends the loop and finish events.
+// PlaySpriteAnimation in a unit's FSM plays its sprite clip and sends the loop and finish events.
 public class PlaySpriteAnimationTest : GameTest
 {
 	static PlaySpriteAnimation Play(string clip, string finishEvent, string loopEvent)

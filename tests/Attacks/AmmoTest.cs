@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J29: each kind of ammo (Bullet, Bomb, Blast, Combustion, Blowout; DropMissle: AttackTest's special attack), fired by a unit of the game's prefabs at two enemies in a line, flies towards them on the player's
+// Each kind of ammo (Bullet, Bomb, Blast, Combustion, Blowout; DropMissle: AttackTest's special attack), fired by a unit of the game's prefabs at two enemies in a line, flies towards them on the player's
 // layer, hits (single-target ammo only the first) and explodes; the enemy side's bomb and missile blast hurt the player's side, not their own.
 public class AmmoTest : GameTest
 {

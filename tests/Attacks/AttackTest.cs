@@ -3,7 +3,7 @@ using HutongGames.PlayMaker.Actions;
 using UnityEngine;
 using Xunit;
 
-// J28: the attacks of the units that UnitManager spawns from the game's prefabs hit what their machines bring in range or
+// The attacks of the units that UnitManager spawns from the game's prefabs hit what their machines bring in range or
 // fire ammo, on their clips' events; the combo actions; then the rules: melee splits its power, ranged hits the closest,
 // each side's shots, a special attack's damage.
 public class AttackTest : GameTest

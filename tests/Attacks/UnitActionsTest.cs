@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J30: the unit actions, run by the state machines of the game's unit prefabs (PlaySpriteAnimation and OnExitDebug alone:
+// The unit actions, run by the state machines of the game's unit prefabs (PlaySpriteAnimation and OnExitDebug alone:
 // tests/Actions); then the rules the machines rest on: a dead unit stops, a unit stays inside the map.
 public class UnitActionsTest : GameTest
 {

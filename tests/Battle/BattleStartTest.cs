@@ -3,7 +3,7 @@ using System.Globalization;
 using UnityEngine;
 using Xunit;
 
-// J22 (PVE) and J25: UnitManager and EnvManager start a battle: units, stage background and music, the map's bounds.
+// UnitManager and EnvManager start a battle: units, stage background and music, the map's bounds.
 public class BattleStartTest : GameTest
 {
 	[Fact]

@@ -2,7 +2,7 @@ using UnityEngine;
 using HutongGames.PlayMaker.Actions;
 using Xunit;
 
-// J31: the battle screen's InGamePanel, HeroControlButton, HomeAlert and ResultPanel (its SetupResult is run at the game end).
+// The battle screen's InGamePanel, HeroControlButton, HomeAlert and ResultPanel (its SetupResult is run at the game end).
 public class BattleUITest : GameTest
 {
 	[Fact]

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// J26 ItemManager and J27 DropItemsManager in a PVE battle.
+// ItemManager and DropItemsManager in a PVE battle.
 public class ItemTest : GameTest
 {
 	static GameObject Core()

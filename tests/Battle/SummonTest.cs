@@ -2,7 +2,7 @@ using HutongGames.PlayMaker.Actions;
 using UnityEngine;
 using Xunit;
 
-// J23: SummonSetup prepares the summon slots, SummonControl summons on a tap (PVE) and the FakePVP enemy by itself.
+// SummonSetup prepares the summon slots, SummonControl summons on a tap (PVE) and the FakePVP enemy by itself.
 public class SummonTest : GameTest
 {
 	static SummonButton Slot(int i)

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J24: the deaths of the portals, the hero and the last enemy, and the match clock, end the battle with its result.
+// The deaths of the portals, the hero and the last enemy, and the match clock, end the battle with its result.
 public class WinLoseTest : GameTest
 {
 	static Transform Result(string part)

@@ -1,6 +1,6 @@
 using Xunit;
 
-// J35 the PVP profile: the player's own, a random opponent, and the profile as the other player reads it.
+// The PVP profile: the player's own, a random opponent, and the profile as the other player reads it.
 public class PVPProfileTest : GameTest
 {
 	[Fact]

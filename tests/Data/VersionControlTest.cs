@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// J20: VersionControl compares the version the game ran with last time and this run's.
+// VersionControl compares the version the game ran with last time and this run's.
 public class VersionControlTest : GameTest
 {
 	[Fact]

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// J5 the daily reward popup, and which day's gift is due.
+// The daily reward popup, and which day's gift is due.
 public class DailyRewardTest : GameTest
 {
 	static void TakenLast(int daysAgo, int day)

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J6 the dungeon popup: unlocking with coins, locked when short of them, free and coming-soon dungeons.
+// The dungeon popup: unlocking with coins, locked when short of them, free and coming-soon dungeons.
 public class DungeonPopupTest : GameTest
 {
 	[Theory]

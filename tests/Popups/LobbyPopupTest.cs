@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// J7 the PVP lobby popup: what it shows, and its countdown ending in Timesup.
+// The PVP lobby popup: what it shows, and its countdown ending in Timesup.
 public class LobbyPopupTest : GameTest
 {
 	[Fact]

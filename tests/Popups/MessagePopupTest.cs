@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// J1 the message popup, J10 its buttons and the PopupRoot preload list, and how PopupManager opens and hides popups.
+// The message popup, its buttons and the PopupRoot preload list, and how PopupManager opens and hides popups.
 public class MessagePopupTest : GameTest
 {
 	List<PopupResponse> answers = new List<PopupResponse>();

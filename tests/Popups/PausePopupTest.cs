@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// J2 the pause popup: resume, restart and exit (asking first, but in the tutorial), the Escape key.
+// The pause popup: resume, restart and exit (asking first, but in the tutorial), the Escape key.
 public class PausePopupTest : GameTest
 {
 	List<PopupResponse> answers = new List<PopupResponse>();

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J3 the result popup and J4 the revive popup, as the battle opens them.
+// The result popup and the revive popup, as the battle opens them.
 public class ResultPopupTest : GameTest
 {
 	PopupController popup;

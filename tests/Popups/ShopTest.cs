@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// J11 the shop and transfer popups, J21 M2Wrapper: ads by scene, actions, advert banners, and the store's purchase answers.
+// The shop and transfer popups, M2Wrapper: ads by scene, actions, advert banners, and the store's purchase answers.
 public class ShopTest : GameTest
 {
 	static string MessageTitle()

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J8 the upgrade popup, as an upgrade button opens it: a hero's level values, a special attack's damage total, an item to buy.
+// The upgrade popup, as an upgrade button opens it: a hero's level values, a special attack's damage total, an item to buy.
 public class UpgradePopupTest : GameTest
 {
 	static UILabel[] Show(Configuration config, string key)

@@ -3,7 +3,7 @@ using System.Collections;
 using ExitGames.Client.Photon.InProcess;
 using Xunit;
 
-// J34: each request and response goes to the other peer of the room as event 100 with its code.
+// Each request and response goes to the other peer of the room as event 100 with its code.
 public class NetworkTest : GameTest
 {
 	[Fact]

@@ -4,7 +4,7 @@ using ExitGames.Client.Photon.InProcess;
 using UnityEngine;
 using Xunit;
 
-// J33 and J22 (PVP, FakePVP): each battle of a test is a new game that the lobby starts (Scene.Lobby), and a new room
+// Each battle of a test is a new game that the lobby starts (Scene.Lobby), and a new room
 // where the test's own peer is the other player, passing on what the game's other side sent.
 public class PvpTest : GameTest
 {

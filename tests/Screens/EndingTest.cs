@@ -2,7 +2,7 @@ using HutongGames.PlayMaker.Actions;
 using UnityEngine;
 using Xunit;
 
-// J18 the ending: the chosen hero and the end message shown, then the continue button or Escape to the map.
+// The ending: the chosen hero and the end message shown, then the continue button or Escape to the map.
 public class EndingTest : GameTest
 {
 	[Theory]

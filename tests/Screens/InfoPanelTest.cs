@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J19 the info panel: the stage's enemies shown frozen at their places, an item's info, sliding in and out by the close button.
+// The info panel: the stage's enemies shown frozen at their places, an item's info, sliding in and out by the close button.
 public class InfoPanelTest : GameTest
 {
 	[Fact]

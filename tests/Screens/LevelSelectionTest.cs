@@ -3,7 +3,7 @@ using HutongGames.PlayMaker.Actions;
 using UnityEngine;
 using Xunit;
 
-// J32: the level-selection state's actions: SelectLevel counts the levels and clears the choice, LoadGameLevel finds the
+// The level-selection state's actions: SelectLevel counts the levels and clears the choice, LoadGameLevel finds the
 // profile manager on its target.
 public class LevelSelectionTest : GameTest
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J12 the map: the new-dungeon message (the PVP arena first), the dungeon buttons by unlock state, a dungeon's stages,
+// The map: the new-dungeon message (the PVP arena first), the dungeon buttons by unlock state, a dungeon's stages,
 // choosing a stage, back, continue, the PVP arena (its lobby's Cancel leads back), Escape and the daily reward; the rating
 // prompt; a dungeon bought opens on the map.
 public class MapPanelTest : GameTest

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J16 the opening: its music, its end leading to the profile screen or to the tutorial, Escape skipping once allowed.
+// The opening: its music, its end leading to the profile screen or to the tutorial, Escape skipping once allowed.
 public class OpeningTest : GameTest
 {
 	static GameObject PlayOpening(bool passedTutorial)

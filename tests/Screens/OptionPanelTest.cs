@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J13 the options: version, sound sliders and panel, customer support, achievements (Amazon store only), tutorial, back;
+// The options: version, sound sliders and panel, customer support, achievements (Amazon store only), tutorial, back;
 // the language popup's choice (LanguageButtonControl) kept on OK and undone on Cancel.
 public class OptionPanelTest : GameTest
 {

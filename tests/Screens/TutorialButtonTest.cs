@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J17 the tutorial button asks first, then loads the tutorial scene.
+// The tutorial button asks first, then loads the tutorial scene.
 public class TutorialButtonTest : GameTest
 {
 	[Theory]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J15 the upgrade menu: the hero, creature and item tabs list their buttons; a button shows level, price, lock, max and
+// The upgrade menu: the hero, creature and item tabs list their buttons; a button shows level, price, lock, max and
 // new states, opens the upgrade popup and upgrades with coins or gems, or warns when short and opens the shop or transfer.
 public class UpgradeMenuTest : GameTest
 {

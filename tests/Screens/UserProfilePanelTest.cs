@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J14 the profile screen: the welcome gift once, the hero carousel with each hero's stats and description, continue and
+// The profile screen: the welcome gift once, the hero carousel with each hero's stats and description, continue and
 // back; the profile reset asked first.
 public class UserProfilePanelTest : GameTest
 {

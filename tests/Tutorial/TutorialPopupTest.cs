@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// J9: the Tutorial popups step through the InGame section 1 (three steps): Confirm per step, Close at the end. The battle's
+// The Tutorial popups step through the InGame section 1 (three steps): Confirm per step, Close at the end. The battle's
 // is DialogPopup (Resources); the old tutorial screen keeps TutorialPopup in its PopupRoot, with its camera and anchors.
 public class TutorialPopupTest : GameTest
 {

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using Checking = TutorialManager.TutorialChecking;
 
-// J36: the tutorial scene (the battle scene in tutorial mode, with the tutorial's buttons and its state machine beside
+// The tutorial scene (the battle scene in tutorial mode, with the tutorial's buttons and its state machine beside
 // the TutorialObjectCollector) run by the TutorialManager through every check to the end, and where the end leads.
 public class TutorialTest : GameTest
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J31: UIEnhancedSprite flips its texture coordinates.
+// UIEnhancedSprite flips its texture coordinates.
 public class UIEnhancedSpriteTest : GameTest
 {
 	// Corners of the sprite's UV rectangle, "x,y" with 0 the min and 1 the max side, for the four vertices.

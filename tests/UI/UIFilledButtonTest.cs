@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// J31: a summon button's cooldown (UIFilledButton over NGUI sprites).
+// A summon button's cooldown (UIFilledButton over NGUI sprites).
 public class UIFilledButtonTest : GameTest
 {
 	const string Button = "Button\n\t+BoxCollider\n\t+UIFilledButton normalSprite=summon disabledSprite=summon_off\n\tIcon\n\t\t+UISprite spriteName=summon\n\tFill\n\t\t+UIFilledSprite fillAmount=0";
