@@ -31,8 +31,7 @@ public class TutorialButton : MonoBehaviour {
 		metaDataTable.Add("OKButtonLabel" , Localization.instance.Get("txt_OK"));
 		metaDataTable.Add("PopupIcon" , "caution_title");
 		
-		string internalKey = 1.ToString();
-		Definition definition = new Definition(internalKey);
+		Definition definition = new Definition(((int)PopupType.Massage).ToString());
 		definition.AttributeMap = metaDataTable;
 		
 		Manager.PopupManager.ShowPopup( new PopupController.PopupHandler(TutorialResponse) , definition);

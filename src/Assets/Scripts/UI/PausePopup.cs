@@ -173,7 +173,7 @@ public class PausePopup : PopupController
 			data.Add("CancelButtonLabel", locale.Get("txt_No"));
             data.Add("PopupIcon", "caution_title");
             
-			Definition def = new Definition(1.ToString());
+			Definition def = new Definition(((int)PopupType.Massage).ToString());
 			def.AttributeMap = data;	
 			Manager.PopupManager.ShowPopup(ConfirmRestart, def);        
 			isShowingAlert = true;
@@ -204,7 +204,7 @@ public class PausePopup : PopupController
 				data.Add("CancelButtonLabel", locale.Get("txt_No"));
                 data.Add("PopupIcon", "caution_title");
                 
-				Definition def = new Definition(1.ToString());  
+				Definition def = new Definition(((int)PopupType.Massage).ToString());  
 				def.AttributeMap = data;	           
 				Manager.PopupManager.ShowPopup(ConfirmExit, def); 	            		
 				isShowingAlert = true;
